@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Forms;
+
+namespace com.peldenia.PC.VDR.Viewer
+{
+    public static class SeatViolations
+    {
+        #region Methods (1) 
+
+        private static void reset(_seatCompliance targetSeat, DateTime recordTime)
+        {
+            targetSeat.wasReset = true;
+
+                    targetSeat.bounceTimer = 0;
+                    targetSeat.occupiedTimer = 0;
+                    targetSeat.inViolation = false;
+                    // Building from Ticks keeps the instant but sets Kind to Unspecified.
+                    targetSeat.lastTime = new DateTime(recordTime.Ticks);
+                    // Last() throws on an empty list, so timeToCompliance must hold at least one
+                    // entry. A zero is appended only after a non-zero one, so repeated resets add
+                    // no extra zeros.
+                    if (targetSeat.timeToCompliance.Last().TotalSeconds > 0)
+                    {
+                        // when there have been some violations recorded, but we are clear and now resetting
+                        targetSeat.timeToCompliance.Add(new TimeSpan(0,0,0)); // but we will not record 0 as a
+                        // reportable value, we simply need a new timespan to compare to.
+                    }
+        }
+        #endregion Methods 
+
+        #region Nested Classes (3) 
+
+        private class _seatCompliance
+        {
+            public int bounceTimer;
+            public int occupiedTimer;
+            public bool inViolation;
+            public DateTime lastTime;
+            public SeatStateRecord.SeatState lastState;
+            public bool wasEverInUse;
+            public bool wasReset;
+            public List<TimeSpan> timeToCompliance;
+
+            public float avgComplianceTimeInSeconds
+            {
+                get
+                {
+                    // Zero entries add nothing to the sum and are left out of the count: [0, 30s,
+                    // 0, 60s] gives 90 / 2 = 45. With no non-zero entry this is 0 / 0, which
+                    // yields NaN.
+                    float totalSeconds = (float)timeToCompliance.Sum(val => val.TotalSeconds);
+                    int nonZeroCount = timeToCompliance.Where(val => val.TotalSeconds > 0).Count();
+                    return totalSeconds / nonZeroCount;
+                }
+            }
+
+            public override string ToString()
+            {
+                StringBuilder sb = new StringBuilder();
+                sb.Append(" btimer:" + bounceTimer.ToString());
+                sb.Append(" otimer:" + occupiedTimer.ToString());
+                sb.Append(" v:" + inViolation.ToString());
+                return sb.ToString();
+            }
+        }
+
+        public struct result
+        {
+            public int violationCount;
+            public float timeToCompliance;
+
+            public result(int violationCountArg, float timeToComplianceArg)
+            {
+                violationCount = violationCountArg;
+                timeToCompliance = timeToComplianceArg;
+            }
+        }
+
+        public enum VIOLATION_TYPE
+        {
+            TIMER,
+            BOUNCE,
+            UNOCC_BUCK
+        }
+
+        #endregion Nested Classes 
+    }
+}
