@@ -14,6 +14,12 @@ namespace com.peldenia.PC.FTDI
 {
     public class SerialCommDevice : DeviceInterfaceBase<SerialCommDevice>
     {
+        private static readonly Guid SETUP_CLASS_GUID;
+        private static readonly int VID;
+        private static readonly int PID;
+
+        private string _portName;
+
         public SerialCommDevice()
         {
             _portName = null;
@@ -52,6 +58,12 @@ namespace com.peldenia.PC.FTDI
                     _portName = DeviceManager.GetDeviceRegInfo(DeviceInfo.Node, "PortName");
                 return _portName;
             }
+        }
+
+        public override MessageDispatcher BuildMessageDispatcher()
+        {
+            SerialCommTransceiver t = new SerialCommTransceiver(PortName, 9600, System.IO.Ports.Parity.None, 8, System.IO.Ports.StopBits.One, System.IO.Ports.Handshake.None);
+            return new WaitingMessageDispatcher(null, t, TimeSpan.FromSeconds(2));
         }
     }
 }

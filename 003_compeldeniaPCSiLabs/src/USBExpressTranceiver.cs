@@ -187,7 +187,7 @@ namespace com.peldenia.PC.SiLabs
                             timeout = MAX_TIMEOUT;
                             if (d_DataRead != null)
                             {
-                                d_DataRead(new DataReadEventArgs() { Event = DataReadEventArgs.EventType.TIMEOUT_EXPIRED });
+                                d_DataRead(new DataReadEventArgs() { Event = DataReadEventArgs.EventType.TRANSMISSION_ENDED });
                             }
                         }
                     }
@@ -206,7 +206,7 @@ namespace com.peldenia.PC.SiLabs
                             // Handlers get a new array on every pass.
                             d_DataRead(new DataReadEventArgs()
                             {
-                                Event = DataReadEventArgs.EventType.DATA_RECEIVED,
+                                Event = DataReadEventArgs.EventType.DATA,
                                 Data = readBuffer
                             });
                         }
@@ -222,7 +222,7 @@ namespace com.peldenia.PC.SiLabs
                     {
                         d_DataRead(new DataReadEventArgs()
                         {
-                            Event = DataReadEventArgs.EventType.DATA_RECEIVED,
+                            Event = DataReadEventArgs.EventType.DATA,
                             Data = readBuffer
                         });
                     }

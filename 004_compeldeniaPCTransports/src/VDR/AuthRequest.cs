@@ -14,7 +14,7 @@ namespace com.peldenia.PC.Transports.VDR
         #region Public Methods
 
         public AuthRequest(IList<byte> passwordHash)
-            : base(CommandValue.AUTHORIZATION_REQUEST)
+            : base(CommandValue.AUTH_REQUEST)
         {
             PasswordHash = passwordHash;
         }

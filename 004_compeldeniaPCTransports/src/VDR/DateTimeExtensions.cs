@@ -37,7 +37,7 @@ namespace com.peldenia.PC.Transports.VDR
         /// Reads the first four bytes of the list, high byte first; the list must hold at least
         /// four.
         /// </summary>
-        public static DateTime FromVDREncoding(IList<byte> vdrenc)
+        public static DateTime FromVDREncoding(this IList<byte> vdrenc)
         {
             uint secs = ((uint)(vdrenc[0])) << 24;
             secs |= ((uint)(vdrenc[1])) << 16;

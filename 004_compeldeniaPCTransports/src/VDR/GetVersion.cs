@@ -14,7 +14,7 @@ namespace com.peldenia.PC.Transports.VDR
         #region Public Methods
 
         public GetVersion()
-            : base(CommandValue.GET_SOFTWARE_VERSION)
+            : base(CommandValue.GET_VERSION)
         {
         }
         #endregion

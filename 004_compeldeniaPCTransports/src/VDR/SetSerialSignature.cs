@@ -17,7 +17,7 @@ namespace com.peldenia.PC.Transports.VDR
         #region Public Methods
 
         public SetSerialSignature(string serialNumber, IList<byte> signature)
-            : base(new byte[128 + ANSI_ENCODER.GetByteCount(serialNumber)], CommandValue.SET_SERIAL_number_SIGNATURE)
+            : base(new byte[128 + ANSI_ENCODER.GetByteCount(serialNumber)], CommandValue.SET_SERIAL_SIGNATURE)
         {
             signature.CopyTo((byte[])Data, 0);
             // The serial number starts right after the signature area at offset 128.

@@ -9,7 +9,7 @@ namespace com.peldenia.PC.Transports.VMUX.SBI
     public class Beep : VMUXMessageBase
     {
         public Beep(ushort length)
-            : base(CommandValue.BEEP)
+            : base(CommandValue.SBI_BEEP)
         {
             // 1270 is the largest length the scaled form can carry: 127 steps of 10.
             if (length > 1270) throw new ArgumentException("Beep length cannot be higher than 1270.");

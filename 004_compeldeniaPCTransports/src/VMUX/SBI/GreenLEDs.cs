@@ -9,7 +9,7 @@ namespace com.peldenia.PC.Transports.VMUX.SBI
     public class GreenLEDs : VMUXMessageBase
     {
         public GreenLEDs(bool allowMix, LedStateFlags flags)
-            : base(CommandValue.GREEN_LEDS)
+            : base(CommandValue.SBI_GREEN_LEDS)
         {
             Extended = allowMix;
             // SplitShort puts the high byte at index 0, so flags 0x0102 give DataHigh 0x01 and

@@ -8,7 +8,7 @@ namespace com.peldenia.PC.Transports.VMUX.SBI
     public class RedLEDs : VMUXMessageBase
     {
         public RedLEDs(bool allowMix, LedStateFlags flags)
-            : base(CommandValue.RED_LEDS)
+            : base(CommandValue.SBI_RED_LEDS)
         {
             Extended = allowMix;
             // Index 0 holds the high byte, index 1 the low byte.
