@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using VDRecordCache;
+using Snapshot = com.peldenia.PC.VDR.VDRecordCache.Snapshot;
 
 namespace com.peldenia.PC.VDR
 {

@@ -57,7 +57,7 @@ namespace com.peldenia.PC.VDR
                 // matches what the file holds.
                 if (value != _unitConversion)
                 {
-                    Configuration config = ConfigurationManager.OpenExeConfiguration(Assembly.GetEntryAssembly().Location);
+                    System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(Assembly.GetEntryAssembly().Location);
                     // The key is removed first so the saved entry holds only the new value.
                     config.AppSettings.Settings.Remove(UNIT_CONVERSION);
                     config.AppSettings.Settings.Add(UNIT_CONVERSION, value.ToString());

@@ -181,7 +181,7 @@ namespace com.peldenia.PC.VDR.Client
         private void device_DeviceAvailability(object sender, DeviceAvailabilityEventArgs e)
         {
             IDeviceInterface device = (IDeviceInterface)sender;
-            if (e.Availablility == Availablility.ON)
+            if (e.Availablility == Availablility.AVAILABLE)
             {
                 // The other group is searched first, then the target group, and a new node is made
                 // only if neither holds the device. A device therefore keeps one node even when

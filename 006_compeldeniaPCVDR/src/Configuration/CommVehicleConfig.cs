@@ -88,21 +88,21 @@ namespace com.peldenia.PC.VDR.Configuration
                     if (singleConfig.SourceSupportField.PinCount > 0)
                     {
                         // Each auxiliary switch is expected to sit on one fixed location: 18 on
-                        // Negone, 19 on Zero and 20 on One. Any other location only raises a
+                        // A3, 19 on A2 and 20 on A1. Any other location only raises a
                         // warning; the switch is still loaded and reading continues.
                         PinConfiguration.PinLocation loc = singleConfig.PinConfigurations.ElementAt(0).Location;
                         switch (i)
                         {
                             case 18:
-                                if (loc != PinConfiguration.PinLocation.Negone)
+                                if (loc != PinConfiguration.PinLocation.A3)
                                     AppWarn.Warning(PIN_WARNING);
                                 break;
                             case 19:
-                                if (loc != PinConfiguration.PinLocation.Zero)
+                                if (loc != PinConfiguration.PinLocation.A2)
                                     AppWarn.Warning(PIN_WARNING);
                                 break;
                             case 20:
-                                if (loc != PinConfiguration.PinLocation.One)
+                                if (loc != PinConfiguration.PinLocation.A1)
                                     AppWarn.Warning(PIN_WARNING);
                                 break;
                         }
@@ -128,10 +128,8 @@ namespace com.peldenia.PC.VDR.Configuration
                 // indexes 0 to 2 and 17 are never assigned and stay null.
                 SourceConfig[] sourceConfigs = new SourceConfig[21];
 
-                // Only thirteen of the fourteen seats are written: entries 3 to 15 are filled from
-                // _seats[0] to _seats[12], and entry 16 holds no record even though the
-                // SourceConfig constructor reads entry 16 into _seats[13].
-                for (int i = 3; i < (3 + 13); i++ )
+                // Entries 3 to 16 hold the fourteen seats, as the reading constructor reads them.
+                for (int i = 3; i < (3 + 14); i++ )
                 {
                     sourceConfigs[i] = _seats[i - 3].GetSourceConfig();
                 }
@@ -152,13 +150,13 @@ namespace com.peldenia.PC.VDR.Configuration
                         switch (i)
                         {
                             case 18:
-                                pc.Location = PinConfiguration.PinLocation.Negone;
+                                pc.Location = PinConfiguration.PinLocation.A3;
                                 break;
                             case 19:
-                                pc.Location = PinConfiguration.PinLocation.Zero;
+                                pc.Location = PinConfiguration.PinLocation.A2;
                                 break;
                             case 20:
-                                pc.Location = PinConfiguration.PinLocation.One;
+                                pc.Location = PinConfiguration.PinLocation.A1;
                                 break;
                         }
                         // The record is rebuilt around pc so that the returned configuration
@@ -212,21 +210,21 @@ namespace com.peldenia.PC.VDR.Configuration
                 switch (source)
                 {
                     case SeatSource.B1_B12:
-                        return isBelt ? SeatConfigData.Source.Pin_1 : SeatConfigData.Source.Pin_12;
+                        return isBelt ? SeatConfigData.Source.PIN_B1 : SeatConfigData.Source.PIN_B12;
                     case SeatSource.B2_B11:
-                        return isBelt ? SeatConfigData.Source.Pin_2 : SeatConfigData.Source.Pin_11;
+                        return isBelt ? SeatConfigData.Source.PIN_B2 : SeatConfigData.Source.PIN_B11;
                     case SeatSource.B3_B10:
-                        return isBelt ? SeatConfigData.Source.Pin_3 : SeatConfigData.Source.Pin_10;
+                        return isBelt ? SeatConfigData.Source.PIN_B3 : SeatConfigData.Source.PIN_B10;
                     case SeatSource.B4_B9:
-                        return isBelt ? SeatConfigData.Source.Pin_4 : SeatConfigData.Source.Pin_9;
+                        return isBelt ? SeatConfigData.Source.PIN_B4 : SeatConfigData.Source.PIN_B9;
                     case SeatSource.B5_B8:
-                        return isBelt ? SeatConfigData.Source.Pin_5 : SeatConfigData.Source.Pin_8;
+                        return isBelt ? SeatConfigData.Source.PIN_B5 : SeatConfigData.Source.PIN_B8;
                     case SeatSource.B6_B7:
-                        return isBelt ? SeatConfigData.Source.Pin_6 : SeatConfigData.Source.Pin_7;
+                        return isBelt ? SeatConfigData.Source.PIN_B6 : SeatConfigData.Source.PIN_B7;
                     case SeatSource.VMUX:
-                        return SeatConfigData.Source.VMUX;
+                        return SeatConfigData.Source.VMUX_COMMAND;
                     case SeatSource.NONE:
-                        return SeatConfigData.Source.None;
+                        return SeatConfigData.Source.NOT_IN_USE;
                 }
                 throw new NotImplementedException("CommVehicleSwitches.LocalToRemoteSource not implemented for " + source);
             }
@@ -286,23 +284,23 @@ namespace com.peldenia.PC.VDR.Configuration
                     _source = SeatSource.NONE;
                 else if (source.SourceSupportField.PinCount == 2)
                 {
-                    if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.Pin_1 &&
-                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.Pin_12)
+                    if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.B1 &&
+                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.B12)
                         _source = SeatSource.B1_B12;
-                    else if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.Pin_2 &&
-                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.Pin_11)
+                    else if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.B2 &&
+                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.B11)
                         _source = SeatSource.B2_B11;
-                    else if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.Pin_3 &&
-                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.Pin_10)
+                    else if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.B3 &&
+                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.B10)
                         _source = SeatSource.B3_B10;
-                    else if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.Pin_4 &&
-                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.Pin_9)
+                    else if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.B4 &&
+                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.B9)
                         _source = SeatSource.B4_B9;
-                    else if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.Pin_5 &&
-                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.Pin_8)
+                    else if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.B5 &&
+                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.B8)
                         _source = SeatSource.B5_B8;
-                    else if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.Pin_6 &&
-                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.Pin_7)
+                    else if (source.PinConfigurations.ElementAt(1).Location == PinConfiguration.PinLocation.B6 &&
+                        source.PinConfigurations.ElementAt(0).Location == PinConfiguration.PinLocation.B7)
                         _source = SeatSource.B6_B7;
                 }
             }
@@ -323,38 +321,38 @@ namespace com.peldenia.PC.VDR.Configuration
             {
                 switch (source)
                 {
-                    case SeatConfigData.Source.None:
+                    case SeatConfigData.Source.NOT_IN_USE:
                         _source = SeatSource.NONE;
                         break;
-                    case SeatConfigData.Source.VMUX:
+                    case SeatConfigData.Source.VMUX_COMMAND:
                         _source = SeatSource.VMUX;
                         break;
-                    case SeatConfigData.Source.Pin_1:
-                    case SeatConfigData.Source.Pin_12:
+                    case SeatConfigData.Source.PIN_B1:
+                    case SeatConfigData.Source.PIN_B12:
                         _source = SeatSource.B1_B12;
                         break;
-                    case SeatConfigData.Source.Pin_2:
-                    case SeatConfigData.Source.Pin_11:
+                    case SeatConfigData.Source.PIN_B2:
+                    case SeatConfigData.Source.PIN_B11:
                         _source = SeatSource.B2_B11;
 
                         break;
-                    case SeatConfigData.Source.Pin_3:
-                    case SeatConfigData.Source.Pin_10:
+                    case SeatConfigData.Source.PIN_B3:
+                    case SeatConfigData.Source.PIN_B10:
                         _source = SeatSource.B3_B10;
 
                         break;
-                    case SeatConfigData.Source.Pin_4:
-                    case SeatConfigData.Source.Pin_9:
+                    case SeatConfigData.Source.PIN_B4:
+                    case SeatConfigData.Source.PIN_B9:
                         _source = SeatSource.B4_B9;
 
                         break;
-                    case SeatConfigData.Source.Pin_5:
-                    case SeatConfigData.Source.Pin_8:
+                    case SeatConfigData.Source.PIN_B5:
+                    case SeatConfigData.Source.PIN_B8:
                         _source = SeatSource.B5_B8;
 
                         break;
-                    case SeatConfigData.Source.Pin_6:
-                    case SeatConfigData.Source.Pin_7:
+                    case SeatConfigData.Source.PIN_B6:
+                    case SeatConfigData.Source.PIN_B7:
                         _source = SeatSource.B6_B7;
 
                         break;
@@ -368,8 +366,8 @@ namespace com.peldenia.PC.VDR.Configuration
             {
                 // Only a pin source needs belt and occupancy settings. NONE and VMUX seats are
                 // built as plain switches, and the belt record is ignored for them.
-                return (occupancy.Source == SeatConfigData.Source.None ||
-                    occupancy.Source == SeatConfigData.Source.VMUX) ?
+                return (occupancy.Source == SeatConfigData.Source.NOT_IN_USE ||
+                    occupancy.Source == SeatConfigData.Source.VMUX_COMMAND) ?
                     new CommSeatSwitch(occupancy.Source) :
                     CommPinConfig.CreateCommSeatSwitch(occupancy, belt);
             }
@@ -400,43 +398,43 @@ namespace com.peldenia.PC.VDR.Configuration
                     case SeatSource.B1_B12:
                         ssf.IsVMUXSource = true;
                         ssf.PinCount = 2;
-                        belt.Location = PinConfiguration.PinLocation.Pin_1;
-                        occupied.Location = PinConfiguration.PinLocation.Pin_12;
+                        belt.Location = PinConfiguration.PinLocation.B1;
+                        occupied.Location = PinConfiguration.PinLocation.B12;
                         ((CommPinConfig)this).GetPinConfigs(ref occupied, ref belt);
                         return new SourceConfig(ssf, new PinConfiguration[] { occupied, belt });
                     case SeatSource.B2_B11:
                         ssf.IsVMUXSource = true;
                         ssf.PinCount = 2;
-                        belt.Location = PinConfiguration.PinLocation.Pin_2;
-                        occupied.Location = PinConfiguration.PinLocation.Pin_11;
+                        belt.Location = PinConfiguration.PinLocation.B2;
+                        occupied.Location = PinConfiguration.PinLocation.B11;
                         ((CommPinConfig)this).GetPinConfigs(ref occupied, ref belt);
                         return new SourceConfig(ssf, new PinConfiguration[] { occupied, belt });
                     case SeatSource.B3_B10:
                         ssf.IsVMUXSource = true;
                         ssf.PinCount = 2;
-                        belt.Location = PinConfiguration.PinLocation.Pin_3;
-                        occupied.Location = PinConfiguration.PinLocation.Pin_10;
+                        belt.Location = PinConfiguration.PinLocation.B3;
+                        occupied.Location = PinConfiguration.PinLocation.B10;
                         ((CommPinConfig)this).GetPinConfigs(ref occupied, ref belt);
                         return new SourceConfig(ssf, new PinConfiguration[] { occupied, belt });
                     case SeatSource.B4_B9:
                         ssf.IsVMUXSource = true;
                         ssf.PinCount = 2;
-                        belt.Location = PinConfiguration.PinLocation.Pin_4;
-                        occupied.Location = PinConfiguration.PinLocation.Pin_9;
+                        belt.Location = PinConfiguration.PinLocation.B4;
+                        occupied.Location = PinConfiguration.PinLocation.B9;
                         ((CommPinConfig)this).GetPinConfigs(ref occupied, ref belt);
                         return new SourceConfig(ssf, new PinConfiguration[] { occupied, belt });
                     case SeatSource.B5_B8:
                         ssf.IsVMUXSource = true;
                         ssf.PinCount = 2;
-                        belt.Location = PinConfiguration.PinLocation.Pin_5;
-                        occupied.Location = PinConfiguration.PinLocation.Pin_8;
+                        belt.Location = PinConfiguration.PinLocation.B5;
+                        occupied.Location = PinConfiguration.PinLocation.B8;
                         ((CommPinConfig)this).GetPinConfigs(ref occupied, ref belt);
                         return new SourceConfig(ssf, new PinConfiguration[] { occupied, belt });
                     case SeatSource.B6_B7:
                         ssf.IsVMUXSource = true;
                         ssf.PinCount = 2;
-                        belt.Location = PinConfiguration.PinLocation.Pin_6;
-                        occupied.Location = PinConfiguration.PinLocation.Pin_7;
+                        belt.Location = PinConfiguration.PinLocation.B6;
+                        occupied.Location = PinConfiguration.PinLocation.B7;
                         ((CommPinConfig)this).GetPinConfigs(ref occupied, ref belt);
                         return new SourceConfig(ssf, new PinConfiguration[] { occupied, belt });
                     case SeatSource.CAN:

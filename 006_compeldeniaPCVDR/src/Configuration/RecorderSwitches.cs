@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using com.peldenia.PC.Properties;
 using com.peldenia.PC.VDR.Resources;
 using com.peldenia.PC.VDR;
 
@@ -38,10 +37,6 @@ namespace com.peldenia.PC.VDR.Configuration
 
     public interface ISwitch
     {
-		MsgID MsgID
-		{
-			get;
-		}
     }
 
     public interface ISwitch<S> : ISwitch

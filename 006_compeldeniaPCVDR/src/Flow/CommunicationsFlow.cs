@@ -149,7 +149,7 @@ namespace com.peldenia.PC.VDR.Flow
 
             if (response == null)
             {
-                // Bus path: at 9600 baud, find the VDR node, mount it, ask for an upload at 19200,
+                // Bus path: at 9600 baud, find the VDR node, mount it, ask for an upload at 115200,
                 // and send the download code. It then rebuilds the dispatcher at 115200 with VDR
                 // framing.
                 _dispatcher.Stop();
@@ -174,7 +174,7 @@ namespace com.peldenia.PC.VDR.Flow
                 var mount = new com.peldenia.PC.Transports.VMUX.PCMount(true, nodeAddress);
                 response = _dispatcher.InitiateDialog(mount);
 
-                var VdrBaudRate19200 = new com.peldenia.PC.Transports.VMUX.PCULData(com.peldenia.PC.Transports.VMUX.BaudRate.BAUD_19200);
+                var VdrBaudRate19200 = new com.peldenia.PC.Transports.VMUX.PCULData(com.peldenia.PC.Transports.VMUX.BaudRate.BAUD_115200_BPS);
                 response = _dispatcher.InitiateDialog(VdrBaudRate19200);
 
                 _dispatcher.SendMessage(com.peldenia.PC.Transports.VMUX.PCDLCode.Message);
@@ -840,7 +840,7 @@ namespace com.peldenia.PC.VDR.Flow
         {
             // Once the device is removed, the dispatcher is stopped, unhooked and released, and
             // later calls on this flow will fail until InitDevice runs again.
-            if (e.Availablility == Availablility.Removed)
+            if (e.Availablility == Availablility.UNAVAILABLE)
             {
                 if (_dispatcher != null)
                 {
