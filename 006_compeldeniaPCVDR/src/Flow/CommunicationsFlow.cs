@@ -341,6 +341,10 @@ namespace com.peldenia.PC.VDR.Flow
         {
             var ping = new Ping();
             var response = _dispatcher.InitiateDialog(ping);
+            // Pings of a timer that has already failed or been replaced are queued behind the one
+            // that failed it; they must not fail the link again.
+            if (sender != _heartbeatTimer)
+                return;
             // A missed ping fails the link unless a download has been requested but no data has
             // arrived yet. In that case the device may still be searching, and failure waits until
             // SearchExpiration has passed.
