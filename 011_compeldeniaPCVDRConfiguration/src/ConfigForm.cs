@@ -6,13 +6,7 @@ using System.Windows.Forms;
 using System.Xml;
 
 using com.peldenia.PC.VDR.Configuration.Properties;
-using com.peldenia.PC.Connection;
-using com.peldenia.PC.VDR.Recording;
-using com.peldenia.PC.Util.Xml;
 using com.peldenia.PC.Util;
-using com.peldenia.PC.VDR.Source;
-using com.peldenia.PC.VDR.UI;
-using com.peldenia.PC.Util.Container;
 using com.peldenia.PC.Util.Application;
 
 namespace com.peldenia.PC.VDR.Configuration {
@@ -121,7 +115,7 @@ namespace com.peldenia.PC.VDR.Configuration {
 				// Connecting fills the device view, and this needs no sign-in.
 				Read();
 			}
-			else if (status.CurrentStatusOption == DeviceControlView.Status.Option.NOT_CONNECTED) {
+			else if (status.CurrentStatusOption == DeviceControlView.Status.Option.DISCONNECTED) {
 				_transferPanel.Visible = false;
 				_deviceConfigView.Visible = false;
 				// Every slot gets an empty array rather than null, so nothing stays marked

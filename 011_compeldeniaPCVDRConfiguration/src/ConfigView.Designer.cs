@@ -72,6 +72,7 @@ namespace com.peldenia.PC.VDR.Configuration
             this._friendlyNameView.Size = new System.Drawing.Size(123, 67);
             this._friendlyNameView.TabIndex = 1;
             this._friendlyNameView.Value = null;
+            this._friendlyNameView.AddClick += new System.EventHandler(this.AddFriendlyNameButton_Click);
             // 
             // ConfigView
             // 

@@ -266,7 +266,7 @@ namespace com.peldenia.PC.VDR.Configuration
 
         private void DeviceView_DeviceAvailability(IDeviceInterface arg1, DeviceAvailabilityEventArgs e)
         {
-            if (e.Availablility == Availablility.PLUGGED_IN)
+            if (e.Availablility == Availablility.AVAILABLE)
             {
                 AttemptAutomatedConnection();
             }
@@ -381,7 +381,7 @@ namespace com.peldenia.PC.VDR.Configuration
         /// </summary>
         private void SelectedDevice_DeviceAvailability(Object sender, DeviceAvailabilityEventArgs e)
         {
-            if (e.Availablility == Availablility.PLUGGED_OUT)
+            if (e.Availablility == Availablility.UNAVAILABLE)
             {
                 _currentDevice = null;
                 MainForm.CommunicationsFlow.Close();

@@ -34,10 +34,10 @@ namespace com.peldenia.PC.VDR.Configuration
 		{
 			if( sources != null ) {
 				foreach( object source in sources ) {
-					// If the current source becomes unavailable, the seat falls back to Normal
+					// If the current source becomes unavailable, the seat falls back to NONE
 					// before the new list is stored.
 					if( _source == (SeatSource)source ) {
-						Source = SeatSource.Normal;
+						Source = SeatSource.NONE;
 					}
 				}
 			}
@@ -70,15 +70,15 @@ namespace com.peldenia.PC.VDR.Configuration
 
 		private void SetSource( SeatSource value )
 		{
-			// A disallowed source is replaced by Normal, so the stored source can differ from the
+			// A disallowed source is replaced by NONE, so the stored source can differ from the
 			// one requested.
 			if( DisallowedPropertyValues.Count > 0 && DisallowedPropertyValues[ "Source" ] != null && DisallowedPropertyValues[ "Source" ].Contains( value ) ) {
-				value = SeatSource.Normal;
+				value = SeatSource.NONE;
 			}
 
-			// Normal, Computed and Gateway need no pin settings; every other source needs a
+			// NONE, VMUX and CAN need no pin settings; every other source needs a
 			// SeatPinConfig.
-			if( value == SeatSource.Normal || value == SeatSource.Computed || value == SeatSource.Gateway ) {
+			if( value == SeatSource.NONE || value == SeatSource.VMUX || value == SeatSource.CAN ) {
 				if( this is SeatPinConfig ) {
 					// If all configurations are of the type EncapsulatedSeatConfig, detach seat pin config and don't initialize with pin info.
 					_parent.TakeNewConfig( new EncapsulatedSeatConfig( _parent ) );

@@ -13,10 +13,10 @@ namespace com.peldenia.PC.VDR.Configuration
 	public class SeatPinConfig : EncapsulatedSeatConfig, ISeatPinConfig
 	{
 		/// <summary>
-		/// Both polarities start at NoTransition until they are loaded or set.
+		/// Both polarities start at NO_TRANSITION until they are loaded or set.
 		/// </summary>
-		private Polarity _beltPolarity = Polarity.NoTransition;
-		private Polarity _occupiedPolarity = Polarity.NoTransition;
+		private Polarity _beltPolarity = Polarity.NO_TRANSITION;
+		private Polarity _occupiedPolarity = Polarity.NO_TRANSITION;
 
 		private NormalMode _beltNormal;
 		private NormalMode _occupiedNormal;

@@ -274,14 +274,14 @@ namespace com.peldenia.PC.VDR.Configuration
 			} else {
 				// A seat with source None is drawn shorter (52 instead of 58) with a gray icon and
 				// no label.
-				Size = new System.Drawing.Size(52, _encapsulatedConfig.Source == SeatSource.None ? 52 : 58);
-				_seatBox.Location = new System.Drawing.Point(12, _encapsulatedConfig.Source == SeatSource.None ? 10 : 6);
-				_sourceLabel.Visible = _encapsulatedConfig.Source != SeatSource.None;
+				Size = new System.Drawing.Size(52, _encapsulatedConfig.Source == SeatSource.NONE ? 52 : 58);
+				_seatBox.Location = new System.Drawing.Point(12, _encapsulatedConfig.Source == SeatSource.NONE ? 10 : 6);
+				_sourceLabel.Visible = _encapsulatedConfig.Source != SeatSource.NONE;
 				_occupiedNormalLabel.Visible = false;
 				_occupiedPolarityBox.Visible = false;
 				_beltNormalLabel.Visible = false;
 				_beltPolarityBox.Visible = false;
-				_seatBox.Image = _encapsulatedConfig.Source == SeatSource.None ? _GRAY : _BLACK;
+				_seatBox.Image = _encapsulatedConfig.Source == SeatSource.NONE ? _GRAY : _BLACK;
 				_sourceLabel.Text = _encapsulatedConfig.Source.ToString();
 			}
 
@@ -304,7 +304,7 @@ namespace com.peldenia.PC.VDR.Configuration
 		{
 			// Any polarity other than Battery or Ground falls back to the combined
 			// ground-or-battery image.
-			return value == Polarity.Battery ? _BATTERY : value == Polarity.Ground ? _GROUND : _GROUND_OR_BATTERY;
+			return value == Polarity.BATTERY ? _BATTERY : value == Polarity.GROUND ? _GROUND : _GROUND_OR_BATTERY;
 		}
 
 		private void SeatView_StyleChanged(object sender, EventArgs e)
@@ -403,7 +403,7 @@ namespace com.peldenia.PC.VDR.Configuration
 		public void Clear()
 		{
 			TakeNewConfig(new EncapsulatedSeatConfig(this));
-			_encapsulatedConfig.Source = SeatSource.None;
+			_encapsulatedConfig.Source = SeatSource.NONE;
 			Visible = false;
 		}
 

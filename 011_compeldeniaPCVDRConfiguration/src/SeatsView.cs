@@ -186,11 +186,11 @@ namespace com.peldenia.PC.VDR.Configuration
             {
                 if (property == "Source")
                 {
-                    // Sources 0, 1 and 2 are exempt from the duplicate check, so several seats may
+                    // NONE, VMUX and CAN are exempt from the duplicate check, so several seats may
                     // share them without a warning; any other pin already used by a different seat
                     // asks the user to confirm.
-                    if ((SeatSource) value != SeatSource.Source0 && (SeatSource) value != SeatSource.Source1 &&
-                        (SeatSource) value != SeatSource.Source2 &&
+                    if ((SeatSource) value != SeatSource.NONE && (SeatSource) value != SeatSource.VMUX &&
+                        (SeatSource) value != SeatSource.CAN &&
                         _seats.Any(seat => seat != sender && seat.EncapsulatedSeatConfig.Source == (SeatSource) value))
                     {
                         var result = MessageBox.Show("Another seat exists with the same pin configuration.\r\nWould you like to continue?", "Redundancy Detected", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);

@@ -71,10 +71,10 @@ namespace com.peldenia.PC.VDR.Configuration
 
         private void SetSource(SwitchSource value)
         {
-            // Ignitor, OrionLapBar and OrionUserDetect carry no polarity or normal mode, so they
+            // NONE, VMUX and CAN carry no polarity or normal mode, so they
             // need a plain EncapsulatedSwitchConfig; every other source needs a SwitchPinConfig. A
             // mismatch swaps the config object in the parent instead of setting _source here.
-            if (value == SwitchSource.Ignitor || value == SwitchSource.OrionLapBar || value == SwitchSource.OrionUserDetect)
+            if (value == SwitchSource.NONE || value == SwitchSource.VMUX || value == SwitchSource.CAN)
             {
                 // This source doesn't support polarity/normal, replace
                 if (this is SwitchPinConfig)
@@ -203,7 +203,7 @@ namespace com.peldenia.PC.VDR.Configuration
             }
         }
 
-        Polarity _polarity = Polarity.GroundOrBattery;
+        Polarity _polarity = Polarity.GROUND_OR_BATTERY;
 
         [DisplayName("Polarity")]
         [Category("{2} Configuration")]

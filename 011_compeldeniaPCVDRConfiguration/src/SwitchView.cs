@@ -129,7 +129,7 @@ namespace com.peldenia.PC.VDR.Configuration
     {
       // Polarity and normal mode appear only for a pin config with a defined source; in every
       // other case the label shows the source name.
-      if (_encapsulatedConfig is SwitchPinConfig && Source != SwitchSource.Undefined)
+      if (_encapsulatedConfig is SwitchPinConfig && Source != SwitchSource.NONE)
       {
         _sourceLabel.Visible = false;
         _normalLabel.Visible = true;
@@ -192,9 +192,9 @@ namespace com.peldenia.PC.VDR.Configuration
     {
       switch (value)
       {
-        case Polarity.Battery:
+        case Polarity.BATTERY:
           return _BATTERY;
-        case Polarity.Ground:
+        case Polarity.GROUND:
           return _GROUND;
 
       }

@@ -108,8 +108,10 @@ namespace com.peldenia.PC.VDR.Configuration
     public enum Polarity : byte
     {
 		/// <summary>
-		/// Starts at 1, so a default(Polarity) of 0 matches no named member.
+		/// 0, the default(Polarity), is a pin whose polarity is not set yet.
 		/// </summary>
+		[Description("No Transition")]
+        NO_TRANSITION = 0,
 		[Description("Ground")]
         GROUND = 1,
 		[Description("Battery")]
