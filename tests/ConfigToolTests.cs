@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using com.peldenia.PC.VDR.Client;
+using com.peldenia.PC.VDR.Configuration;
+using NUnit.Framework;
+
+namespace com.peldenia.PC.Tests
+{
+    /// <summary>
+    /// The configuration tool's forms as its Program builds them (under Xvfb), without a recorder.
+    /// </summary>
+    [TestFixture]
+    public class ConfigToolTests
+    {
+        internal const string CONFIG = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<VehicleConfig>
+  <FriendlyName>Engine 7</FriendlyName>
+  <VehicleSwitches>
+    <Seats>
+      <PinConfig><Source>B1_B12</Source><BeltPolarity>BATTERY</BeltPolarity><OccupiedPolarity>GROUND</OccupiedPolarity><BeltNormal>NC</BeltNormal><OccupiedNormal>NO</OccupiedNormal></PinConfig>
+      <SourceConfig><Source>NONE</Source></SourceConfig>
+      <SourceConfig><Source>VMUX</Source></SourceConfig>
+      <SourceConfig><Source>VMUX</Source></SourceConfig>
+      <SourceConfig><Source>VMUX</Source></SourceConfig>
+      <SourceConfig><Source>VMUX</Source></SourceConfig>
+      <SourceConfig><Source>VMUX</Source></SourceConfig>
+      <SourceConfig><Source>VMUX</Source></SourceConfig>
+      <SourceConfig><Source>VMUX</Source></SourceConfig>
+      <SourceConfig><Source>VMUX</Source></SourceConfig>
+      <SourceConfig><Source>VMUX</Source></SourceConfig>
+      <SourceConfig><Source>VMUX</Source></SourceConfig>
+      <SourceConfig><Source>VMUX</Source></SourceConfig>
+      <PinConfig><Source>B6_B7</Source><BeltPolarity>GROUND_OR_BATTERY</BeltPolarity><OccupiedPolarity>BATTERY</OccupiedPolarity><BeltNormal>NO</BeltNormal><OccupiedNormal>NC</OccupiedNormal></PinConfig>
+    </Seats>
+    <Other>
+      <PinConfig><Source>PIN</Source><Polarity>GROUND</Polarity><Normal>NC</Normal></PinConfig>
+      <SourceConfig><Source>CAN</Source></SourceConfig>
+      <SourceConfig><Source>NONE</Source></SourceConfig>
+    </Other>
+  </VehicleSwitches>
+</VehicleConfig>";
+
+        internal MainForm Main;
+        internal ConfigForm Config;
+        internal DeviceForm Device;
+        protected string Folder;
+
+        [SetUp]
+        public void Start()
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "vdrtests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            Main = new MainForm();
+            Main.Show();
+            Assert.That(Ui.Pump(() => Ui.Field<ConfigForm>(Main, "_configForm") != null && Ui.Field<DeviceForm>(Main, "_deviceForm").Visible), Is.True);
+            Config = Ui.Field<ConfigForm>(Main, "_configForm");
+            Device = Ui.Field<DeviceForm>(Main, "_deviceForm");
+        }
+
+        [TearDown]
+        public void Stop()
+        {
+            Main.Close();
+            Ui.Pump(300);
+            Main.Dispose();
+            EntryPoint.RestoreConfig();
+        }
+
+        internal ConfigView FileView { get { return Ui.Field<ConfigView>(Config, "_fileConfigView"); } }
+
+        internal ConfigView DeviceView { get { return Ui.Field<ConfigView>(Config, "_deviceConfigView"); } }
+
+        internal string Status { get { return Ui.Field<ToolStripStatusLabel>(Device.DeviceControlView, "_statusLabel").Text; } }
+
+        internal void Menu(string item)
+        {
+            Ui.Field<ToolStripMenuItem>(Main, item).PerformClick();
+            Application.DoEvents();
+        }
+
+        internal string OpenFile(string xml)
+        {
+            string path = Path.Combine(Folder, "truck" + Guid.NewGuid().ToString("N") + ".vdrconfig");
+            File.WriteAllText(path, xml);
+            Ui.AnswerFileDialog("Open", path);
+            Menu("_openMenuItem");
+            return path;
+        }
+
+        [Test]
+        public void OpensWithTheDevicePaneAndAnUntitledConfiguration()
+        {
+            Assert.That(Status, Is.EqualTo("Idle"));
+            DeviceView devices = Ui.Field<DeviceView>(Device.DeviceControlView, "_deviceView");
+            Assert.That(devices.Nodes[0].Text, Is.EqualTo("Installed VDR Devices"));
+            Assert.That(Device.Text, Is.EqualTo("<No Selection>"));
+            Assert.That(Config.Text, Is.EqualTo("Untitled"));
+            Assert.That(Main.MdiChildren, Is.EquivalentTo(new Form[] { Config, Device }));
+            Assert.That(FileView.FriendlyName, Is.Null);
+            Assert.That(FileView.VehicleSwitches, Is.Null);
+        }
+
+        [Test]
+        public void OpensEditsSavesAndReadsBackAFile()
+        {
+            string path = OpenFile(CONFIG);
+            Assert.That(Config.Text, Is.EqualTo(Path.GetFileNameWithoutExtension(path)));
+            Assert.That(FileView.FriendlyName, Is.EqualTo("Engine 7"));
+            ISeatPinConfig first = (ISeatPinConfig)FileView.VehicleSwitches.Seats.First();
+            Assert.That(first.Source, Is.EqualTo(SeatSource.B1_B12));
+            Assert.That(first.BeltPolarity, Is.EqualTo(Polarity.BATTERY));
+            Assert.That(first.BeltNormal, Is.EqualTo(NormalMode.NC));
+            Assert.That(FileView.VehicleSwitches.Seats.Last().Source, Is.EqualTo(SeatSource.B6_B7));
+            Assert.That(FileView.VehicleSwitches.Other.Select(o => o.Source), Is.EqualTo(new[] { SwitchSource.PIN, SwitchSource.CAN, SwitchSource.NONE }));
+
+            // Editing a seat's source, its pins and the name each mark the document dirty.
+            SeatsView seats = Ui.Field<SeatsView>(FileView, "_seatsView");
+            SeatView secondSeat = Ui.Field<SeatView>(seats, "_seat1View");
+            secondSeat.EncapsulatedSeatConfig.Source = SeatSource.B3_B10;
+            Assert.That(Config.Text, Does.EndWith("*"));
+
+            string copy = Path.Combine(Folder, "copy.vdrconfig");
+            Ui.AnswerFileDialog("Save As", copy);
+            Menu("_saveAsMenuItem");
+            Assert.That(Config.Text, Is.EqualTo("copy"));
+            ((SeatPinConfig)secondSeat.EncapsulatedSeatConfig).OccupiedPolarity = Polarity.BATTERY;
+            Assert.That(Config.Text, Is.EqualTo("copy*"));
+            Menu("_saveMenuItem");
+            Assert.That(Config.Text, Is.EqualTo("copy"));
+            Ui.Field<TextBox>(Ui.Field<FriendlyNameView>(FileView, "_friendlyNameView"), "_valueBox").Text = "Ladder 2";
+            Assert.That(Config.Text, Is.EqualTo("copy*"));
+            Menu("_saveMenuItem");
+
+            Menu("_newMenuItem");
+            Assert.That(Config.Text, Is.EqualTo("Untitled"));
+            Assert.That(FileView.FriendlyName, Is.Null);
+
+            Ui.AnswerFileDialog("Open", copy);
+            Menu("_openMenuItem");
+            Assert.That(FileView.FriendlyName, Is.EqualTo("Ladder 2"));
+            ISeatPinConfig second = (ISeatPinConfig)FileView.VehicleSwitches.Seats.ElementAt(1);
+            Assert.That(second.Source, Is.EqualTo(SeatSource.B3_B10));
+            Assert.That(second.OccupiedPolarity, Is.EqualTo(Polarity.BATTERY));
+            Assert.That(((ISeatPinConfig)FileView.VehicleSwitches.Seats.Last()).OccupiedNormal, Is.EqualTo(NormalMode.NC));
+            Assert.That(((ISwitchPinConfig)FileView.VehicleSwitches.Other.First()).Normal, Is.EqualTo(NormalMode.NC));
+
+            XmlDocument saved = new XmlDocument();
+            saved.Load(copy);
+            Assert.That(saved.DocumentElement.SelectNodes("VehicleSwitches/Seats/*").Count, Is.EqualTo(14));
+        }
+
+        [Test]
+        public void MalformedFileShowsAnErrorAndKeepsTheForm()
+        {
+            OpenFile(CONFIG);
+            string title = Config.Text;
+            string error = null;
+            Ui.CloseMessageBox("File Error", text => error = text);
+            OpenFile("<VehicleConfig><FriendlyName>Broken</FriendlyName><VehicleSwitches><Seats><SourceConfig><Source>NOWHERE");
+            Assert.That(error, Does.Contain("Error occured while opening file."));
+            Assert.That(Config.Text, Is.EqualTo(title));
+            Assert.That(FileView.FriendlyName, Is.EqualTo("Engine 7"));
+        }
+    }
+}
