@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using com.peldenia.PC.VDR.Client;
@@ -10,10 +12,10 @@ using NUnit.Framework;
 namespace com.peldenia.PC.Tests
 {
     /// <summary>
-    /// The configuration tool's forms as its Program builds them (under Xvfb), without a recorder.
+    /// The configuration tool's forms as its Program builds them (under Xvfb): one session of the
+    /// tool for the fixture, its tests run in order.
     /// </summary>
-    [TestFixture]
-    public class ConfigToolTests
+    public abstract class ToolFixture
     {
         internal const string CONFIG = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <VehicleConfig>
@@ -43,16 +45,41 @@ namespace com.peldenia.PC.Tests
   </VehicleSwitches>
 </VehicleConfig>";
 
+        Timer _errorCloser;
+        List<string> _errors;
         internal MainForm Main;
         internal ConfigForm Config;
         internal DeviceForm Device;
         protected string Folder;
 
-        [SetUp]
+        /// <summary>
+        /// Runs before the tool's forms are built.
+        /// </summary>
+        protected virtual void BeforeStart() { }
+
+        [OneTimeSetUp]
         public void Start()
         {
+            BeforeStart();
+            // A fresh process's services: the last test's worker thread may still be ending.
+            MainForm.CommunicationsFlow = new VDR.Flow.CommunicationsFlow();
+            MainForm.ApplicationThreadManager = new Util.Application.ApplicationThreadManager();
+            // The seat views of the last test's forms still listen to this static event.
+            typeof(SeatsView).GetField("UnavailableSourcesSet", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            SeatsView.UnavailableSources = null;
             Folder = Path.Combine(Path.GetTempPath(), "vdrtests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
+            _errors = new List<string>();
+            _errorCloser = new Timer { Interval = 200 };
+            _errorCloser.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Error" && f.Visible).ToList())
+                {
+                    _errors.Add(Ui.Field<string>(box, "msgbox_text"));
+                    box.Close();
+                }
+            };
+            _errorCloser.Start();
             Main = new MainForm();
             Main.Show();
             Assert.That(Ui.Pump(() => Ui.Field<ConfigForm>(Main, "_configForm") != null && Ui.Field<DeviceForm>(Main, "_deviceForm").Visible), Is.True);
@@ -60,12 +87,26 @@ namespace com.peldenia.PC.Tests
             Device = Ui.Field<DeviceForm>(Main, "_deviceForm");
         }
 
+        /// <summary>
+        /// No error box showed during the test.
+        /// </summary>
         [TearDown]
-        public void Stop()
+        public void NoErrors()
         {
+            List<string> errors = new List<string>(_errors);
+            _errors.Clear();
+            Assert.That(errors, Is.Empty, "error boxes");
+        }
+
+        [OneTimeTearDown]
+        public virtual void Stop()
+        {
+            // Work still running (a connection, a read) finishes before the forms go.
+            Ui.Pump(() => Status != "Communicating..." && Config.Cursor == Cursors.Default, 15000);
             Main.Close();
             Ui.Pump(300);
             Main.Dispose();
+            _errorCloser.Dispose();
             EntryPoint.RestoreConfig();
         }
 
@@ -90,7 +131,15 @@ namespace com.peldenia.PC.Tests
             return path;
         }
 
-        [Test]
+    }
+
+    /// <summary>
+    /// The tool's file jobs, without a recorder.
+    /// </summary>
+    [TestFixture]
+    public class ConfigToolTests : ToolFixture
+    {
+        [Test, Order(1)]
         public void OpensWithTheDevicePaneAndAnUntitledConfiguration()
         {
             Assert.That(Status, Is.EqualTo("Idle"));
@@ -103,7 +152,7 @@ namespace com.peldenia.PC.Tests
             Assert.That(FileView.VehicleSwitches, Is.Null);
         }
 
-        [Test]
+        [Test, Order(2)]
         public void OpensEditsSavesAndReadsBackAFile()
         {
             string path = OpenFile(CONFIG);
@@ -152,7 +201,7 @@ namespace com.peldenia.PC.Tests
             Assert.That(saved.DocumentElement.SelectNodes("VehicleSwitches/Seats/*").Count, Is.EqualTo(14));
         }
 
-        [Test]
+        [Test, Order(3)]
         public void MalformedFileShowsAnErrorAndKeepsTheForm()
         {
             OpenFile(CONFIG);

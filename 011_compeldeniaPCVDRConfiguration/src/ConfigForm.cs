@@ -250,6 +250,7 @@ namespace com.peldenia.PC.VDR.Configuration {
 						Cursor = Cursors.WaitCursor;
 					},
 					Work = MainForm.CommunicationsFlow.SetVehicleConfig,
+					Exception = ResetCursor,
 					Finish = new Action(delegate {
 						// Finish may run off the UI thread, so control updates go through Invoke.
 						// The wait cursor set here is reset by FinishRead once that Read
@@ -267,6 +268,7 @@ namespace com.peldenia.PC.VDR.Configuration {
 							Cursor = Cursors.WaitCursor;
 						},
 						Work = MainForm.CommunicationsFlow.SynchTime,
+						Exception = ResetCursor,
 						Finish = delegate {
 							Invoke(new Action(delegate {
 								Cursor = Cursors.Default;
@@ -285,6 +287,7 @@ namespace com.peldenia.PC.VDR.Configuration {
 					Cursor = Cursors.WaitCursor;
 				},
 				Work = MainForm.CommunicationsFlow.GetUnavailableSources,
+				Exception = ResetCursor,
 				Finish = delegate(IList<IList<object>> unavailable) {
 					Invoke(new Action<IList<IList<object>>>(FinishUnavailableSources), unavailable);
 				}
@@ -300,11 +303,22 @@ namespace com.peldenia.PC.VDR.Configuration {
 					Cursor = Cursors.WaitCursor;
 				},
 				Work = MainForm.CommunicationsFlow.GetVehicleConfig,
+				Exception = ResetCursor,
 				Finish = delegate(IVehicleConfig config) {
 					Invoke(new Action<IVehicleConfig>(FinishRead), config);
 				}
 			});
 		}
+		/// <summary>
+		/// A failed read or write puts the cursor back; the error is still reported.
+		/// </summary>
+		private bool ResetCursor(Exception e) {
+			Invoke(new Action(delegate {
+				Cursor = Cursors.Default;
+			}));
+			return false;
+		}
+
 		private void FinishRead(IVehicleConfig config) {
 			Cursor = Cursors.Default;
 			// A null config leaves the device view unchanged but still resets the cursor.

@@ -205,6 +205,12 @@ namespace com.peldenia.PC.VDR.Configuration
                     {
                         Invoke(new Action<bool>(FinishAuthenticating), result);
                     };
+                // A recorder that does not answer fails the attempt like a wrong password.
+                authenticate.Exception = (exception) =>
+                    {
+                        Invoke(new Action<bool>(FinishAuthenticating), false);
+                        return true;
+                    };
                 authenticate.Param = pass;
                 MainForm.ApplicationThreadManager.QueueItem(authenticate);
             }
@@ -343,14 +349,21 @@ namespace com.peldenia.PC.VDR.Configuration
                     {
                         Invoke(new Action<string>(FinishConnecting), deviceName);
                     };
+                // InitDevice and GetFriendlyName throw when the device does not answer; that is
+                // the failure FinishConnecting(null) is written for.
+                request.Exception = (exception) =>
+                    {
+                        Invoke(new Action<string>(FinishConnecting), (string)null);
+                        return true;
+                    };
                 MainForm.ApplicationThreadManager.QueueItem(request);
             }
         }
 
         /// <summary>
         /// Runs on the worker thread. The previous session is closed before the new device is
-        /// initialised, so only one device is open at a time. A null return means the connection
-        /// failed.
+        /// initialised, so only one device is open at a time. A failure throws, and the request's
+        /// exception hook finishes with null.
         /// </summary>
         private string ConnectAndGetFriendlyName(IDeviceInterface device)
         {
