@@ -42,7 +42,7 @@ namespace com.peldenia.PC.Tests
         /// Answers the next open form whose title is the given one, once it shows, from inside the
         /// modal loop that shows it.
         /// </summary>
-        public static void Answer(string title, Action<Form> answer)
+        public static System.Windows.Forms.Timer Answer(string title, Action<Form> answer)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += delegate
@@ -56,6 +56,7 @@ namespace com.peldenia.PC.Tests
                 }
             };
             timer.Start();
+            return timer;
         }
 
         /// <summary>

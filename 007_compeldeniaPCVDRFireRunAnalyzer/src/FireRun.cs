@@ -33,17 +33,17 @@ namespace com.peldenia.PC.VDR.FireRunAnalyzer {
 		}
 
 		public enum Stage {
-			[com.peldenia.PC.VDR.FireRunAnalyzer.LRDescription("MUSTERING")]
+			[com.peldenia.PC.VDR.LRDescription("MUSTERING")]
 			MUSTERING,
-			[com.peldenia.PC.VDR.FireRunAnalyzer.LRDescription("RESPONSE")]
+			[com.peldenia.PC.VDR.LRDescription("RESPONSE")]
 			RESPONSE,
-			[com.peldenia.PC.VDR.FireRunAnalyzer.LRDescription("SCENE")]
+			[com.peldenia.PC.VDR.LRDescription("SCENE")]
 			SCENE,
-			[com.peldenia.PC.VDR.FireRunAnalyzer.LRDescription("NE_TRAVEL")]
+			[com.peldenia.PC.VDR.LRDescription("NE_TRAVEL")]
 			NE_TRAVEL,
-			[com.peldenia.PC.VDR.FireRunAnalyzer.LRDescription("PARKED")]
+			[com.peldenia.PC.VDR.LRDescription("PARKED")]
 			PARKED,
-			[com.peldenia.PC.VDR.FireRunAnalyzer.LRDescription("UNKNOWN")]
+			[com.peldenia.PC.VDR.LRDescription("UNKNOWN")]
 			UNKNOWN,
 			BREAK,
 			ERROR,

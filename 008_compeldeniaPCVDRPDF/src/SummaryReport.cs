@@ -110,14 +110,14 @@ namespace com.peldenia.PC.VDR.PDF
         internal string[] _columnHeadings = new string[] { VDRecordBase.UnitLabelSpeed, "Accel (G)", "Decel (G)", "RPM", "Throttle", "ABS", "E-Master", "Seat Violations" };
         internal Dictionary<MsgID, string> _columns = new Dictionary<MsgID, string>()
         {
-            { MsgID.VehicleSpeed, "{0:0}" }, 
-            { MsgID.EnhancedAccels, "{0:0.0}" },
-            { MsgID.EnhancedDecels, "{0:0.0}" }, 
-            { MsgID.EngineSpeed, "{0:0}" },
-            { MsgID.ActualEnginePercentTorque, "{0:0.0%}" }, 
-            { MsgID.ABSActive, "{0:0}" }, 
-            { MsgID.EngineHours, "{0:0}" }, 
-            { MsgID.DriverSeatbelt, "{0:0}" }
+            { MsgID.VSPEED, "{0:0}" }, 
+            { MsgID.ACCELERATION, "{0:0.0}" },
+            { MsgID.DECELERATION, "{0:0.0}" }, 
+            { MsgID.ENGINERPM, "{0:0}" },
+            { MsgID.THROTTLE, "{0:0.0%}" }, 
+            { MsgID.ABS, "{0:0}" }, 
+            { MsgID.EMASTER, "{0:0}" }, 
+            { MsgID.SEAT_STATE_01, "{0:0}" }
         };
 
         private List<SummaryData> _hourlyDataList = new List<SummaryData>(), _minuteDataList = new List<SummaryData>();
@@ -198,7 +198,7 @@ namespace com.peldenia.PC.VDR.PDF
             Random r = new Random();
             string tempFilename = Path.GetTempPath() + "vdr_report_" + r.Next() + ".tmp";
 
-            Document pdfDoc = new Document(PageSize.LETTER.Rotate());
+            Document pdfDoc = new Document(PageSize.Letter.Rotate());
 
             PdfWriter writer = null;
             try
@@ -443,7 +443,7 @@ namespace com.peldenia.PC.VDR.PDF
                 float textBase = ReportFont._basefont.GetWidthPoint(heading, fontSize);
                 PdfTemplate template = writer.DirectContent.CreateTemplate(20, 20);
                 template.BeginText();
-                template.SetRGBColorFillF(0, 0, 0);
+                template.SetRgbColorFillF(0, 0, 0);
                 template.SetFontAndSize(ReportFont._basefont, fontSize);
                 // Baseline at y = 2, and the height is fontSize + 2, leaving room below the text
                 // for descenders.
@@ -617,7 +617,7 @@ namespace com.peldenia.PC.VDR.PDF
             // 9 columns: one time or date column plus the 8 value columns.
             PdfPTable table = new PdfPTable(9);
             table.DefaultCell.BorderWidth = 1;
-            table.DefaultCell.BorderColor = new Color(System.Drawing.Color.Black);
+            table.DefaultCell.BorderColor = new BaseColor(System.Drawing.Color.Black);
             table.DefaultCell.Padding = 5;
             table.WidthPercentage = 100f;
             return table;
@@ -636,14 +636,14 @@ namespace com.peldenia.PC.VDR.PDF
             for (int daysadd = 0, numdays = 7; daysadd < numdays; daysadd++)
             {
                 SummaryLine sl = new SummaryLine();
-                sl.Add(MsgID.VehicleSpeed, r.Next(100, 999) / 10f);
-                sl.Add(MsgID.EnhancedAccels, r.Next(100, 999) / 10f);
-                sl.Add(MsgID.EnhancedDecels, r.Next(100, 999) / 10f);
-                sl.Add(MsgID.EngineSpeed, r.Next(100, 9999) / 10f);
-                sl.Add(MsgID.ActualEnginePercentTorque, r.Next(100, 999) / 1000f);
-                sl.Add(MsgID.ABSActive, r.Next(100, 999) / 10f);
-                sl.Add(MsgID.EngineHours, r.Next(100, 999) / 10f);
-                sl.Add(MsgID.DriverSeatbelt, r.Next(100, 999) / 10f);
+                sl.Add(MsgID.VSPEED, r.Next(100, 999) / 10f);
+                sl.Add(MsgID.ACCELERATION, r.Next(100, 999) / 10f);
+                sl.Add(MsgID.DECELERATION, r.Next(100, 999) / 10f);
+                sl.Add(MsgID.ENGINERPM, r.Next(100, 9999) / 10f);
+                sl.Add(MsgID.THROTTLE, r.Next(100, 999) / 1000f);
+                sl.Add(MsgID.ABS, r.Next(100, 999) / 10f);
+                sl.Add(MsgID.EMASTER, r.Next(100, 999) / 10f);
+                sl.Add(MsgID.SEAT_STATE_01, r.Next(100, 999) / 10f);
                 sd.Add(d.AddDays(daysadd), sl);
             }
             return sd;
@@ -660,14 +660,14 @@ namespace com.peldenia.PC.VDR.PDF
                 if (r.Next(10) >= 5)
                 {
                     SummaryLine sl = new SummaryLine();
-                    sl.Add(MsgID.VehicleSpeed, r.Next(100));
-                    sl.Add(MsgID.EnhancedAccels, r.Next(100));
-                    sl.Add(MsgID.EnhancedDecels, r.Next(100));
-                    sl.Add(MsgID.EngineSpeed, r.Next(100, 9999));
-                    sl.Add(MsgID.ActualEnginePercentTorque, r.Next(100) / 100.0f);
-                    sl.Add(MsgID.ABSActive, r.Next(100));
-                    sl.Add(MsgID.EngineHours, r.Next(100));
-                    sl.Add(MsgID.DriverSeatbelt, r.Next(100));
+                    sl.Add(MsgID.VSPEED, r.Next(100));
+                    sl.Add(MsgID.ACCELERATION, r.Next(100));
+                    sl.Add(MsgID.DECELERATION, r.Next(100));
+                    sl.Add(MsgID.ENGINERPM, r.Next(100, 9999));
+                    sl.Add(MsgID.THROTTLE, r.Next(100) / 100.0f);
+                    sl.Add(MsgID.ABS, r.Next(100));
+                    sl.Add(MsgID.EMASTER, r.Next(100));
+                    sl.Add(MsgID.SEAT_STATE_01, r.Next(100));
 
                     sd.Add(targetDate.Date.AddHours(hour), sl);
                 }
@@ -687,14 +687,14 @@ namespace com.peldenia.PC.VDR.PDF
                 if (r.Next(10) >= 5)
                 {
                     SummaryLine sl = new SummaryLine();
-                    sl.Add(MsgID.VehicleSpeed, r.Next(100));
-                    sl.Add(MsgID.EnhancedAccels, r.Next(100));
-                    sl.Add(MsgID.EnhancedDecels, r.Next(100));
-                    sl.Add(MsgID.EngineSpeed, r.Next(100, 9999));
-                    sl.Add(MsgID.ActualEnginePercentTorque, r.Next(100) / 100.0f);
-                    sl.Add(MsgID.ABSActive, r.Next(100));
-                    sl.Add(MsgID.EngineHours, r.Next(100));
-                    sl.Add(MsgID.DriverSeatbelt, r.Next(100));
+                    sl.Add(MsgID.VSPEED, r.Next(100));
+                    sl.Add(MsgID.ACCELERATION, r.Next(100));
+                    sl.Add(MsgID.DECELERATION, r.Next(100));
+                    sl.Add(MsgID.ENGINERPM, r.Next(100, 9999));
+                    sl.Add(MsgID.THROTTLE, r.Next(100) / 100.0f);
+                    sl.Add(MsgID.ABS, r.Next(100));
+                    sl.Add(MsgID.EMASTER, r.Next(100));
+                    sl.Add(MsgID.SEAT_STATE_01, r.Next(100));
                     sd.Add(targetDate.AddMinutes(minute), sl);
                 }
             }
