@@ -455,7 +455,7 @@ namespace com.peldenia.PC.VDR
                 return false;
         }
 
-        public static IEnumerable<Snapshot> CreateSubsetStartingAt(IEnumerable<Snapshot> source, int index)
+        public static IEnumerable<Snapshot> CreateSubsetStartingAt(this IEnumerable<Snapshot> source, int index)
         {
             SnapshotEnumerator temp = (SnapshotEnumerator)source;
             return CreateSubsetStartingAt(temp, temp.Start, index);
@@ -466,7 +466,7 @@ namespace com.peldenia.PC.VDR
         /// yielding 10 and 5 snapshots with index 12 give the first reader's 10, then the second
         /// reader's snapshot [2].
         /// </summary>
-        public static IEnumerable<Snapshot> CreateSubsetStartingAt(IEnumerable<Snapshot> source, DateTime start, int index)
+        public static IEnumerable<Snapshot> CreateSubsetStartingAt(this IEnumerable<Snapshot> source, DateTime start, int index)
         {
             SnapshotEnumerator temp = (SnapshotEnumerator)source;
             List<IEnumerator<Snapshot>> tempL = new List<IEnumerator<Snapshot>>();
@@ -516,7 +516,7 @@ namespace com.peldenia.PC.VDR
         /// The serial number is taken from the first enumerator's reader. This throws if the source
         /// has no enumerators.
         /// </summary>
-        public static IEnumerable<CacheableVDRecordReader.RecordBreakSpan> GetRecordBreakSpans(IEnumerable<Snapshot> source, DateTime start, DateTime end)
+        public static IEnumerable<CacheableVDRecordReader.RecordBreakSpan> GetRecordBreakSpans(this IEnumerable<Snapshot> source, DateTime start, DateTime end)
         {
             SnapshotEnumerator temp = (SnapshotEnumerator)source;
             return GetRecordBreakSpans(GetSerialNumber(temp), start, end);

@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Collections;
 using System.Collections.ObjectModel;
 using com.peldenia.PC.Util.IEnumerable;
-using PC;
 
 using com.peldenia.PC.Util;
 namespace com.peldenia.PC.VDR.Viewer.WPF
@@ -159,7 +158,7 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
                             return ((BoolRecord)records.ElementAt(((int)Math.Floor(records.Count() / 2.0))))
                                 .RecordValue;
                         case BOOL_MODE.MODE:
-                            return records.Cast<BoolRecord>().Select(rec => rec.RecordValue).Mode<bool>();
+                            return records.Cast<BoolRecord>().Select(rec => rec.RecordValue).Mode();
                         default:
                             throw new NotImplementedException("Bool mode " + _internalValue.ToString() + " not implemented in BoolSetting.Summarize.");
                     }
@@ -319,35 +318,35 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
             {
                 switch(MessageID.Singleton.GetValue(rowName))
                 {
-                    case MsgID.VREC_MSGID_FL_AX_ACCELX:
-                    case MsgID.VREC_MSGID_FR_AX_ACCELX:
+                    case MsgID.ACCELERATION:
+                    case MsgID.DECELERATION:
                         return new FloatSetting();
-                    case MsgID.VREC_MSGID_ENGINE_THROTTLE:
-                    case MsgID.VREC_MSGID_ENGINE_RPM:
-                    case MsgID.VREC_MSGID_FF_TORQUE:
+                    case MsgID.THROTTLE:
+                    case MsgID.ENGINERPM:
+                    case MsgID.VSPEED:
                         return new FloatSetting();
-                    case MsgID.VREC_MSGID_ABS:
+                    case MsgID.ABS:
                         return new ABSSetting();
-                    case MsgID.VREC_MSGID_SEATSTATE_0:
-                    case MsgID.VREC_MSGID_SEATSTATE_1:
-                    case MsgID.VREC_MSGID_SEATSTATE_2:
-                    case MsgID.VREC_MSGID_SEATSTATE_3:
-                    case MsgID.VREC_MSGID_SEATSTATE_4:
-                    case MsgID.VREC_MSGID_SEATSTATE_5:
-                    case MsgID.VREC_MSGID_SEATSTATE_6:
-                    case MsgID.VREC_MSGID_SEATSTATE_7:
-                    case MsgID.VREC_MSGID_SEATSTATE_8:
-                    case MsgID.VREC_MSGID_SEATSTATE_9:
-                    case MsgID.VREC_MSGID_SEATSTATE_10:
-                    case MsgID.VREC_MSGID_SEATSTATE_11:
-                    case MsgID.VREC_MSGID_SEATSTATE_12:
-                    case MsgID.VREC_MSGID_SEATSTATE_13:
+                    case MsgID.SEAT_STATE_00:
+                    case MsgID.SEAT_STATE_01:
+                    case MsgID.SEAT_STATE_02:
+                    case MsgID.SEAT_STATE_03:
+                    case MsgID.SEAT_STATE_04:
+                    case MsgID.SEAT_STATE_05:
+                    case MsgID.SEAT_STATE_06:
+                    case MsgID.SEAT_STATE_07:
+                    case MsgID.SEAT_STATE_08:
+                    case MsgID.SEAT_STATE_09:
+                    case MsgID.SEAT_STATE_10:
+                    case MsgID.SEAT_STATE_11:
+                    case MsgID.SEAT_STATE_12:
+                    case MsgID.SEAT_STATE_13:
                         return new SeatStateSetting();
-                    case MsgID.VREC_MSGID_SERVICEBRAKE:
+                    case MsgID.SERVICEBRAKE:
                         return new ServiceBreakSetting();
-                    case MsgID.VREC_MSGID_EMERGENCYMASTER:
+                    case MsgID.EMASTER:
                         return new EMasterSetting();
-                    case MsgID.VREC_MSGID_PARKBRAKE:
+                    case MsgID.PARKBRAKE:
                         return new ParkBrakeSetting();
                     default:
                         throw new NotImplementedException("Unexpected MsgID " + MessageID.Singleton.GetValue(rowName) + " in BuildSetting.");
@@ -365,11 +364,11 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
                 _precision = new SummaryPrecision();
                 _precision.PropertyChanged += new PropertyChangedEventHandler(Precision_PropertyChanged);
 
-                // Builds one setting for every MsgID except VREC_MSGID_NONE. Adding an enum member
+                // Builds one setting for every MsgID except RECORD_BREAK. Adding an enum member
                 // without a BuildSetting case makes this constructor throw.
                 foreach(var msgId in Enum.GetValues(typeof(MsgID)))
                 {
-                    if(!((MsgID)msgId).Equals(MsgID.VREC_MSGID_NONE))
+                    if(!((MsgID)msgId).Equals(MsgID.RECORD_BREAK))
                     {
                         string desc = MessageID.GetDescription((MsgID)msgId);
                         var setting = BuildSetting(desc);
@@ -572,7 +571,7 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
             get
             {
                 return _data.CreateSubsetStartingAt(0)
-                    .SelectManyFromMany(TimeCollector, TimeResultSelector);
+                    .SelectManyFromMany<VDRecordCache.Snapshot, Triplet<DateTime, DateTime, bool>, DateTime>(TimeCollector, TimeResultSelector);
             }
         }
 
@@ -609,40 +608,39 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
         {
             switch(MessageID.Singleton.GetValue(rowName))
             {
-                case MsgID.VREC_MSGID_FL_AX_ACCELX:
+                case MsgID.ACCELERATION:
                     return FloatRecord.GetExportFormatValue((float)value);
-                case MsgID.VREC_MSGID_FR_AX_ACCELX:
+                case MsgID.DECELERATION:
                     return FloatRecord.GetExportFormatValue((float)value);
 
-                case MsgID.VREC_MSGID_ENGINE_THROTTLE:
+                case MsgID.THROTTLE:
                     return EngineThrottleRecord.GetExportFormatValue((float)value);
-                case MsgID.VREC_MSGID_ENGINE_RPM:
-                    return FloatRecord.GetExportFormatValue((float)value);
-                case MsgID.VREC_MSGID_FF_TORQUE:
+                case MsgID.VSPEED:
+                case MsgID.ENGINERPM:
                     return FloatRecord.GetExportFormatValue((float)value);
 
-                case MsgID.VREC_MSGID_ABS:
+                case MsgID.ABS:
                     return ABSRecord.GetExportFormatValue((bool)value);
-                case MsgID.VREC_MSGID_SEATSTATE_0:
-                case MsgID.VREC_MSGID_SEATSTATE_1:
-                case MsgID.VREC_MSGID_SEATSTATE_2:
-                case MsgID.VREC_MSGID_SEATSTATE_3:
-                case MsgID.VREC_MSGID_SEATSTATE_4:
-                case MsgID.VREC_MSGID_SEATSTATE_5:
-                case MsgID.VREC_MSGID_SEATSTATE_6:
-                case MsgID.VREC_MSGID_SEATSTATE_7:
-                case MsgID.VREC_MSGID_SEATSTATE_8:
-                case MsgID.VREC_MSGID_SEATSTATE_9:
-                case MsgID.VREC_MSGID_SEATSTATE_10:
-                case MsgID.VREC_MSGID_SEATSTATE_11:
-                case MsgID.VREC_MSGID_SEATSTATE_12:
-                case MsgID.VREC_MSGID_SEATSTATE_13:
+                case MsgID.SEAT_STATE_00:
+                case MsgID.SEAT_STATE_01:
+                case MsgID.SEAT_STATE_02:
+                case MsgID.SEAT_STATE_03:
+                case MsgID.SEAT_STATE_04:
+                case MsgID.SEAT_STATE_05:
+                case MsgID.SEAT_STATE_06:
+                case MsgID.SEAT_STATE_07:
+                case MsgID.SEAT_STATE_08:
+                case MsgID.SEAT_STATE_09:
+                case MsgID.SEAT_STATE_10:
+                case MsgID.SEAT_STATE_11:
+                case MsgID.SEAT_STATE_12:
+                case MsgID.SEAT_STATE_13:
                     return SeatStateRecord.GetExportFormatValue((SeatStateRecord.SeatState)value);
-                case MsgID.VREC_MSGID_SERVICEBRAKE:
+                case MsgID.SERVICEBRAKE:
                     return ServiceBrakeRecord.GetExportFormatValue((bool)value);
-                case MsgID.VREC_MSGID_EMERGENCYMASTER:
+                case MsgID.EMASTER:
                     return EmergencyMasterRecord.GetExportFormatValue((bool)value);
-                case MsgID.VREC_MSGID_PARKBRAKE:
+                case MsgID.PARKBRAKE:
                     return ParkBrakeRecord.GetExportFormatValue((bool)value);
                 default:
                     throw new NotImplementedException("Unexpected MsgID " + MessageID.Singleton.GetValue(rowName) + " in FormatDataValue.");
@@ -661,33 +659,33 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
         {
             switch(msgID)
             {
-                case MsgID.VREC_MSGID_FL_AX_ACCELX:
-                case MsgID.VREC_MSGID_FR_AX_ACCELX:
-                case MsgID.VREC_MSGID_FF_TORQUE:
-                case MsgID.VREC_MSGID_ENGINE_THROTTLE:
-                case MsgID.VREC_MSGID_ENGINE_RPM:
+                case MsgID.ACCELERATION:
+                case MsgID.DECELERATION:
+                case MsgID.THROTTLE:
+                case MsgID.ENGINERPM:
+                case MsgID.VSPEED:
                     return typeof(float);
 
-                case MsgID.VREC_MSGID_ABS:
-                case MsgID.VREC_MSGID_SERVICEBRAKE:
-                case MsgID.VREC_MSGID_EMERGENCYMASTER:
-                case MsgID.VREC_MSGID_PARKBRAKE:
+                case MsgID.ABS:
+                case MsgID.SERVICEBRAKE:
+                case MsgID.EMASTER:
+                case MsgID.PARKBRAKE:
                     return typeof(bool);
 
-                case MsgID.VREC_MSGID_SEATSTATE_0:
-                case MsgID.VREC_MSGID_SEATSTATE_1:
-                case MsgID.VREC_MSGID_SEATSTATE_2:
-                case MsgID.VREC_MSGID_SEATSTATE_3:
-                case MsgID.VREC_MSGID_SEATSTATE_4:
-                case MsgID.VREC_MSGID_SEATSTATE_5:
-                case MsgID.VREC_MSGID_SEATSTATE_6:
-                case MsgID.VREC_MSGID_SEATSTATE_7:
-                case MsgID.VREC_MSGID_SEATSTATE_8:
-                case MsgID.VREC_MSGID_SEATSTATE_9:
-                case MsgID.VREC_MSGID_SEATSTATE_10:
-                case MsgID.VREC_MSGID_SEATSTATE_11:
-                case MsgID.VREC_MSGID_SEATSTATE_12:
-                case MsgID.VREC_MSGID_SEATSTATE_13:
+                case MsgID.SEAT_STATE_00:
+                case MsgID.SEAT_STATE_01:
+                case MsgID.SEAT_STATE_02:
+                case MsgID.SEAT_STATE_03:
+                case MsgID.SEAT_STATE_04:
+                case MsgID.SEAT_STATE_05:
+                case MsgID.SEAT_STATE_06:
+                case MsgID.SEAT_STATE_07:
+                case MsgID.SEAT_STATE_08:
+                case MsgID.SEAT_STATE_09:
+                case MsgID.SEAT_STATE_10:
+                case MsgID.SEAT_STATE_11:
+                case MsgID.SEAT_STATE_12:
+                case MsgID.SEAT_STATE_13:
                     return typeof(SeatStateRecord.SeatState);
 
                 default:
@@ -1194,7 +1192,7 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
             get
             {
                 return _data.CreateSubsetStartingAt(0)
-                    .SelectManyFromMany(SummaryListCollector, DataResultSelector);
+                    .SelectManyFromMany<VDRecordCache.Snapshot, Triplet<DateTime, DateTime, Dictionary<string, List<IVDRecord>>>, KeyValuePair<DateTime, Dictionary<string, object>>>(SummaryListCollector, DataResultSelector);
             }
         }
         private IEnumerable<KeyValuePair<DateTime, Dictionary<string, object>>> DataResultSelector(VDRecordCache.Snapshot snapshot, Triplet<DateTime, DateTime, Dictionary<string, List<IVDRecord>>> intermediateObject)
@@ -1477,10 +1475,10 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
                     {
                         if(SummaryControl.Precision.InternalValue == SummaryController.SummaryPrecision.Precision.ONE_SECOND)
                             _lastIterator = _data.CreateSubsetStartingAt(index)
-                                .SelectManyFromMany(SummaryListCollector, DataResultSelector).GetEnumerator();
+                                .SelectManyFromMany<VDRecordCache.Snapshot, Triplet<DateTime, DateTime, Dictionary<string, List<IVDRecord>>>, KeyValuePair<DateTime, Dictionary<string, object>>>(SummaryListCollector, DataResultSelector).GetEnumerator();
                         else
                             _lastIterator = _data.CreateSubsetStartingAt(GetIndexTimeProjection(_first.Key, index), 0)
-                                .SelectManyFromMany(SummaryListCollector, DataResultSelector).GetEnumerator();
+                                .SelectManyFromMany<VDRecordCache.Snapshot, Triplet<DateTime, DateTime, Dictionary<string, List<IVDRecord>>>, KeyValuePair<DateTime, Dictionary<string, object>>>(SummaryListCollector, DataResultSelector).GetEnumerator();
 
                         _lastIterator.MoveNext();
                         _lastIndex = index;

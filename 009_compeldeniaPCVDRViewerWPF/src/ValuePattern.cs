@@ -167,8 +167,8 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
     }
 
     /// <summary>
-    /// Only True is filled, at reduced opacity; Lifting and Deducing show only an outline in the
-    /// value colour plus a hatch.
+    /// Only OCCUPIED_BUCKLED is filled, at reduced opacity; the two mixed states show only an
+    /// outline in the value colour plus a hatch.
     /// </summary>
     public class SeatStatePattern : ValuePattern
     {
@@ -179,11 +179,11 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
             
             switch (state)
             {
-                case SeatStateRecord.SeatState.Deducing:
-                case SeatStateRecord.SeatState.False:
-                case SeatStateRecord.SeatState.Lifting:
+                case SeatStateRecord.SeatState.UNOCCUPIED_BUCKLED:
+                case SeatStateRecord.SeatState.UNOCCUPIED_UNBUCKLED:
+                case SeatStateRecord.SeatState.OCCUPIED_UNBUCKLED:
                     return new SolidColorBrush(Colors.Transparent);
-                case SeatStateRecord.SeatState.True:
+                case SeatStateRecord.SeatState.OCCUPIED_BUCKLED:
                     return GetDefaultFillBrush(valueColor);
             }
 
@@ -196,11 +196,11 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
             SeatStateRecord.SeatState state = (SeatStateRecord.SeatState)value;
             switch (state)
             {
-                case SeatStateRecord.SeatState.Lifting:
-                case SeatStateRecord.SeatState.Deducing:
+                case SeatStateRecord.SeatState.OCCUPIED_UNBUCKLED:
+                case SeatStateRecord.SeatState.UNOCCUPIED_BUCKLED:
                     return new SolidColorBrush(valueColor);
-                case SeatStateRecord.SeatState.False:
-                case SeatStateRecord.SeatState.True:
+                case SeatStateRecord.SeatState.UNOCCUPIED_UNBUCKLED:
+                case SeatStateRecord.SeatState.OCCUPIED_BUCKLED:
                     return new SolidColorBrush(Colors.Transparent);
             }
 
@@ -212,14 +212,14 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
             SeatStateRecord.SeatState state = (SeatStateRecord.SeatState)value;
             switch (state)
             {
-                case SeatStateRecord.SeatState.Lifting:
+                case SeatStateRecord.SeatState.OCCUPIED_UNBUCKLED:
                     // FindResource walks up from element and throws if the key is not found
                     // anywhere.
                     return (Geometry)element.FindResource("PatternHatched");
-                case SeatStateRecord.SeatState.Deducing:
+                case SeatStateRecord.SeatState.UNOCCUPIED_BUCKLED:
                     return (Geometry)element.FindResource("PatternCrosshatched");
-                case SeatStateRecord.SeatState.False:
-                case SeatStateRecord.SeatState.True:
+                case SeatStateRecord.SeatState.UNOCCUPIED_UNBUCKLED:
+                case SeatStateRecord.SeatState.OCCUPIED_BUCKLED:
                     return (Geometry)element.FindResource("PatternBox");
             }
 
