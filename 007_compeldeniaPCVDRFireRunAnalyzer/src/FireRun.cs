@@ -47,7 +47,12 @@ namespace com.peldenia.PC.VDR.FireRunAnalyzer {
 			UNKNOWN,
 			BREAK,
 			ERROR,
-			ANY
+			ANY,
+			/// <summary>
+			/// Not a stage of a marker: counting it counts the times the timeline leaves an
+			/// emergency stage (see isEmergency).
+			/// </summary>
+			EmergencyConditionExit
 		}
 
 		public static FireRun Singleton = new FireRun();

@@ -969,17 +969,17 @@ namespace com.peldenia.PC.VDR.Viewer
         /// </summary>
         /// <param name="iter"></param>
         /// <returns></returns>
-        public static List<float> GetSpeedList(IEnumerable<VDRecordCache.Snapshot> iter)
+        public static List<float> GetSpeedList(this IEnumerable<VDRecordCache.Snapshot> iter)
         {
             iter.GetEnumerator().Reset();
 
             // Zero speeds are dropped, so stopped time is absent from the list and from anything
             // built on it.
             var nonZeroSpeedValues = iter.Where(val => (val.Records.ContainsKey(MessageIDs.SpeedMessageID) &&
-                                        (float)val.Records[MessageIDs.SpeedMessageID] != 0));
+                                        ((IVDRecord<float>)val.Records[MessageIDs.SpeedMessageID]).RecordValue != 0));
 
             if (nonZeroSpeedValues.Any())
-                return nonZeroSpeedValues.Select(val => (float)val.Records[MessageIDs.SpeedMessageID]).ToList();
+                return nonZeroSpeedValues.Select(val => ((IVDRecord<float>)val.Records[MessageIDs.SpeedMessageID]).RecordValue).ToList();
 
             else
                 return new List<float>();
@@ -991,7 +991,7 @@ namespace com.peldenia.PC.VDR.Viewer
         /// </summary>
         /// <param name="speedValues"></param>
         /// <returns></returns>
-        public static float CalculateMovingAverageSpeed(List<float>  speedValues)
+        public static float CalculateMovingAverageSpeed(this List<float>  speedValues)
         {
             // Only positive speeds are averaged. A list with none gives 0 instead of throwing.
             if (speedValues.Any(s => s > 0))
@@ -1006,16 +1006,16 @@ namespace com.peldenia.PC.VDR.Viewer
         /// </summary>
         /// <param name="iter"></param>
         /// <returns></returns>
-        public static float CalculateMovingAverageSpeed(IEnumerable<VDRecordCache.Snapshot> iter)
+        public static float CalculateMovingAverageSpeed(this IEnumerable<VDRecordCache.Snapshot> iter)
         {
             iter.GetEnumerator().Reset();
 
             // Averages only non-zero speeds, so stopped time does not pull the average down.
             var nonZeroSpeedValues = iter.Where(val => (val.Records.ContainsKey(MessageIDs.SpeedMessageID) &&
-                                        (float)val.Records[MessageIDs.SpeedMessageID] != 0));
+                                        ((IVDRecord<float>)val.Records[MessageIDs.SpeedMessageID]).RecordValue != 0));
 
             if (nonZeroSpeedValues.Any())
-                return nonZeroSpeedValues.Select(val => (float)val.Records[MessageIDs.SpeedMessageID]).Average();
+                return nonZeroSpeedValues.Select(val => ((IVDRecord<float>)val.Records[MessageIDs.SpeedMessageID]).RecordValue).Average();
 
             else
                 return 0;
@@ -1026,7 +1026,7 @@ namespace com.peldenia.PC.VDR.Viewer
         /// </summary>
         /// <param name="speedValues"></param>
         /// <returns></returns>
-        public static float CalculateMaxSpeed(List<float> speedValues)
+        public static float CalculateMaxSpeed(this List<float> speedValues)
         {
             if (speedValues.Count > 0)
                 return speedValues.Max();
@@ -1040,7 +1040,7 @@ namespace com.peldenia.PC.VDR.Viewer
         /// </summary>
         /// <param name="iter"></param>
         /// <returns></returns>
-        public static float CalculateMaxSpeed(IEnumerable<VDRecordCache.Snapshot> iter)
+        public static float CalculateMaxSpeed(this IEnumerable<VDRecordCache.Snapshot> iter)
         {
             iter.GetEnumerator().Reset();
 
@@ -1048,7 +1048,7 @@ namespace com.peldenia.PC.VDR.Viewer
             var nonZeroSpeedValues = iter.Where(val => (val.Records.ContainsKey(MessageIDs.SpeedMessageID)));
 
             if (nonZeroSpeedValues.Any())
-                return nonZeroSpeedValues.Select(val => (float)val.Records[MessageIDs.SpeedMessageID]).Max();
+                return nonZeroSpeedValues.Select(val => ((IVDRecord<float>)val.Records[MessageIDs.SpeedMessageID]).RecordValue).Max();
 
             else
                 return 0;
@@ -1062,7 +1062,7 @@ namespace com.peldenia.PC.VDR.Viewer
         /// <param name="maxSpeed"></param>
         /// <returns></returns>
         public static TimeSpan CalculateSpeedDuration(
-                IEnumerable<VDRecordCache.Snapshot> iter, float minSpeed, float maxSpeed)
+                this IEnumerable<VDRecordCache.Snapshot> iter, float minSpeed, float maxSpeed)
         {
             // Each matching snapshot counts as one second, so the result assumes one snapshot per
             // second. Both speed bounds are inclusive, so a value on a shared limit counts in both
@@ -1070,8 +1070,8 @@ namespace com.peldenia.PC.VDR.Viewer
             iter.GetEnumerator().Reset();
 
             var records = iter.Where(val => (val.Records.ContainsKey(MessageIDs.SpeedMessageID) &&
-                    ((float)val.Records[MessageIDs.SpeedMessageID]) >= minSpeed &&
-                    ((float)val.Records[MessageIDs.SpeedMessageID]) <= maxSpeed));
+                    (((IVDRecord<float>)val.Records[MessageIDs.SpeedMessageID]).RecordValue) >= minSpeed &&
+                    (((IVDRecord<float>)val.Records[MessageIDs.SpeedMessageID]).RecordValue) <= maxSpeed));
 
             int seconds = records.Count();
 
@@ -1087,7 +1087,7 @@ namespace com.peldenia.PC.VDR.Viewer
         /// <param name="minSpeed"></param>
         /// <param name="maxSpeed"></param>
         /// <returns></returns>
-        public static TimeSpan CalculateSpeedDuration(List<float> speedValues, float minSpeed, float maxSpeed)
+        public static TimeSpan CalculateSpeedDuration(this List<float> speedValues, float minSpeed, float maxSpeed)
         {
             // One second per listed value, with both bounds inclusive. The list from GetSpeedList
             // has no zero speeds, so a band from 0 gets no time for stopped periods.
@@ -1110,7 +1110,7 @@ namespace com.peldenia.PC.VDR.Viewer
             iter.GetEnumerator().Reset();
             // Zeros are kept, so the maximum and any averages include the engine at rest.
             var rpmValuesIter = iter.Where(val => val.Records.ContainsKey(MessageIDs.RPMMessageID)).
-                                        Select(val => (float)val.Records[MessageIDs.RPMMessageID]);
+                                        Select(val => ((IVDRecord<float>)val.Records[MessageIDs.RPMMessageID]).RecordValue);
 
             var rpmValues = rpmValuesIter.ToList();
 
@@ -1122,7 +1122,7 @@ namespace com.peldenia.PC.VDR.Viewer
         /// </summary>
         /// <param name="rpmValues"></param>
         /// <returns></returns>
-        public static float CalculateMaxRPM(List<float> rpmValues)
+        public static float CalculateMaxRPM(this List<float> rpmValues)
         {
             if (rpmValues.Count > 0)
                 return rpmValues.Max();
@@ -1136,12 +1136,12 @@ namespace com.peldenia.PC.VDR.Viewer
         /// </summary>
         /// <param name="iter"></param>
         /// <returns></returns>
-        public static float CalculateMaxRPM(IEnumerable<VDRecordCache.Snapshot> iter)
+        public static float CalculateMaxRPM(this IEnumerable<VDRecordCache.Snapshot> iter)
         {
             iter.GetEnumerator().Reset();
 
             var rpmValueIter = iter.Where(val => val.Records.ContainsKey(MessageIDs.RPMMessageID)).
-                                Select(val => (float)val.Records[MessageIDs.RPMMessageID]);
+                                Select(val => ((IVDRecord<float>)val.Records[MessageIDs.RPMMessageID]).RecordValue);
 
             if (rpmValueIter.Any())
 
@@ -1158,7 +1158,7 @@ namespace com.peldenia.PC.VDR.Viewer
         /// <param name="iter"></param>
         /// <returns></returns>
         public static float CalculateAvgIdleRPM(
-                IEnumerable<VDRecordCache.Snapshot> iter)
+                this IEnumerable<VDRecordCache.Snapshot> iter)
         {
             iter.GetEnumerator().Reset();
 
@@ -1166,8 +1166,8 @@ namespace com.peldenia.PC.VDR.Viewer
             // speed record, or the indexer throws.
             var rpmValuesIter = iter.Where(val => (
                     val.Records.ContainsKey(MessageIDs.RPMMessageID) &&
-                    ((float)val.Records[MessageIDs.SpeedMessageID]) == 0)).
-                        Select(val => (float)val.Records[MessageIDs.RPMMessageID]);
+                    (((IVDRecord<float>)val.Records[MessageIDs.SpeedMessageID]).RecordValue) == 0)).
+                        Select(val => ((IVDRecord<float>)val.Records[MessageIDs.RPMMessageID]).RecordValue);
 
             if (rpmValuesIter.Any())
                 return rpmValuesIter.Average();
@@ -1181,7 +1181,7 @@ namespace com.peldenia.PC.VDR.Viewer
         /// </summary>
         /// <param name="iter"></param>
         /// <returns></returns>
-        public static float CalculateMaxThrottlePosition(IEnumerable<VDRecordCache.Snapshot> iter)
+        public static float CalculateMaxThrottlePosition(this IEnumerable<VDRecordCache.Snapshot> iter)
         {
             iter.GetEnumerator().Reset();
 
@@ -1192,7 +1192,7 @@ namespace com.peldenia.PC.VDR.Viewer
                 iter.GetEnumerator().Reset();
 
                 var throttlePosIter = iter.Where(val => val.Records.ContainsKey(MessageIDs.ThrottleMessageID)).
-                                        Select(val => (float)val.Records[MessageIDs.ThrottleMessageID]);
+                                        Select(val => ((IVDRecord<float>)val.Records[MessageIDs.ThrottleMessageID]).RecordValue);
 
                 var retVal = throttlePosIter.Max();
 
@@ -1214,7 +1214,7 @@ namespace com.peldenia.PC.VDR.Viewer
             // Every snapshot must hold a service brake record. Unlike the ABS and emaster counts,
             // there is no ContainsKey filter here.
             var records = iter.Select(
-                val => (bool)val.Records[MessageIDs.ServiceBrakeAppliedMessageID]).ToList();
+                val => ((IVDRecord<bool>)val.Records[MessageIDs.ServiceBrakeAppliedMessageID]).RecordValue).ToList();
 
             return countBoolRecordSwitches(records, true);
         }
@@ -1228,8 +1228,15 @@ namespace com.peldenia.PC.VDR.Viewer
         /// <param name="startTime"></param>
         /// <param name="endTime"></param>
         /// <returns></returns>
-        public static int StageCount(Timeline markers, FireRun.Stage stage, DateTime startTime, DateTime endTime)
+        public static int StageCount(this Timeline markers, FireRun.Stage stage, DateTime startTime, DateTime endTime)
         {
+            // Leaving an emergency stage: an emergency marker followed by one that is not, the
+            // change falling inside the window.
+            if (stage == FireRun.Stage.EmergencyConditionExit)
+                return Enumerable.Range(1, Math.Max(markers.Count - 1, 0)).Count(i =>
+                    FireRun.isEmergency(markers[i - 1].Stage) && !FireRun.isEmergency(markers[i].Stage) &&
+                    markers[i].StartTime >= startTime && markers[i].StartTime <= endTime);
+
             // A marker is counted if it starts inside [startTime, endTime], or if it starts by
             // endTime and ends at or after endTime. A marker that starts before startTime and ends
             // inside the window is not counted. Both bounds are inclusive.
@@ -1252,7 +1259,7 @@ namespace com.peldenia.PC.VDR.Viewer
         /// <param name="targetEndTime"></param>
         /// <returns></returns>
         public static TimeSpan CalculateStageDuration(
-                                Timeline stageTimeline, FireRun.Stage targetStage,
+                                this Timeline stageTimeline, FireRun.Stage targetStage,
                                 DateTime targetStartTime, DateTime targetEndTime)
         {
             // The end time is turned into a length, so the TimeSpan overload recomputes the same
@@ -1271,7 +1278,7 @@ namespace com.peldenia.PC.VDR.Viewer
         /// <param name="timespan"></param>
         /// <returns></returns>
         public static TimeSpan CalculateStageDuration(
-                                Timeline stageTimeline, FireRun.Stage targetStage,
+                                this Timeline stageTimeline, FireRun.Stage targetStage,
                                 DateTime targetStartTime, TimeSpan timespan)
         {
             DateTime targetEndTime = targetStartTime + timespan;
@@ -1536,13 +1543,13 @@ namespace com.peldenia.PC.VDR.Viewer
         /// </summary>
         /// <param name="iter"></param>
         /// <returns></returns>
-        public static int CountABSEvents(IEnumerable<VDRecordCache.Snapshot> iter)
+        public static int CountABSEvents(this IEnumerable<VDRecordCache.Snapshot> iter)
         {
             iter.GetEnumerator().Reset();
 
             // Only snapshots carrying ABS take part, and each run of true counts once.
             var records = iter.Where(val => (val.Records.ContainsKey(MessageIDs.ABSMessageID))).
-                Select(val => (bool)val.Records[MessageIDs.ABSMessageID]).ToList();
+                Select(val => ((IVDRecord<bool>)val.Records[MessageIDs.ABSMessageID]).RecordValue).ToList();
 
             return countBoolRecordSwitches(records, true);
         }
@@ -1558,7 +1565,7 @@ namespace com.peldenia.PC.VDR.Viewer
 
             // Each run of emaster true counts once, as with ABS.
             var records = iter.Where(val => (val.Records.ContainsKey(MessageIDs.EmasterMessageID))).
-                Select(val => (bool)val.Records[MessageIDs.EmasterMessageID]).ToList();
+                Select(val => ((IVDRecord<bool>)val.Records[MessageIDs.EmasterMessageID]).RecordValue).ToList();
 
             return countBoolRecordSwitches(records, true);
         }

@@ -3,9 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
-using com.peldenia.PC.VDR.Viewer.ViewModel;
 using com.peldenia.PC.VDR.FireRunAnalyzer;
-using VDRUtil;
 
 namespace com.peldenia.PC.VDR.Viewer
 {

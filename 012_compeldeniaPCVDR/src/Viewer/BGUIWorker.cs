@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.ComponentModel;
-using com.peldenia.PC.VDR.Viewer.ViewModel;
 using com.peldenia.PC.VDR.FireRunAnalyzer;
-using VDRUtil;
 using com.peldenia.PC.VDR.Properties;
 
 namespace com.peldenia.PC.VDR.Viewer
@@ -233,31 +231,31 @@ namespace com.peldenia.PC.VDR.Viewer
                 e.Cancel = true;
                 return null;
             }
-            adStats.stageCount.stageCtDispatch = timeline.StageCount(FireRun.Stage.Response, startWhen, endWhen);
+            adStats.stageCount.stageCtDispatch = timeline.StageCount(FireRun.Stage.RESPONSE, startWhen, endWhen);
 
             nextProgress("Stage counts");
             if (worker.CancellationPending) {
                 e.Cancel = true;
                 return null;
             }
-            adStats.stageCount.stageCtMustering = timeline.StageCount(FireRun.Stage.Mustering, startWhen, endWhen);
+            adStats.stageCount.stageCtMustering = timeline.StageCount(FireRun.Stage.MUSTERING, startWhen, endWhen);
 
             nextProgress("Stage counts");
-            adStats.stageCount.stageCtOnScene = timeline.StageCount(FireRun.Stage.OnScene, startWhen, endWhen);
-
-            nextProgress("Stage counts");
-            if (worker.CancellationPending) {
-                e.Cancel = true;
-                return null;
-            }
-            adStats.stageCount.stageCtParked = timeline.StageCount(FireRun.Stage.Parked, startWhen, endWhen);
+            adStats.stageCount.stageCtOnScene = timeline.StageCount(FireRun.Stage.SCENE, startWhen, endWhen);
 
             nextProgress("Stage counts");
             if (worker.CancellationPending) {
                 e.Cancel = true;
                 return null;
             }
-            adStats.stageCount.stageCtNETravel = timeline.StageCount(FireRun.Stage.NONEmergencyTravel, startWhen, endWhen);
+            adStats.stageCount.stageCtParked = timeline.StageCount(FireRun.Stage.PARKED, startWhen, endWhen);
+
+            nextProgress("Stage counts");
+            if (worker.CancellationPending) {
+                e.Cancel = true;
+                return null;
+            }
+            adStats.stageCount.stageCtNETravel = timeline.StageCount(FireRun.Stage.NE_TRAVEL, startWhen, endWhen);
 
             if (worker.CancellationPending) {
                 e.Cancel = true;
@@ -268,8 +266,8 @@ namespace com.peldenia.PC.VDR.Viewer
             nextProgress("Truck performance: RPM");
             // Only the first snapshot decides whether these data exist. If it lacks a key, that
             // figure stays 0 even when later snapshots carry it.
-            bool hasEngineData = snapshotIter.First().Records.ContainsKey(VDRecord.RevolutionsPerMinuteEngine);
-            bool hasThrottleData = snapshotIter.First().Records.ContainsKey(VDRecord.AcceleratorPedalPosition);
+            bool hasEngineData = snapshotIter.First().Records.ContainsKey(MsgID.ENGINERPM);
+            bool hasThrottleData = snapshotIter.First().Records.ContainsKey(MsgID.THROTTLE);
             if (hasEngineData) {
                 adStats.truckPerformance.performAvgIdleRPM = snapshotIter.CalculateAvgIdleRPM();
                 nextProgress("Truck performance: RPM");
@@ -312,34 +310,34 @@ namespace com.peldenia.PC.VDR.Viewer
             // Total is only the sum of the moving and stopped bands, not endWhen minus startWhen.
             adStats.elapsedTime.total = adStats.elapsedTime.moving + adStats.elapsedTime.stopped;
 
-            adStats.elapsedTime.parked = timeline.CalculateStageDuration(FireRun.Stage.Parked, startWhen, endWhen);
+            adStats.elapsedTime.parked = timeline.CalculateStageDuration(FireRun.Stage.PARKED, startWhen, endWhen);
 
             nextProgress("Stage duration");
             if (worker.CancellationPending) {
                 e.Cancel = true;
                 return null;
             }
-            adStats.elapsedTime.response = timeline.CalculateStageDuration(FireRun.Stage.Response, startWhen, endWhen);
+            adStats.elapsedTime.response = timeline.CalculateStageDuration(FireRun.Stage.RESPONSE, startWhen, endWhen);
             nextProgress("Stage duration");
             if (worker.CancellationPending) {
                 e.Cancel = true;
                 return null;
             }
-            adStats.elapsedTime.mustering = timeline.CalculateStageDuration(FireRun.Stage.Mustering, startWhen, endWhen);
+            adStats.elapsedTime.mustering = timeline.CalculateStageDuration(FireRun.Stage.MUSTERING, startWhen, endWhen);
 
             nextProgress("Stage duration");
             if (worker.CancellationPending) {
                 e.Cancel = true;
                 return null;
             }
-            adStats.elapsedTime.onScene = timeline.CalculateStageDuration(FireRun.Stage.OnScene, startWhen, endWhen);
+            adStats.elapsedTime.onScene = timeline.CalculateStageDuration(FireRun.Stage.SCENE, startWhen, endWhen);
 
             nextProgress("Stage duration");
             if (worker.CancellationPending) {
                 e.Cancel = true;
                 return null;
             }
-            adStats.elapsedTime.NETravel = timeline.CalculateStageDuration(FireRun.Stage.NONEmergencyTravel, startWhen, endWhen);
+            adStats.elapsedTime.NETravel = timeline.CalculateStageDuration(FireRun.Stage.NE_TRAVEL, startWhen, endWhen);
             if (worker.CancellationPending) {
                 e.Cancel = true;
                 return null;
@@ -349,7 +347,7 @@ namespace com.peldenia.PC.VDR.Viewer
             // Excessive driving
             nextProgress("ABS");
             // Like RPM and throttle, this depends on the first snapshot alone.
-            bool hasAcclerometerData = snapshotIter.First().Records.ContainsKey(VDRecord.LongitudinalAcceleration);
+            bool hasAcclerometerData = snapshotIter.First().Records.ContainsKey(MsgID.ACCELERATION);
             if (hasAcclerometerData) {
                 adStats.excessiveDriving.ABS = snapshotIter.CountABSEvents();
                 if (worker.CancellationPending) {

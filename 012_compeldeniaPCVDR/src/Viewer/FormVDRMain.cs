@@ -122,8 +122,8 @@ namespace com.peldenia.PC.VDR.Viewer
             exportToolStripMenuItem.Enabled = false;
             reportStripMenuItem.Enabled = false;
 
-            metricToolStripMenuItem.Checked = VDRecordBase.UnitConversion == VDRecordBase.UnitSystem.Metric;
-            englishToolStripMenuItem.Checked = VDRecordBase.UnitConversion == VDRecordBase.UnitSystem.English;
+            metricToolStripMenuItem.Checked = VDRecordBase.UnitConversion == VDRecordBase.UnitSystem.METRIC;
+            englishToolStripMenuItem.Checked = VDRecordBase.UnitConversion == VDRecordBase.UnitSystem.ENGLISH;
 
         }
 
@@ -265,57 +265,45 @@ namespace com.peldenia.PC.VDR.Viewer
                     DateTime s = DateTime.Now;
 
                     // Sets the column order for the CSV. Header and rows get the same function, so
-                    // they line up. Fixed fields come first (0-8), seats follow at 100-113, and
-                    // any other message sorts last at Int32.MaxValue.
+                    // they line up. Speed, RPM and throttle come first (4, 5, 8), seats follow at
+                    // 100-113, and any other message sorts last at Int32.MaxValue.
                     Func<KeyValuePair<MsgID, IVDRecord>, object> orderBy = (trash) =>
                     {
                         switch (trash.Key)
                         {
-                            case MsgID.DATE:
-                                return 0;
-                            case MsgID.TIME:
-                                return 1;
-                            case MsgID.RECORDINGTIME:
-                                return 2;
-                            case MsgID.VIDEOOCCUPANCY:
-                                return 3;
-                            case MsgID.VEHICLESPEED:
+                            case MsgID.VSPEED:
                                 return 4;
                             case MsgID.ENGINERPM:
                                 return 5;
-                            case MsgID.ENGINEHOURS:
-                                return 6;
-                            case MsgID.PTOSTATE:
-                                return 7;
-                            case MsgID.ENGINETHROTTLEPOSITION:
+                            case MsgID.THROTTLE:
                                 return 8;
-                            case MsgID.SEATBELT1:
+                            case MsgID.SEAT_STATE_00:
                                 return 100;
-                            case MsgID.SEATBELT2:
+                            case MsgID.SEAT_STATE_01:
                                 return 101;
-                            case MsgID.SEATBELT3:
+                            case MsgID.SEAT_STATE_02:
                                 return 102;
-                            case MsgID.SEATBELT4:
+                            case MsgID.SEAT_STATE_03:
                                 return 103;
-                            case MsgID.SEATBELT5:
+                            case MsgID.SEAT_STATE_04:
                                 return 104;
-                            case MsgID.SEATBELT6:
+                            case MsgID.SEAT_STATE_05:
                                 return 105;
-                            case MsgID.SEATBELT7:
+                            case MsgID.SEAT_STATE_06:
                                 return 106;
-                            case MsgID.SEATBELT8:
+                            case MsgID.SEAT_STATE_07:
                                 return 107;
-                            case MsgID.SEATBELT9:
+                            case MsgID.SEAT_STATE_08:
                                 return 108;
-                            case MsgID.SEATBELT10:
+                            case MsgID.SEAT_STATE_09:
                                 return 109;
-                            case MsgID.SEATBELT11:
+                            case MsgID.SEAT_STATE_10:
                                 return 110;
-                            case MsgID.SEATBELT12:
+                            case MsgID.SEAT_STATE_11:
                                 return 111;
-                            case MsgID.SEATBELT13:
+                            case MsgID.SEAT_STATE_12:
                                 return 112;
-                            case MsgID.SEATBELT14:
+                            case MsgID.SEAT_STATE_13:
                                 return 113;
                             default:
                                 return Int32.MaxValue;
@@ -725,60 +713,60 @@ namespace com.peldenia.PC.VDR.Viewer
         {
             SeatWidgetGroup w = null;
             w = new SeatWidgetGroup(this.lblTruckSeat00ComplianceTime, this.picTruckSeat00, this.lblTruckSeatName00, this.lblTruckSeat00ViolationsCount, this.txtTruckSeatName00);
-            w.Tag(MsgID.SEATBELT1);
-            _seatWidgets.Add(MsgID.SEATBELT1, w);
+            w.Tag(MsgID.SEAT_STATE_00);
+            _seatWidgets.Add(MsgID.SEAT_STATE_00, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat01ComplianceTime, this.picTruckSeat01, this.lblTruckSeatName01, this.lblTruckSeat01ViolationsCount, this.txtTruckSeatName01);
-            w.Tag(MsgID.SEATBELT2);
-            _seatWidgets.Add(MsgID.SEATBELT2, w);
+            w.Tag(MsgID.SEAT_STATE_01);
+            _seatWidgets.Add(MsgID.SEAT_STATE_01, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat02ComplianceTime, this.picTruckSeat02, this.lblTruckSeatName02, this.lblTruckSeat02ViolationsCount, this.txtTruckSeatName02);
-            w.Tag(MsgID.SEATBELT3);
-            _seatWidgets.Add(MsgID.SEATBELT3, w);
+            w.Tag(MsgID.SEAT_STATE_02);
+            _seatWidgets.Add(MsgID.SEAT_STATE_02, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat03ComplianceTime, this.picTruckSeat03, this.lblTruckSeatName03, this.lblTruckSeat03ViolationsCount, this.txtTruckSeatName03);
-            w.Tag(MsgID.SEATBELT4);
-            _seatWidgets.Add(MsgID.SEATBELT4, w);
+            w.Tag(MsgID.SEAT_STATE_03);
+            _seatWidgets.Add(MsgID.SEAT_STATE_03, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat04ComplianceTime, this.picTruckSeat04, this.lblTruckSeatName04, this.lblTruckSeat04ViolationsCount, this.txtTruckSeatName04);
-            w.Tag(MsgID.SEATBELT5);
-            _seatWidgets.Add(MsgID.SEATBELT5, w);
+            w.Tag(MsgID.SEAT_STATE_04);
+            _seatWidgets.Add(MsgID.SEAT_STATE_04, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat05ComplianceTime, this.picTruckSeat05, this.lblTruckSeatName05, this.lblTruckSeat05ViolationsCount, this.txtTruckSeatName05);
-            w.Tag(MsgID.SEATBELT6);
-            _seatWidgets.Add(MsgID.SEATBELT6, w);
+            w.Tag(MsgID.SEAT_STATE_05);
+            _seatWidgets.Add(MsgID.SEAT_STATE_05, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat06ComplianceTime, this.picTruckSeat06, this.lblTruckSeatName06, this.lblTruckSeat06ViolationsCount, this.txtTruckSeatName06);
-            w.Tag(MsgID.SEATBELT7);
-            _seatWidgets.Add(MsgID.SEATBELT7, w);
+            w.Tag(MsgID.SEAT_STATE_06);
+            _seatWidgets.Add(MsgID.SEAT_STATE_06, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat07ComplianceTime, this.picTruckSeat07, this.lblTruckSeatName07, this.lblTruckSeat07ViolationsCount, this.txtTruckSeatName07);
-            w.Tag(MsgID.SEATBELT8);
-            _seatWidgets.Add(MsgID.SEATBELT8, w);
+            w.Tag(MsgID.SEAT_STATE_07);
+            _seatWidgets.Add(MsgID.SEAT_STATE_07, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat08ComplianceTime, this.picTruckSeat08, this.lblTruckSeatName08, this.lblTruckSeat08ViolationsCount, this.txtTruckSeatName08);
-            w.Tag(MsgID.SEATBELT9);
-            _seatWidgets.Add(MsgID.SEATBELT9, w);
+            w.Tag(MsgID.SEAT_STATE_08);
+            _seatWidgets.Add(MsgID.SEAT_STATE_08, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat09ComplianceTime, this.picTruckSeat09, this.lblTruckSeatName09, this.lblTruckSeat09ViolationsCount, this.txtTruckSeatName09);
-            w.Tag(MsgID.SEATBELT10);
-            _seatWidgets.Add(MsgID.SEATBELT10, w);
+            w.Tag(MsgID.SEAT_STATE_09);
+            _seatWidgets.Add(MsgID.SEAT_STATE_09, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat10ComplianceTime, this.picTruckSeat10, this.lblTruckSeatName10, this.lblTruckSeat10ViolationsCount, this.txtTruckSeatName10);
-            w.Tag(MsgID.SEATBELT11);
-            _seatWidgets.Add(MsgID.SEATBELT11, w);
+            w.Tag(MsgID.SEAT_STATE_10);
+            _seatWidgets.Add(MsgID.SEAT_STATE_10, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat11ComplianceTime, this.picTruckSeat11, this.lblTruckSeatName11, this.lblTruckSeat11ViolationsCount, this.txtTruckSeatName11);
-            w.Tag(MsgID.SEATBELT12);
-            _seatWidgets.Add(MsgID.SEATBELT12, w);
+            w.Tag(MsgID.SEAT_STATE_11);
+            _seatWidgets.Add(MsgID.SEAT_STATE_11, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat12ComplianceTime, this.picTruckSeat12, this.lblTruckSeatName12, this.lblTruckSeat12ViolationsCount, this.txtTruckSeatName12);
-            w.Tag(MsgID.SEATBELT13);
-            _seatWidgets.Add(MsgID.SEATBELT13, w);
+            w.Tag(MsgID.SEAT_STATE_12);
+            _seatWidgets.Add(MsgID.SEAT_STATE_12, w);
 
             w = new SeatWidgetGroup(this.lblTruckSeat13ComplianceTime, this.picTruckSeat13, this.lblTruckSeatName13, this.lblTruckSeat13ViolationsCount, this.txtTruckSeatName13);
-            w.Tag(MsgID.SEATBELT14);
-            _seatWidgets.Add(MsgID.SEATBELT14, w);
+            w.Tag(MsgID.SEAT_STATE_13);
+            _seatWidgets.Add(MsgID.SEAT_STATE_13, w);
 
             foreach (SeatWidgetGroup seat in _seatWidgets.Values)
             {
@@ -812,7 +800,7 @@ namespace com.peldenia.PC.VDR.Viewer
             {
                 var seat = accountedSeats[i];
                 // Relies on the SEATBELT1-14 values being consecutive in MsgID.
-                if (seat >= MsgID.SEATBELT1 && seat <= MsgID.SEATBELT14 && firstSnapshotRecord.Records[seat] != null)
+                if (seat >= MsgID.SEAT_STATE_00 && seat <= MsgID.SEAT_STATE_13 && firstSnapshotRecord.Records[seat] != null)
                 {
                     SeatWidgetGroup seatWidget = this._seatWidgets[seat];
                     seatWidget.SeatIcon.Image = Properties.Resources.seatbelt_black;
@@ -876,7 +864,7 @@ namespace com.peldenia.PC.VDR.Viewer
                     }
                 }
                 // The alternate-seat group is shown whenever seat 13 or 14 appears in the results.
-                if (violations.ContainsKey(MsgID.SEATBELT13) || violations.ContainsKey(MsgID.SEATBELT14))
+                if (violations.ContainsKey(MsgID.SEAT_STATE_12) || violations.ContainsKey(MsgID.SEAT_STATE_13))
                 {
                     this.gbAlternateSeats.Show();
                     return;
@@ -1017,7 +1005,7 @@ namespace com.peldenia.PC.VDR.Viewer
         {
             if (!englishToolStripMenuItem.Checked)
             {
-                VDRecordBase.UnitConversion = VDRecordBase.UnitSystem.English;
+                VDRecordBase.UnitConversion = VDRecordBase.UnitSystem.ENGLISH;
                 metricToolStripMenuItem.Checked = false;
                 englishToolStripMenuItem.Checked = true;
                 ReinitializationPath();
@@ -1028,7 +1016,7 @@ namespace com.peldenia.PC.VDR.Viewer
         {
             if (!metricToolStripMenuItem.Checked)
             {
-                VDRecordBase.UnitConversion = VDRecordBase.UnitSystem.Metric;
+                VDRecordBase.UnitConversion = VDRecordBase.UnitSystem.METRIC;
                 englishToolStripMenuItem.Checked = false;
                 metricToolStripMenuItem.Checked = true;
                 ReinitializationPath();

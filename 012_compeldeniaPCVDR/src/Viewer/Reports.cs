@@ -3,16 +3,10 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using VDRUtil;
-using com.peldenia.PC.VDR.Constants;
-using com.peldenia.PC.VDR.Platform;
 using com.peldenia.PC.VDR.PDF;
-using com.peldenia.PC.VDR.Viewer.ViewModel;
 using com.peldenia.PC.VDR.FireRunAnalyzer;
-using com.peldenia.Util;
 using com.peldenia.PC.VDR;
 using com.peldenia.PC.VDR.Properties;
-using com.peldenia.PC.VDR.FireRunAnalyzer.ViewModel;
 
 namespace com.peldenia.PC.VDR.Viewer
 {

@@ -9,7 +9,78 @@ namespace com.peldenia.PC.VDR.Viewer
 {
     public static class SeatViolations
     {
-        #region Methods (1) 
+        #region Methods (2) 
+
+        /// <summary>
+        /// For each seat with data: -1 when it was never occupied, else the number of violations.
+        /// A violation is the seat occupied and unbuckled for longer than
+        /// FormVDRMain.OCCUPIED_THRESHOLD_SECONDS (TIMER); leaving that state resets the seat only
+        /// once it has lasted DEBOUNCE_THRESHOLD_SECONDS, so short flips do not (BOUNCE). A record
+        /// break resets every seat.
+        /// </summary>
+        public static Dictionary<MsgID, int> Analyze(IEnumerable<VDRecordCache.Snapshot> snapshots)
+        {
+            Dictionary<MsgID, _seatCompliance> seats = new Dictionary<MsgID, _seatCompliance>();
+            Dictionary<MsgID, int> violations = new Dictionary<MsgID, int>();
+
+            foreach (VDRecordCache.Snapshot snapshot in snapshots)
+            {
+                if (snapshot.Records.Count == 0)
+                {
+                    foreach (_seatCompliance seat in seats.Values)
+                        reset(seat, snapshot.DateTime);
+                    continue;
+                }
+
+                foreach (SeatStateRecord record in snapshot.Records.Values.OfType<SeatStateRecord>())
+                {
+                    _seatCompliance seat;
+                    if (!seats.TryGetValue(record.MsgID, out seat))
+                    {
+                        seat = new _seatCompliance() { timeToCompliance = new List<TimeSpan>() { TimeSpan.Zero } };
+                        reset(seat, snapshot.DateTime);
+                        seats.Add(record.MsgID, seat);
+                        violations.Add(record.MsgID, 0);
+                    }
+
+                    int elapsed = seat.wasReset ? 0 : (int)(snapshot.DateTime - seat.lastTime).TotalSeconds;
+                    seat.wasReset = false;
+                    seat.lastTime = snapshot.DateTime;
+                    seat.lastState = record.RecordValue;
+                    if (record.RecordValue == SeatStateRecord.SeatState.OCCUPIED_BUCKLED || record.RecordValue == SeatStateRecord.SeatState.OCCUPIED_UNBUCKLED)
+                        seat.wasEverInUse = true;
+
+                    if (record.RecordValue == SeatStateRecord.SeatState.OCCUPIED_UNBUCKLED)
+                    {
+                        seat.bounceTimer = 0;
+                        seat.occupiedTimer += elapsed;
+                        if (seat.inViolation)
+                        {
+                            int last = seat.timeToCompliance.Count - 1;
+                            seat.timeToCompliance[last] = seat.timeToCompliance[last].Add(TimeSpan.FromSeconds(elapsed));
+                        }
+                        else if (seat.occupiedTimer > FormVDRMain.OCCUPIED_THRESHOLD_SECONDS)
+                        {
+                            seat.inViolation = true;
+                            violations[record.MsgID]++;
+                        }
+                    }
+                    else if (seat.occupiedTimer > 0)
+                    {
+                        seat.bounceTimer += elapsed;
+                        if (seat.bounceTimer >= FormVDRMain.DEBOUNCE_THRESHOLD_SECONDS)
+                            reset(seat, snapshot.DateTime);
+                    }
+                }
+            }
+
+            foreach (KeyValuePair<MsgID, _seatCompliance> seat in seats)
+            {
+                if (!seat.Value.wasEverInUse)
+                    violations[seat.Key] = -1;
+            }
+            return violations;
+        }
 
         private static void reset(_seatCompliance targetSeat, DateTime recordTime)
         {

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using VDRUtil;
 
 namespace com.peldenia.PC.VDR.Viewer
 {

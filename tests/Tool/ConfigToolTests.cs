@@ -103,8 +103,11 @@ namespace com.peldenia.PC.Tests
         {
             // Work still running (a connection, a read) finishes before the forms go.
             Ui.Pump(() => Status != "Communicating..." && Config.Cursor == Cursors.Default, 15000);
+            // The tool stops its services when it has closed, which may come in a later message.
+            bool closed = false;
+            Main.FormClosed += delegate { closed = true; };
             Main.Close();
-            Ui.Pump(300);
+            Assert.That(Ui.Pump(() => closed), Is.True, "the tool closes");
             Main.Dispose();
             _errorCloser.Dispose();
             EntryPoint.RestoreConfig();
