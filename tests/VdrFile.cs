@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using com.peldenia.PC.VDR;
 
@@ -34,7 +35,7 @@ namespace com.peldenia.PC.Tests
         {
             string file = Path.Combine(folder, serial + "_" + start.ToString("MM.dd.yyyy.HH.mm.ss", CultureInfo.InvariantCulture)
                 + "_" + end.ToString("MM.dd.yyyy.HH.mm.ss", CultureInfo.InvariantCulture) + ".vdr");
-            File.WriteAllText(file, _lines + "#PostBreakPositions: " + string.Join(" ", _postBreak) + "\r\n#FriendlyName: " + name + "\r\n", Encoding.ASCII);
+            File.WriteAllText(file, _lines + "#PostBreakPositions:" + string.Concat(_postBreak.Select(p => " " + p)) + "\r\n#FriendlyName: " + name + "\r\n", Encoding.ASCII);
         }
 
         /// <summary>

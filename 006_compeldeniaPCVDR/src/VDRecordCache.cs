@@ -425,6 +425,10 @@ namespace com.peldenia.PC.VDR
                 .SkipWhile(reader => !SpansOverlap(reader.Start, reader.End, start, end))
                 .TakeWhile(reader => SpansOverlap(reader.Start, reader.End, start, end));
 
+            // A range without any recording has no snapshots.
+            if (!readers.Any())
+                return Enumerable.Empty<Snapshot>();
+
             // If start falls exactly on a break, it steps one second past it. If that passes the
             // first reader's last record and more readers follow, start moves to the first
             // reader's Start instead.

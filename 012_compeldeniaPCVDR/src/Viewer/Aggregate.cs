@@ -801,28 +801,13 @@ namespace com.peldenia.PC.VDR.Viewer
             METRIC
         };
         /// <summary>
-        /// A missing key gives DEFAULT_UNITS. Any present value other than the exact text "ENGLISH"
-        /// counts as METRIC, including an empty value or a misspelling.
+        /// The unit system as VDRecordBase.UnitConversion holds it, where the Units menu writes it.
         /// </summary>
         private static UNIT_TYPE UnitsSetting
         {
             get
             {
-                if (ConfigurationSettings.AppSettings.AllKeys.Contains(DEFAULT_UNITKEYNAME))
-                {
-                    if (ConfigurationSettings.AppSettings[DEFAULT_UNITKEYNAME] == DEFAULT_UNITS.ToString())
-                    {
-                        return UNIT_TYPE.ENGLISH;
-                    }
-                    else
-                    {
-                        return UNIT_TYPE.METRIC;
-                    }
-                }
-                else
-                {
-                    return DEFAULT_UNITS;
-                }
+                return VDRecordBase.UnitConversion == VDRecordBase.UnitSystem.ENGLISH ? UNIT_TYPE.ENGLISH : UNIT_TYPE.METRIC;
             }
         }
         /// <summary>
@@ -888,13 +873,13 @@ namespace com.peldenia.PC.VDR.Viewer
 
             /// <summary>
             /// Values are rounded to whole numbers for display. Conversion runs only when the
-            /// config value is literally "ENGLISH". In that case convertSpeed is ToMPH, so the band
+            /// units are ENGLISH. In that case convertSpeed is ToMPH, so the band
             /// limits are read as km/h. Example: the default 16.09,48.28,88.51 become 10, 30 and 55
             /// mph.
             /// </summary>
             public speedBand(float lowArg, float highArg)
             {
-                if (ConfigurationSettings.AppSettings[DEFAULT_UNITKEYNAME] == "ENGLISH")
+                if (UnitsSetting == UNIT_TYPE.ENGLISH)
                 {
                     Low = (int)Math.Round(Aggregate.convertSpeed(lowArg));
                     High = (int)Math.Round(Aggregate.convertSpeed(highArg));

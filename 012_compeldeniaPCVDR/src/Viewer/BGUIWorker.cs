@@ -165,7 +165,7 @@ namespace com.peldenia.PC.VDR.Viewer
 
             nextProgress("Speeds");
             // Built once and reused for the average, the maximum, the four bands and the moving
-            // and stopped times.
+            // time; it holds no zero speeds, so stopped time is counted from the snapshots.
             List<float> speeds = snapshotIter.GetSpeedList();
 
             // Speed
@@ -301,7 +301,7 @@ namespace com.peldenia.PC.VDR.Viewer
                 e.Cancel = true;
                 return null;
             }
-            adStats.elapsedTime.stopped = speeds.CalculateSpeedDuration(0.0F, 0.0F);
+            adStats.elapsedTime.stopped = snapshotIter.CalculateSpeedDuration(0.0F, 0.0F);
             nextProgress("Speed duration, total");
             if (worker.CancellationPending) {
                 e.Cancel = true;
@@ -349,6 +349,10 @@ namespace com.peldenia.PC.VDR.Viewer
             // Like RPM and throttle, this depends on the first snapshot alone.
             bool hasAcclerometerData = snapshotIter.First().Records.ContainsKey(MsgID.ACCELERATION);
             if (hasAcclerometerData) {
+                adStats.excessiveDriving.hardAccel = Aggregate.CountHardAcceleration(snapshotIter);
+                adStats.excessiveDriving.extremeAccel = Aggregate.CountExtremeAcceleration(snapshotIter);
+                adStats.excessiveDriving.hardDecel = Aggregate.CountHardDeceleration(snapshotIter);
+                adStats.excessiveDriving.extremeDecel = Aggregate.CountExtremeDeceleration(snapshotIter);
                 adStats.excessiveDriving.ABS = snapshotIter.CountABSEvents();
                 if (worker.CancellationPending) {
                     e.Cancel = true;

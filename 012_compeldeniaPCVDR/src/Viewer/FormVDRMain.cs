@@ -233,7 +233,7 @@ namespace com.peldenia.PC.VDR.Viewer
                      endTimeFileName = string.Format(EXPORT_FILENAME_DEFAULT_FORMAT, endTime);
 
             SaveFileDialog saveFileDialog = new SaveFileDialog();
-            saveFileDialog.Filter = Resources.Strings.CSVFiles + "|*.csv|" + Resources.Strings.AllFiles + "|*.*";
+            saveFileDialog.Filter = Resources.Strings.CSVFiles;
             // The suggested name is VDR_<truck>_<start>-<end>.csv, using the same pattern for both
             // ends.
             saveFileDialog.FileName = "VDR_" + this._selectedTruck.Name + "_" + startTimeFileName + "-" + endTimeFileName + ".csv";
@@ -957,6 +957,12 @@ namespace com.peldenia.PC.VDR.Viewer
 
         private void lblTruckSeatName_DoubleClick(object sender, EventArgs e)
         {
+            // Starts editing the seat's name; the text box's Leave and KeyDown handlers finish it.
+            SeatWidgetGroup widgetGroup = this._seatWidgets[(MsgID)((System.Windows.Forms.Label)sender).Tag];
+            widgetGroup.IdentificationTextbox.Text = widgetGroup.IdentificationLabel.Text;
+            widgetGroup.IdentificationLabel.Hide();
+            widgetGroup.IdentificationTextbox.Show();
+            widgetGroup.IdentificationTextbox.Focus();
         }
 
         /// <summary>

@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using com.peldenia.PC.VDR;
+using com.peldenia.PC.VDR.PDF;
+using com.peldenia.PC.VDR.Viewer;
+using NUnit.Framework;
+
+namespace com.peldenia.PC.Tests
+{
+    /// <summary>
+    /// The viewer's jobs through the classes its main form calls, on a small recorded day.
+    /// </summary>
+    [TestFixture]
+    public class ViewerJobsTests
+    {
+        static readonly DateTime T0 = new DateTime(2026, 3, 4, 9, 0, 0, DateTimeKind.Utc);
+
+        /// <summary>
+        /// Parked with the engine idling; a response (hard acceleration, ABS and extreme braking);
+        /// on scene; travel without the E-master; parked.
+        /// </summary>
+        static TruckInformation WriteDay()
+        {
+            string folder = VdrFile.UseNewFolder();
+            VdrFile day = new VdrFile();
+            Action<int, MsgID, string> at = (s, id, v) => day.Add(T0.AddSeconds(s), id, v);
+            foreach (var r in new[] { Tuple.Create(MsgID.ENGINERPM, "700"), Tuple.Create(MsgID.PARKBRAKE, "1"), Tuple.Create(MsgID.EMASTER, "0"),
+                Tuple.Create(MsgID.VSPEED, "0"), Tuple.Create(MsgID.THROTTLE, "0.1"), Tuple.Create(MsgID.ABS, "0"), Tuple.Create(MsgID.ACCELERATION, "0"),
+                Tuple.Create(MsgID.DECELERATION, "0"), Tuple.Create(MsgID.SEAT_STATE_01, "3") })
+                at(0, r.Item1, r.Item2);
+            at(5, MsgID.EMASTER, "1"); at(5, MsgID.PARKBRAKE, "0"); at(5, MsgID.VSPEED, "80"); at(5, MsgID.ENGINERPM, "2000"); at(5, MsgID.THROTTLE, "0.8"); at(5, MsgID.ACCELERATION, "10");
+            at(6, MsgID.ACCELERATION, "0");
+            at(8, MsgID.ABS, "1"); at(8, MsgID.DECELERATION, "12");
+            at(9, MsgID.ABS, "0"); at(9, MsgID.DECELERATION, "0");
+            at(10, MsgID.PARKBRAKE, "1"); at(10, MsgID.VSPEED, "0"); at(10, MsgID.ENGINERPM, "800");
+            at(15, MsgID.EMASTER, "0"); at(15, MsgID.PARKBRAKE, "0"); at(15, MsgID.VSPEED, "40");
+            at(20, MsgID.PARKBRAKE, "1"); at(20, MsgID.VSPEED, "0");
+            at(25, MsgID.THROTTLE, "0");
+            day.Write(folder, "VDR3000", "Ladder 5", T0, T0.AddSeconds(25));
+            return VDRecordCache.Trucks.Single();
+        }
+
+        static IEnumerable<VDRecordCache.Snapshot> Day()
+        {
+            return VDRecordCache.CreateSnapshotEnumerator("VDR3000", T0, T0.AddSeconds(25));
+        }
+
+        static object Run(BackgroundWorker worker, object argument)
+        {
+            RunWorkerCompletedEventArgs done = null;
+            RunWorkerCompletedEventHandler handler = (s, e) => done = e;
+            worker.RunWorkerCompleted += handler;
+            worker.RunWorkerAsync(argument);
+            Assert.That(Ui.Pump(() => done != null, 60000), Is.True, "the worker finishes");
+            worker.RunWorkerCompleted -= handler;
+            if (done.Error != null)
+                throw done.Error;
+            return done.Result;
+        }
+
+        static StatsContainer Statistics(TruckInformation truck)
+        {
+            BGUIWorker worker = new BGUIWorker();
+            worker.InitializeBackgroundWorker();
+            worker.Truck = truck;
+            return (StatsContainer)Run(worker.Worker, Day());
+        }
+
+        [Test]
+        public void StatisticsOfADay()
+        {
+            StatsContainer stats = Statistics(WriteDay());
+            Assert.That(stats.areSummaryStatsValid, Is.True);
+            // 80 and 40 km/h are 49.7 and 24.9 mph.
+            Assert.That(stats.speed.speedMax, Is.EqualTo(49.7f));
+            Assert.That(stats.speed.movingAvg, Is.EqualTo(37.3f));
+            Assert.That(stats.speed.distance, Is.EqualTo(0.1f));
+            Assert.That(new[] { stats.speed.speedDurationBand1, stats.speed.speedDurationBand2, stats.speed.speedDurationBand3, stats.speed.speedDurationBand4 },
+                Is.EqualTo(new[] { TimeSpan.Zero, TimeSpan.FromSeconds(5), TimeSpan.FromSeconds(5), TimeSpan.Zero }));
+            Assert.That(stats.elapsedTime.moving, Is.EqualTo(TimeSpan.FromSeconds(10)));
+            Assert.That(stats.elapsedTime.stopped, Is.EqualTo(TimeSpan.FromSeconds(16)));
+            Assert.That(stats.elapsedTime.response, Is.EqualTo(TimeSpan.FromSeconds(4)));
+            Assert.That(stats.elapsedTime.parked, Is.EqualTo(TimeSpan.FromSeconds(9)));
+
+            Assert.That(stats.stageCount.stageCtTotalTrips, Is.EqualTo(1));
+            Assert.That(stats.stageCount.stageCtDispatch, Is.EqualTo(1));
+            Assert.That(stats.stageCount.stageCtOnScene, Is.EqualTo(1));
+            Assert.That(stats.stageCount.stageCtNETravel, Is.EqualTo(1));
+            Assert.That(stats.stageCount.stageCtParked, Is.EqualTo(2));
+            Assert.That(stats.stageCount.stageCtMustering, Is.EqualTo(0));
+
+            Assert.That(stats.truckPerformance.performMaxRPM, Is.EqualTo(2000f));
+            Assert.That(stats.truckPerformance.performAvgIdleRPM, Is.EqualTo(768.75f));
+            Assert.That(stats.truckPerformance.performMaxThrottlePos, Is.EqualTo(0.8f));
+            Assert.That(stats.excessiveDriving.ABS, Is.EqualTo(1));
+            Assert.That(stats.excessiveDriving.hardAccel, Is.EqualTo(1));
+            Assert.That(stats.excessiveDriving.extremeAccel, Is.EqualTo(0));
+            Assert.That(stats.excessiveDriving.hardDecel, Is.EqualTo(0));
+            Assert.That(stats.excessiveDriving.extremeDecel, Is.EqualTo(1));
+            Assert.That(stats.seatViolations[MsgID.SEAT_STATE_01], Is.EqualTo(0));
+        }
+
+        [Test]
+        public void MetricUnitsGiveKilometresPerHour()
+        {
+            try
+            {
+                VDRecordBase.UnitConversion = VDRecordBase.UnitSystem.METRIC;
+                StatsContainer stats = Statistics(WriteDay());
+                Assert.That(stats.speed.speedMax, Is.EqualTo(80f));
+                Assert.That(Aggregate.getSpeedBand(0).High, Is.EqualTo(20));
+                Assert.That(Aggregate.getSpeedBand(3).Low, Is.EqualTo(91));
+                Assert.That(stats.speed.speedDurationBand3, Is.EqualTo(TimeSpan.FromSeconds(5)));
+            }
+            finally
+            {
+                VDRecordBase.UnitConversion = VDRecordBase.UnitSystem.ENGLISH;
+                EntryPoint.RestoreConfig();
+                VdrFile.UseNewFolder();
+            }
+        }
+
+        [Test]
+        public void SeatViolationsPerSeat()
+        {
+            string folder = VdrFile.UseNewFolder();
+            VdrFile day = new VdrFile();
+            Action<int, MsgID, string> at = (s, id, v) => day.Add(T0.AddSeconds(s), id, v);
+            at(0, MsgID.SEAT_STATE_00, "0"); // never occupied
+            at(0, MsgID.SEAT_STATE_01, "3"); // belted throughout
+            // Unbelted 40 s, belted 10 s, unbelted again with a 2 s belted flip: two violations.
+            at(0, MsgID.SEAT_STATE_02, "1"); at(40, MsgID.SEAT_STATE_02, "3"); at(50, MsgID.SEAT_STATE_02, "1");
+            at(60, MsgID.SEAT_STATE_02, "3"); at(62, MsgID.SEAT_STATE_02, "1");
+            // Unbelted 20 s, a record break, then 15 s more: the break ends the first spell.
+            at(70, MsgID.SEAT_STATE_03, "1");
+            day.Break(T0.AddSeconds(91));
+            at(120, MsgID.SEAT_STATE_03, "1");
+            at(135, MsgID.SEAT_STATE_03, "1");
+            day.Write(folder, "VDR4000", "Rescue 2", T0, T0.AddSeconds(135));
+
+            Dictionary<MsgID, int> violations = SeatViolations.Analyze(VDRecordCache.CreateSnapshotEnumerator("VDR4000", T0, T0.AddSeconds(135)));
+            Assert.That(violations, Is.EquivalentTo(new Dictionary<MsgID, int> {
+                { MsgID.SEAT_STATE_00, -1 }, { MsgID.SEAT_STATE_01, 0 }, { MsgID.SEAT_STATE_02, 2 }, { MsgID.SEAT_STATE_03, 0 } }));
+        }
+
+        [Test]
+        public void ExportWritesARowPerSecond()
+        {
+            WriteDay();
+            string file = Path.Combine(Path.GetTempPath(), "vdrtests", Guid.NewGuid().ToString("N") + ".csv");
+            Func<KeyValuePair<MsgID, IVDRecord>, object> orderBy = kvp => (int)kvp.Key;
+            StreamWriter writer = new StreamWriter(file);
+            writer.WriteLine(VDRecordCache.Snapshot.CSVExportHeader(Day(), orderBy));
+            BGExportWorker export = new BGExportWorker();
+            export.InitializeBackgroundWorker();
+            Run(export.Worker, new Dictionary<string, object> { { "writer", writer }, { "iter", Day() }, { "orderBy", orderBy } });
+
+            // A range with no recording has nothing to export.
+            Assert.That(VDRecordCache.CreateSnapshotEnumerator("VDR3000", T0.AddDays(1), T0.AddDays(2)).Any(), Is.False);
+
+            string[] lines = File.ReadAllLines(file);
+            Assert.That(lines.Length, Is.EqualTo(27));
+            Assert.That(lines[0], Is.EqualTo("Date/Time,Seat Driver,Acceleration,Deceleration,EMASTER,Parking Brake,ABS,Throttle,Engine RPM,Vehicle Speed (MPH)"));
+            Assert.That(lines[6].Split(',').Length, Is.EqualTo(lines[0].Split(',').Length));
+            Assert.That(lines[6], Does.Contain((80 * 0.6213712f).ToString()));
+        }
+
+        [Test]
+        public void ReportDataOfADay()
+        {
+            WriteDay();
+            BGReportWorker worker = new BGReportWorker();
+            worker.InitializeBackgroundWorker();
+            SummaryReport report = (SummaryReport)Run(worker.Worker, Day());
+
+            SummaryData daily = Ui.Field<SummaryData>(report, "_dailyData");
+            SummaryLine line = daily[daily.GetDatetimeStamps().Single()];
+            Assert.That((float)line[MsgID.VSPEED], Is.EqualTo(49.7f).Within(0.05f));
+            Assert.That((float)line[MsgID.ENGINERPM], Is.EqualTo(2000f));
+            Assert.That(line[MsgID.ABS], Is.EqualTo(1));
+            Assert.That(line[MsgID.EMASTER], Is.EqualTo(1));
+            Assert.That(line[MessageIDs.FireRunSeatCheckMessageID], Is.EqualTo(0));
+
+            List<SummaryData> hours = Ui.Field<List<SummaryData>>(report, "_hourlyDataList");
+            Assert.That(hours.Single().GetDatetimeStamps(), Is.EqualTo(new[] { T0 }));
+            List<SummaryData> minutes = Ui.Field<List<SummaryData>>(report, "_minuteDataList");
+            SummaryLine minute = minutes.Single()[minutes.Single().GetDatetimeStamps().Single()];
+            // The state at :30 is the last of the minute's 26 seconds.
+            Assert.That(minute[MsgID.ABS], Is.EqualTo(false));
+            Assert.That(minute[MsgID.EMASTER], Is.EqualTo(false));
+        }
+    }
+}
