@@ -38,21 +38,24 @@ namespace com.peldenia.PC.Tests
             return new object[] { m.Stage, (int)(m.StartTime - T0).TotalSeconds, (int)(m.EndTime - T0).TotalSeconds };
         }
 
+        /// <summary>
+        /// Each stage covers its snapshots' seconds: five one-second snapshots last 5 s.
+        /// </summary>
         [Test]
         public void StagesAndRunsOfADay()
         {
             WriteFireRunDay();
             Timeline stages = FireRun.AssignStages(VDRecordCache.CreateSnapshotEnumerator("VDR2000", T0, T0.AddSeconds(67)));
             Assert.That(stages.Select(Span), Is.EqualTo(new[] {
-                new object[] { FireRun.Stage.PARKED, 0, 4 },
-                new object[] { FireRun.Stage.RESPONSE, 5, 9 },
-                new object[] { FireRun.Stage.SCENE, 10, 14 },
-                new object[] { FireRun.Stage.NE_TRAVEL, 15, 19 },
-                new object[] { FireRun.Stage.PARKED, 20, 22 },
-                new object[] { FireRun.Stage.BREAK, 23, 23 },
-                new object[] { FireRun.Stage.PARKED, 60, 62 },
-                new object[] { FireRun.Stage.NE_TRAVEL, 63, 65 },
-                new object[] { FireRun.Stage.PARKED, 66, 67 } }));
+                new object[] { FireRun.Stage.PARKED, 0, 5 },
+                new object[] { FireRun.Stage.RESPONSE, 5, 10 },
+                new object[] { FireRun.Stage.SCENE, 10, 15 },
+                new object[] { FireRun.Stage.NE_TRAVEL, 15, 20 },
+                new object[] { FireRun.Stage.PARKED, 20, 23 },
+                new object[] { FireRun.Stage.BREAK, 23, 24 },
+                new object[] { FireRun.Stage.PARKED, 60, 63 },
+                new object[] { FireRun.Stage.NE_TRAVEL, 63, 66 },
+                new object[] { FireRun.Stage.PARKED, 66, 68 } }));
             Assert.That(stages[0].IsEngineOn, Is.True);
 
             // A response run goes on until the break; a travel run takes the parked periods on each side.

@@ -59,6 +59,30 @@ namespace com.peldenia.PC.Tests
             Assert.That(spans.Single().PostBreakRecordTime, Is.EqualTo(T0.AddSeconds(60)));
         }
 
+        /// <summary>
+        /// Two recordings, 10:00:00-05 and 10:00:10-14: the chain gives a break between them, and a
+        /// subset made for an index (the raw-data grid's column) goes on as stepping from the start does.
+        /// </summary>
+        [Test]
+        public void RecordingsChainWithABreakAndSubsetsStartAtTheirIndex()
+        {
+            string folder = VdrFile.UseNewFolder();
+            foreach (var span in new[] { Tuple.Create(0, 5), Tuple.Create(10, 14) })
+                new VdrFile().Add(T0.AddSeconds(span.Item1), MsgID.VSPEED, "10").Add(T0.AddSeconds(span.Item2), MsgID.VSPEED, "20")
+                    .Write(folder, "VDR1235", "Engine 8", T0.AddSeconds(span.Item1), T0.AddSeconds(span.Item2));
+            IEnumerable<VDRecordCache.Snapshot> all = VDRecordCache.CreateSnapshotEnumerator("VDR1235", T0, T0.AddSeconds(14));
+
+            List<VDRecordCache.Snapshot> steps = all.Select(s => s.Clone()).ToList();
+            Assert.That(steps.Select(s => (int)(s.DateTime - T0).TotalSeconds), Is.EqualTo(new[] { 0, 1, 2, 3, 4, 5, 6, 10, 11, 12, 13, 14 }));
+            Assert.That(steps.Select(s => s.Records.Count), Is.EqualTo(new[] { 1, 1, 1, 1, 1, 1, 0, 1, 1, 1, 1, 1 }));
+            for (int i = 0; i < steps.Count; i++)
+            {
+                List<VDRecordCache.Snapshot> subset = all.CreateSubsetStartingAt(i).Select(s => s.Clone()).ToList();
+                Assert.That(subset.Select(s => s.DateTime), Is.EqualTo(steps.Skip(i).Select(s => s.DateTime)), "index " + i);
+                Assert.That(subset[0].Records.Count, Is.EqualTo(steps[i].Records.Count), "index " + i);
+            }
+        }
+
         [Test]
         public void SnapshotsExportAsCsv()
         {

@@ -76,6 +76,7 @@ namespace com.peldenia.PC.Tests
                 Assert.That(text, Does.Contain("(" + heading.Replace("(", "\\(").Replace(")", "\\)") + ")"), heading);
             foreach (string value in new[] { "(61)", "(87.5%)", "(2150)", "(0.3)", "(0.5)", "(44)", "(50.0%)", "(08:00)", "(08:01)", "(On)", "(- No Data -)", "Engine 3" })
                 Assert.That(text, Does.Contain(value), value);
+            Assert.That(text, Does.Contain("(Prepared: ").And.Contain("Page ").And.Not.Contain("%s"));
         }
     }
 }

@@ -19,7 +19,8 @@ namespace com.peldenia.PC.Tests
         static readonly DateTime T0 = new DateTime(2026, 3, 4, 9, 0, 0, DateTimeKind.Utc);
 
         /// <summary>
-        /// Parked with the engine idling; a response (hard acceleration, ABS and extreme braking);
+        /// Parked with the engine idling; a response (hard then extreme acceleration, ABS with
+        /// extreme then hard braking, recorded in g);
         /// on scene; travel without the E-master; parked.
         /// </summary>
         static TruckInformation WriteDay()
@@ -31,11 +32,11 @@ namespace com.peldenia.PC.Tests
                 Tuple.Create(MsgID.VSPEED, "0"), Tuple.Create(MsgID.THROTTLE, "0.1"), Tuple.Create(MsgID.ABS, "0"), Tuple.Create(MsgID.ACCELERATION, "0"),
                 Tuple.Create(MsgID.DECELERATION, "0"), Tuple.Create(MsgID.SEAT_STATE_01, "3") })
                 at(0, r.Item1, r.Item2);
-            at(5, MsgID.EMASTER, "1"); at(5, MsgID.PARKBRAKE, "0"); at(5, MsgID.VSPEED, "80"); at(5, MsgID.ENGINERPM, "2000"); at(5, MsgID.THROTTLE, "0.8"); at(5, MsgID.ACCELERATION, "10");
-            at(6, MsgID.ACCELERATION, "0");
-            at(8, MsgID.ABS, "1"); at(8, MsgID.DECELERATION, "12");
-            at(9, MsgID.ABS, "0"); at(9, MsgID.DECELERATION, "0");
-            at(10, MsgID.PARKBRAKE, "1"); at(10, MsgID.VSPEED, "0"); at(10, MsgID.ENGINERPM, "800");
+            at(5, MsgID.EMASTER, "1"); at(5, MsgID.PARKBRAKE, "0"); at(5, MsgID.VSPEED, "80"); at(5, MsgID.ENGINERPM, "2000"); at(5, MsgID.THROTTLE, "0.8"); at(5, MsgID.ACCELERATION, "0.4");
+            at(6, MsgID.ACCELERATION, "0.6"); at(7, MsgID.ACCELERATION, "0");
+            at(8, MsgID.ABS, "1"); at(8, MsgID.DECELERATION, "0.6");
+            at(9, MsgID.ABS, "0"); at(9, MsgID.DECELERATION, "0.45");
+            at(10, MsgID.DECELERATION, "0"); at(10, MsgID.PARKBRAKE, "1"); at(10, MsgID.VSPEED, "0"); at(10, MsgID.ENGINERPM, "800");
             at(15, MsgID.EMASTER, "0"); at(15, MsgID.PARKBRAKE, "0"); at(15, MsgID.VSPEED, "40");
             at(20, MsgID.PARKBRAKE, "1"); at(20, MsgID.VSPEED, "0");
             at(25, MsgID.THROTTLE, "0");
@@ -61,18 +62,18 @@ namespace com.peldenia.PC.Tests
             return done.Result;
         }
 
-        static StatsContainer Statistics(TruckInformation truck)
+        static StatsContainer Statistics(TruckInformation truck, IEnumerable<VDRecordCache.Snapshot> snapshots)
         {
             BGUIWorker worker = new BGUIWorker();
             worker.InitializeBackgroundWorker();
             worker.Truck = truck;
-            return (StatsContainer)Run(worker.Worker, Day());
+            return (StatsContainer)Run(worker.Worker, snapshots);
         }
 
         [Test]
         public void StatisticsOfADay()
         {
-            StatsContainer stats = Statistics(WriteDay());
+            StatsContainer stats = Statistics(WriteDay(), Day());
             Assert.That(stats.areSummaryStatsValid, Is.True);
             // 80 and 40 km/h are 49.7 and 24.9 mph.
             Assert.That(stats.speed.speedMax, Is.EqualTo(49.7f));
@@ -82,8 +83,8 @@ namespace com.peldenia.PC.Tests
                 Is.EqualTo(new[] { TimeSpan.Zero, TimeSpan.FromSeconds(5), TimeSpan.FromSeconds(5), TimeSpan.Zero }));
             Assert.That(stats.elapsedTime.moving, Is.EqualTo(TimeSpan.FromSeconds(10)));
             Assert.That(stats.elapsedTime.stopped, Is.EqualTo(TimeSpan.FromSeconds(16)));
-            Assert.That(stats.elapsedTime.response, Is.EqualTo(TimeSpan.FromSeconds(4)));
-            Assert.That(stats.elapsedTime.parked, Is.EqualTo(TimeSpan.FromSeconds(9)));
+            Assert.That(stats.elapsedTime.response, Is.EqualTo(TimeSpan.FromSeconds(5)));
+            Assert.That(stats.elapsedTime.parked, Is.EqualTo(TimeSpan.FromSeconds(11)));
 
             Assert.That(stats.stageCount.stageCtTotalTrips, Is.EqualTo(1));
             Assert.That(stats.stageCount.stageCtDispatch, Is.EqualTo(1));
@@ -97,8 +98,8 @@ namespace com.peldenia.PC.Tests
             Assert.That(stats.truckPerformance.performMaxThrottlePos, Is.EqualTo(0.8f));
             Assert.That(stats.excessiveDriving.ABS, Is.EqualTo(1));
             Assert.That(stats.excessiveDriving.hardAccel, Is.EqualTo(1));
-            Assert.That(stats.excessiveDriving.extremeAccel, Is.EqualTo(0));
-            Assert.That(stats.excessiveDriving.hardDecel, Is.EqualTo(0));
+            Assert.That(stats.excessiveDriving.extremeAccel, Is.EqualTo(1));
+            Assert.That(stats.excessiveDriving.hardDecel, Is.EqualTo(1));
             Assert.That(stats.excessiveDriving.extremeDecel, Is.EqualTo(1));
             Assert.That(stats.seatViolations[MsgID.SEAT_STATE_01], Is.EqualTo(0));
         }
@@ -109,10 +110,10 @@ namespace com.peldenia.PC.Tests
             try
             {
                 VDRecordBase.UnitConversion = VDRecordBase.UnitSystem.METRIC;
-                StatsContainer stats = Statistics(WriteDay());
+                StatsContainer stats = Statistics(WriteDay(), Day());
                 Assert.That(stats.speed.speedMax, Is.EqualTo(80f));
                 Assert.That(Aggregate.getSpeedBand(0).High, Is.EqualTo(20));
-                Assert.That(Aggregate.getSpeedBand(3).Low, Is.EqualTo(91));
+                Assert.That(Aggregate.getSpeedBand(3).Low, Is.EqualTo(90));
                 Assert.That(stats.speed.speedDurationBand3, Is.EqualTo(TimeSpan.FromSeconds(5)));
             }
             finally
@@ -121,6 +122,48 @@ namespace com.peldenia.PC.Tests
                 EntryPoint.RestoreConfig();
                 VdrFile.UseNewFolder();
             }
+        }
+
+        [Test]
+        public void EveryMovingSecondFallsInOneSpeedBand()
+        {
+            string folder = VdrFile.UseNewFolder();
+            VdrFile day = new VdrFile();
+            // 10.5, 30.5 and 55.5 mph lie between the whole-number limits; 18.6 mph is inside a band.
+            foreach (var v in new[] { Tuple.Create(0, "0"), Tuple.Create(1, "16.9"), Tuple.Create(3, "49.1"), Tuple.Create(6, "89.3"),
+                Tuple.Create(9, "30"), Tuple.Create(12, "0"), Tuple.Create(25, "0") })
+                day.Add(T0.AddSeconds(v.Item1), MsgID.VSPEED, v.Item2);
+            day.Write(folder, "VDR3000", "Ladder 5", T0, T0.AddSeconds(25));
+
+            StatsContainer stats = Statistics(VDRecordCache.Trucks.Single(), Day());
+            TimeSpan[] bands = { stats.speed.speedDurationBand1, stats.speed.speedDurationBand2, stats.speed.speedDurationBand3, stats.speed.speedDurationBand4 };
+            Assert.That(bands, Is.EqualTo(new[] { 0, 5, 3, 3 }.Select(s => TimeSpan.FromSeconds(s))));
+            Assert.That(stats.elapsedTime.moving, Is.EqualTo(TimeSpan.FromSeconds(11)));
+        }
+
+        /// <summary>
+        /// Two recordings a day apart, each parked for 21 s with the driver unbelted for 21 s (no
+        /// violation): the gap between them is a record break, not parked or unbelted time.
+        /// </summary>
+        [Test]
+        public void RangeOverTwoRecordings()
+        {
+            string folder = VdrFile.UseNewFolder();
+            foreach (DateTime start in new[] { T0, T0.AddDays(1) })
+            {
+                VdrFile day = new VdrFile();
+                foreach (var r in new[] { Tuple.Create(MsgID.PARKBRAKE, "1"), Tuple.Create(MsgID.VSPEED, "0"), Tuple.Create(MsgID.EMASTER, "0"), Tuple.Create(MsgID.SEAT_STATE_01, "1") })
+                    day.Add(start, r.Item1, r.Item2);
+                day.Add(start.AddSeconds(20), MsgID.VSPEED, "0");
+                day.Write(folder, "VDR5000", "Engine 9", start, start.AddSeconds(20));
+            }
+            IEnumerable<VDRecordCache.Snapshot> both = VDRecordCache.CreateSnapshotEnumerator("VDR5000", T0, T0.AddDays(1).AddSeconds(20));
+
+            StatsContainer stats = Statistics(VDRecordCache.Trucks.Single(), both);
+            Assert.That(stats.elapsedTime.parked, Is.EqualTo(TimeSpan.FromSeconds(42)));
+            Assert.That(stats.seatViolations[MsgID.SEAT_STATE_01], Is.EqualTo(0));
+            // Before the first recording, the last time before a break is the first recording's end.
+            Assert.That(VDRecordCache.GetPreBreakTime("VDR5000", T0.AddDays(-1)), Is.EqualTo(T0.AddSeconds(20)));
         }
 
         [Test]

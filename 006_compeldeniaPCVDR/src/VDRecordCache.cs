@@ -318,6 +318,14 @@ namespace com.peldenia.PC.VDR
             DateTime _start;
             Snapshot _currentSnapshot = new Snapshot();
             int _currentEnumeratorIndex = 0;
+            // True while Current is the break given at a hand-off; the next reader's first
+            // snapshot is then held back for the following MoveNext.
+            bool _atHandOff;
+            /// <summary>
+            /// Taken as the snapshot given before the first one: a break, unless a subset starts
+            /// at the break of a hand-off, where it is the last snapshot before the gap.
+            /// </summary>
+            internal Snapshot Before = new Snapshot();
             public SnapshotEnumerator(DateTime start, params IEnumerator<Snapshot>[] enumerators)
             {
                 _start = start;
@@ -336,19 +344,30 @@ namespace com.peldenia.PC.VDR
 
             public bool MoveNext()
             {
+                int enumeratorIndex = _currentEnumeratorIndex;
+                if (_atHandOff)
+                    _atHandOff = false;
+
                 // Stops once the next one-second step would pass the true end of the last reader.
                 // Every enumerator must therefore be a TimeSpanList.
-                if (_currentSnapshot.DateTime.AddSeconds(1) > End)
+                else if (_currentSnapshot.DateTime.AddSeconds(1) > End)
                     return false;
 
                 else if (!MoveNextInternal())
                     return false;
 
-                else
+                // The gap between two readers is a record break, as GetRecordBreakSpans reports
+                // it: at the hand-off one break snapshot, a second after the last one, marks it
+                // unless the last one was already a break.
+                else if ((enumeratorIndex != _currentEnumeratorIndex || _currentSnapshot == Before) && !IsBreak(_currentSnapshot))
                 {
-                    _currentSnapshot = CurrentInternal;
+                    _atHandOff = true;
+                    _currentSnapshot = new Snapshot() { DateTime = _currentSnapshot.DateTime.AddSeconds(1) };
                     return true;
                 }
+
+                _currentSnapshot = CurrentInternal;
+                return true;
             }
 
             DateTime End
@@ -383,14 +402,15 @@ namespace com.peldenia.PC.VDR
                     return true;
             }
 
-            static bool IsBreak(Snapshot snapshot)
+            internal static bool IsBreak(Snapshot snapshot)
             {
                 return snapshot == null || snapshot.Records.Count == 0;
             }
             public void Reset()
             {
-                _currentSnapshot = new Snapshot();
+                _currentSnapshot = Before;
                 _currentEnumeratorIndex = 0;
+                _atHandOff = false;
                 foreach (IEnumerator<Snapshot> snapEnum in _enumerators)
                     snapEnum.Reset();
             }
@@ -466,14 +486,16 @@ namespace com.peldenia.PC.VDR
         }
 
         /// <summary>
-        /// Returns the snapshots beginning at the index-th one counted from start. Example: readers
-        /// yielding 10 and 5 snapshots with index 12 give the first reader's 10, then the second
-        /// reader's snapshot [2].
+        /// Returns the snapshots beginning at the index-th one counted from start, as the chained
+        /// enumerator gives them. Example: readers yielding 10 and 5 snapshots are indexes 0-9, the
+        /// break at the hand-off (10) and 11-15, so index 12 starts at the second reader's [1].
         /// </summary>
         public static IEnumerable<Snapshot> CreateSubsetStartingAt(this IEnumerable<Snapshot> source, DateTime start, int index)
         {
             SnapshotEnumerator temp = (SnapshotEnumerator)source;
             List<IEnumerator<Snapshot>> tempL = new List<IEnumerator<Snapshot>>();
+            // The last snapshot of the readers counted so far; a break before any is counted.
+            Snapshot before = new Snapshot();
 
             int count = 0;
             // start is never earlier than the source's own start.
@@ -494,19 +516,28 @@ namespace com.peldenia.PC.VDR
                         continue;
 
                     t = (TimeSpanList)t.Reader.ListDataOverTime(start, t.End);
-                    if (t.Count + count <= index)
+                    // The break given at the hand-off from the reader counted before is one more;
+                    // an index on it starts the subset there.
+                    if (!SnapshotEnumerator.IsBreak(before) && count++ == index)
+                    {
+                        tempL.Add(t.GetEnumerator());
+                        count = int.MaxValue;
+                    }
+                    else if (t.Count + count <= index)
                     {
                         count += t.Count;
+                        before = t[t.Count - 1];
                     }
                     else
                     {
                         start = t[index - count].DateTime;
                         tempL.Add(t.Reader.ListDataOverTime(start, t.End).GetEnumerator());
                         count = int.MaxValue;
+                        before = new Snapshot();
                     }
                 }
             }
-            return new SnapshotEnumerator(start, tempL.ToArray());
+            return new SnapshotEnumerator(start, tempL.ToArray()) { Before = before };
         }
 
         static string GetSerialNumber(SnapshotEnumerator source)
@@ -588,10 +619,10 @@ namespace com.peldenia.PC.VDR
         public static DateTime GetPreBreakTime(string serialNumber, DateTime time)
         {
             // Uses the last reader starting at or before time. If time is before every reader, it
-            // falls back to the last one.
+            // falls back to the first one.
             CacheableVDRecordReader reader = RecordReaders[serialNumber].LastOrDefault(r => r.TrueStart <= time);
             if (reader == null)
-                reader = RecordReaders[serialNumber].Last();
+                reader = RecordReaders[serialNumber].First();
 
             return reader.GetPreBreakTime(time);
         }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace com.peldenia.PC.VDR.FireRunAnalyzer {
 	public partial class FireRun {
 		/// <summary>
-		/// One marker per snapshot, in time order, each starting and ending at the snapshot's time.
+		/// One marker per snapshot, in time order, each covering the snapshot's second.
 		/// A signal the snapshot does not hold keeps its last value; the stage is left UNKNOWN for
 		/// AssignStages to set.
 		/// </summary>
@@ -27,7 +27,7 @@ namespace com.peldenia.PC.VDR.FireRunAnalyzer {
 					engine = ((IVDRecord<float>)record).RecordValue > 0;
 				}
 
-				Timeline.Marker marker = new Timeline.Marker(Stage.UNKNOWN, snapshot.DateTime);
+				Timeline.Marker marker = new Timeline.Marker(Stage.UNKNOWN, snapshot.DateTime, snapshot.DateTime.AddSeconds(1));
 				marker.IsRecordBreak = isRecordBreak(snapshot);
 				marker.IsEmasterOn = emaster;
 				marker.IsParkbrakeOn = parkbrake;

@@ -269,8 +269,7 @@ namespace com.peldenia.PC.VDR.PDF
         private string saveReport(string sourcefilename, string destfilename)
         {
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            // Environment.SpecialFolder.Personal.ToString() gives the enum name, not a path.
-            saveFileDialog1.InitialDirectory = Environment.SpecialFolder.Personal.ToString();
+            saveFileDialog1.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             saveFileDialog1.Filter = Strings.PDFFile + "|*.pdf|" + Strings.AllFiles + "|*.*";
             saveFileDialog1.FileName = destfilename;
             saveFileDialog1.CheckFileExists = false;

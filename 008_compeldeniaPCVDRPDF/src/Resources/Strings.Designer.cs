@@ -165,7 +165,7 @@ namespace com.peldenia.PC.VDR.PDF.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Page %s.
+        ///   Looks up a localized string similar to Page .
         /// </summary>
         internal static string PageNum {
             get {
@@ -183,7 +183,7 @@ namespace com.peldenia.PC.VDR.PDF.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Prepared:.
+        ///   Looks up a localized string similar to Prepared.
         /// </summary>
         internal static string Prepared {
             get {

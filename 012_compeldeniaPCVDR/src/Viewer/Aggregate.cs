@@ -917,10 +917,11 @@ namespace com.peldenia.PC.VDR.Viewer
 
         /// <summary>
         /// Maps a band index to an integer low/high pair taken from the comma list in BandsSetting.
-        /// Index 0 starts at 1. Each middle band starts one above the previous limit, and any index
-        /// past the last limit gives an open top band. Example with "20,50,90": 0 gives 1–20, 1
-        /// gives 21–50, 2 gives 51–90, and 3 or more gives 91–251. The top figure 250.996 rounds to
-        /// 251.
+        /// Index 0 starts at 1. Each band starts at the previous limit, and any index past the last
+        /// limit gives an open top band. Example with "20,50,90": 0 gives 1–20, 1 gives 20–50, 2
+        /// gives 50–90, and 3 or more gives 90–251. The top figure 250.996 rounds to 251. A band
+        /// holds its low limit and not its high one (CalculateSpeedDuration), so every moving
+        /// speed falls in exactly one band.
         /// </summary>
         public static speedBand getSpeedBand(int bandIdx)
         {
@@ -937,13 +938,12 @@ namespace com.peldenia.PC.VDR.Viewer
             {
                 // Every index past the list lands in this same top band, so callers must bound
                 // their loop themselves.
-                return new speedBand(float.Parse(speedBandSplit[speedBandSplit.Length - 1]) + 1,
+                return new speedBand(float.Parse(speedBandSplit[speedBandSplit.Length - 1]),
                                             250.996f);
             }
             else
             {
-                // Add 1 because one of them is inclusive, the other is exclusive
-                return new speedBand(float.Parse(speedBandSplit[bandIdx - 1]) + 1,
+                return new speedBand(float.Parse(speedBandSplit[bandIdx - 1]),
                                      float.Parse(speedBandSplit[bandIdx]));
             }
         }
@@ -1074,10 +1074,11 @@ namespace com.peldenia.PC.VDR.Viewer
         /// <returns></returns>
         public static TimeSpan CalculateSpeedDuration(this List<float> speedValues, float minSpeed, float maxSpeed)
         {
-            // One second per listed value, with both bounds inclusive. The list from GetSpeedList
-            // has no zero speeds, so a band from 0 gets no time for stopped periods.
+            // One second per listed value, the low bound inclusive and the high one exclusive, so
+            // bands that share a limit do not overlap. The list from GetSpeedList has no zero
+            // speeds, so a band from 0 gets no time for stopped periods.
             int seconds = speedValues.Where(speed => speed >= minSpeed &&
-                                                    speed <= maxSpeed).Count();
+                                                    speed < maxSpeed).Count();
 
             TimeSpan ts = new TimeSpan(0, 0, seconds);
 
@@ -1318,16 +1319,12 @@ namespace com.peldenia.PC.VDR.Viewer
         #endregion
         #region ACCELERATION/DECELERATION
         /// <summary>
-        /// Input is in mph per second and the result is in g. 0.44704 turns mph into m/s, and 9.80
-        /// is the gravity figure used. Example: 10 mph/s becomes 4.4704 m/s², which is about 0.456
-        /// g, so it counts as hard. The 0.3 g threshold is about 6.58 mph/s and 0.5 g is about
-        /// 10.96 mph/s.
+        /// The recordings hold acceleration and deceleration in g (the download writes them so),
+        /// so the value is compared with the g thresholds as it is.
         /// </summary>
-        private static float convertAcceleration(float accelMPHPerSecond)
+        private static float convertAcceleration(float accelG)
         {
-            // MPH/s to m/s then m/s to 'g' (acceleration due to gravity)
-            float retVal = ((accelMPHPerSecond) * (0.44704F)) / 9.80F;
-            return retVal;
+            return accelG;
         }
 
         /// <summary>

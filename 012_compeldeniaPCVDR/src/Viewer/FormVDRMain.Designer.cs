@@ -1425,7 +1425,7 @@ namespace com.peldenia.PC.VDR.Viewer
             // nudSpan
             resources.ApplyResources(this.nudSpan, "nudSpan");
             this.nudSpan.Maximum = new decimal(new int[] {
-            30,
+            59,
             0,
             0,
             0});

@@ -237,7 +237,7 @@ namespace com.peldenia.PC.VDR.Viewer
             // The suggested name is VDR_<truck>_<start>-<end>.csv, using the same pattern for both
             // ends.
             saveFileDialog.FileName = "VDR_" + this._selectedTruck.Name + "_" + startTimeFileName + "-" + endTimeFileName + ".csv";
-            saveFileDialog.InitialDirectory = Environment.SpecialFolder.Personal.ToString();
+            saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             saveFileDialog.CheckFileExists = false;
             saveFileDialog.CheckPathExists = true;
             string directorySeparator = null;
@@ -1039,6 +1039,11 @@ namespace com.peldenia.PC.VDR.Viewer
 
             setSpeedRangeLabels();            
 
+            if (!_isDataLoaded)
+            {
+                return;
+            }
+
             if (_governmentWorker.Worker.IsBusy)
             {                
                 cancelRefresh();
@@ -1226,10 +1231,10 @@ namespace com.peldenia.PC.VDR.Viewer
             this.dtpStartingDate.MinDate = DateTimePicker.MinimumDateTime;
             this.dtpStartingDate.MaxDate = DateTimePicker.MaximumDateTime;
             // The default start is the truck's last data time, snapped back to the start of its
-            // span.
-            this.dtpStartingDate.Value = new DateTime(this.reduceBySpan(_selectedTruck.EndTime.ToLocalTime(), this._selectedSpan).Ticks);
+            // span. It is kept apart from the pickers, whose handlers mix in the old time of day.
+            DateTime tmpDate = DateTime.SpecifyKind(this.reduceBySpan(_selectedTruck.EndTime.ToLocalTime(), this._selectedSpan), DateTimeKind.Local);
+            this.dtpStartingDate.Value = new DateTime(tmpDate.Ticks);
 
-            DateTime tmpDate = DateTime.SpecifyKind(this.dtpStartingDate.Value, DateTimeKind.Local);
             if (_selectedSpan == FormVDRMain.SPAN_INTERVAL.HOUR || _selectedSpan == FormVDRMain.SPAN_INTERVAL.MINUTE)
             {
                 this.dtpStartingTime.Value = tmpDate;
@@ -1649,8 +1654,8 @@ namespace com.peldenia.PC.VDR.Viewer
         }
 
         /// <summary>
-        /// Same snap-then-re-enter pattern as the date handler. The time's clock part is copied
-        /// onto the date picker, which fires its handler in turn.
+        /// Same snap-then-re-enter pattern as the date handler. The snapped time is copied whole
+        /// onto the date picker, which fires its handler in turn, so both pickers hold the start.
         /// </summary>
         private void dtpStartingTime_ValueChanged(object sender, EventArgs e)
         {
@@ -1665,7 +1670,7 @@ namespace com.peldenia.PC.VDR.Viewer
             }
             else
             {
-                this.dtpStartingDate.Value = this.dtpStartingDate.Value.Date + this.dtpStartingTime.Value.TimeOfDay;
+                this.dtpStartingDate.Value = this.dtpStartingTime.Value;
             }
         }
 
