@@ -83,6 +83,17 @@ namespace com.peldenia.PC.Tests
             }
         }
 
+        /// <summary>
+        /// A seat row's "Compliant" summary: an unbelted occupant outranks a belted one, whatever the order.
+        /// </summary>
+        [Test]
+        public void IfEverRanksUnbuckledAboveBuckled()
+        {
+            SeatStateRecord.SeatState unbuckled = SeatStateRecord.SeatState.OCCUPIED_UNBUCKLED, buckled = SeatStateRecord.SeatState.OCCUPIED_BUCKLED;
+            Assert.That(new[] { unbuckled, buckled }.IfEver(), Is.EqualTo(unbuckled));
+            Assert.That(new[] { buckled, unbuckled }.IfEver(), Is.EqualTo(unbuckled));
+        }
+
         [Test]
         public void SnapshotsExportAsCsv()
         {

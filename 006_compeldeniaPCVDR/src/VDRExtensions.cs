@@ -74,8 +74,9 @@ namespace com.peldenia.PC.VDR
 							value = item;
 						break;
 					case SeatStateRecord.SeatState.OCCUPIED_BUCKLED:
-						// Only OCCUPIED_UNBUCKLED stays; any earlier value is replaced.
-						value = item;
+						// An earlier OCCUPIED_UNBUCKLED stays; any other earlier value is replaced.
+						if (value != SeatStateRecord.SeatState.OCCUPIED_UNBUCKLED)
+							value = item;
 						break;
 				}
 			}

@@ -48,10 +48,12 @@ namespace com.peldenia.PC.VDR.Viewer.WPF {
         }
 
         private void Summary_Mode_ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e) {
-            if(sender is ComboBox && this.DataContext != null) {
+            // Acts only on a real choice: setting the mode rebuilds the row headers, and WPF then
+            // raises this again on the discarded combo, whose DataContext is no longer the row
+            // name and which adds nothing.
+            if(sender is ComboBox && this.DataContext != null && ((ComboBox)sender).DataContext is string && e.AddedItems.Count > 0) {
                 string tag = (string)((ComboBox)sender).DataContext;
                 RecordDataProvider dataProvider = (RecordDataProvider)this.DataContext;
-                // Takes the first added item, so a change that only deselects would throw here.
                 dataProvider.SummaryControl.Settings[tag].Value = (string)e.AddedItems[0];
             }
         }
@@ -90,6 +92,15 @@ namespace com.peldenia.PC.VDR.Viewer.WPF {
             // The template's own scroll bar is hidden, so this external bar drives the offset.
             ScrollViewer viewer = (ScrollViewer)DataBox.Template.FindName("HorizontalScrollViewer", DataBox);
             viewer.ScrollToHorizontalOffset(bar.Value);
+        }
+
+        /// <summary>
+        /// Zoom, hide and restore change the columns, the mouse wheel the offset: the bar's range,
+        /// steps and position follow each change of the viewer.
+        /// </summary>
+        private void HorizontalScrollViewer_ScrollChanged(object sender, ScrollChangedEventArgs e) {
+            DataBox_SizeChanged(sender, null);
+            HorizontalScrollBar.Value = ((ScrollViewer)sender).HorizontalOffset;
         }
 
         private void DataBox_SizeChanged(object sender, SizeChangedEventArgs e) {

@@ -26,18 +26,32 @@ namespace com.peldenia.PC.VDR.Viewer.WPF {
 
     /// <summary>
     /// The summary modes a row offers: the row name and the provider give
-    /// SummaryControl.Settings[row].ValidValues.
+    /// SummaryControl.Settings[row].ValidValues, or with the parameter "Value" the mode in force.
     /// </summary>
     public class SummaryModesConverter : IMultiValueConverter {
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture) {
             RecordDataProvider provider = values[1] as RecordDataProvider;
-            if(!RecordCollectionView.MultibindingIsValid(values) || provider == null || provider.SummaryControl == null)
-                return null;
             RecordDataProvider.SummaryController.ISetting setting;
-            return provider.SummaryControl.Settings.TryGetValue((string)values[0], out setting) ? setting.ValidValues : null;
+            if(!RecordCollectionView.MultibindingIsValid(values) || provider == null || provider.SummaryControl == null
+                || !(values[0] is string) || !provider.SummaryControl.Settings.TryGetValue((string)values[0], out setting))
+                return null;
+            return "Value".Equals(parameter) ? (object)setting.Value : setting.ValidValues;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture) {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>
+    /// A column's time, held in UTC, in local time as the rest of the viewer shows it.
+    /// </summary>
+    public class LocalTimeConverter : IValueConverter {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) {
+            return value is DateTime ? (object)((DateTime)value).ToLocalTime() : value;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {
             throw new NotSupportedException();
         }
     }
