@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 using com.peldenia.PC.VDR;
 
 namespace com.peldenia.PC.VDR.Viewer.WPF {
@@ -19,6 +21,18 @@ namespace com.peldenia.PC.VDR.Viewer.WPF {
                 RecordDataProvider provider = (RecordDataProvider)this.DataContext;
                 provider.Graph = graph;
             }
+        }
+
+        /// <summary>
+        /// A row name of the colour key, on its palette colour as the row's pattern fills it by
+        /// default.
+        /// </summary>
+        void ColorKey_Loaded(object sender, RoutedEventArgs e) {
+            TextBlock key = (TextBlock)sender;
+            string name = (string)key.DataContext;
+            RecordDataProvider provider = (RecordDataProvider)this.DataContext;
+            IValuePattern pattern = provider.GetValuePattern(provider.FirstValue[name]);
+            key.Background = (Brush)pattern.DefaultFillBrushChooser.Convert(Graph.ColorPalette[name], typeof(Brush), null, CultureInfo.CurrentCulture);
         }
     }
     

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -6,6 +8,7 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
+using System.Windows.Shapes;
 using com.peldenia.PC.VDR;
 
 
@@ -31,6 +34,25 @@ namespace com.peldenia.PC.VDR.Viewer.WPF {
             get {
                 return Graph.ColorPalette[ValueName];
             }
+        }
+
+        /// <summary>
+        /// A bar covers X1 to X2. It is filled with its value's pattern, tiled: the pattern
+        /// geometry (found from this bar, under the view that holds the geometries) filled and
+        /// outlined with the brushes that the bar's ValuePattern chooses for the value and the
+        /// row's Color.
+        /// </summary>
+        private void Bar_Loaded(object sender, RoutedEventArgs e) {
+            Rectangle bar = (Rectangle)sender;
+            MultibarGraph.BarInfo info = (MultibarGraph.BarInfo)bar.DataContext;
+            object[] valueAndColor = { info.Value, this.Color };
+            bar.Margin = new Thickness(info.X1, 0.0, 0.0, 0.0);
+            bar.Width = Math.Max(0.0, info.X2 - info.X1);
+            GeometryDrawing pattern = new GeometryDrawing(
+                (Brush)info.ValuePattern.FillBrushChooser.Convert(valueAndColor, typeof(Brush), null, CultureInfo.CurrentCulture),
+                new Pen((Brush)info.ValuePattern.StrokeBrushChooser.Convert(valueAndColor, typeof(Brush), null, CultureInfo.CurrentCulture), 1.0),
+                (Geometry)info.ValuePattern.PatternGeometryChooser.Convert(new object[] { info.Value, this }, typeof(Geometry), null, CultureInfo.CurrentCulture));
+            bar.Fill = new DrawingBrush(pattern) { TileMode = TileMode.Tile, Viewport = new Rect(0.0, 0.0, 8.0, 8.0), ViewportUnits = BrushMappingMode.Absolute };
         }
     }
 }
