@@ -51,7 +51,7 @@ namespace com.peldenia.PC.VDR.Viewer
 
         /// <summary>
         /// While true, refreshAllScreens only resets the status. It is set around initDisplay when
-        /// the truck changes, and refreshCbPowerOn also clears it.
+        /// the truck changes.
         /// </summary>
         private bool _ignoreRefreshCommand;
         /// <summary>
@@ -1384,8 +1384,6 @@ namespace com.peldenia.PC.VDR.Viewer
             // Index 0 is selected, so any later trip selection means a single trip was chosen.
             this.cbTrip.ValueMember = "Value";
             this.cbTrip.SelectedIndex = 0;
-
-            this._ignoreRefreshCommand = false;
         }
 
         private string formatCbTripItem(System.DateTime targetDate)
