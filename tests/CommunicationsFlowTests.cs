@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using com.peldenia.PC.StandIn;
 using com.peldenia.PC.Transports.VDR;
+using com.peldenia.PC.VDR;
 using com.peldenia.PC.VDR.Configuration;
 using com.peldenia.PC.VDR.Flow;
 using NUnit.Framework;
@@ -136,6 +138,94 @@ namespace com.peldenia.PC.Tests
             _device.Recorder.IsSilent = true;
             Thread.Sleep(6000);
             Assert.That(failures, Is.EqualTo(1));
+        }
+
+        /// <summary>
+        /// Downloads all that the recorder holds, as a caller does, and waits for the end.
+        /// </summary>
+        void Download()
+        {
+            ManualResetEvent complete = new ManualResetEvent(false);
+            Action done = () => complete.Set();
+            _flow.DataTransferComplete += done;
+            GetDataRangeResponse range = _flow.GetDataRange();
+            _flow.StartDataTransfer(range.Begin, range.End);
+            Assert.That(complete.WaitOne(10000), Is.True, "DataTransferComplete");
+            _flow.DataTransferComplete -= done;
+        }
+
+        /// <summary>
+        /// The recording's speeds, in miles per hour (UnitConversion is ENGLISH in the test
+        /// config), second by second; a record break is NaN.
+        /// </summary>
+        static IEnumerable<float> Speeds(IEnumerable<RecorderStandIn.LogRecord> log)
+        {
+            return VDRecordCache.CreateSnapshotEnumerator("VDR0001", log.First().Time, log.Last().Time)
+                .Select(s => s.Records.ContainsKey(MsgID.VSPEED) ? ((IVDRecord<float>)s.Records[MsgID.VSPEED]).RecordValue : float.NaN).ToList();
+        }
+
+        /// <summary>
+        /// The log's speeds in miles per hour, with the break a run of breakAfter seconds ends in.
+        /// </summary>
+        static IEnumerable<float> ExpectedSpeeds(IEnumerable<RecorderStandIn.LogRecord> log, int breakAfter)
+        {
+            IEnumerable<float> speeds = log.Select(r => r.VehicleSpeed / 256f * 0.6213712f);
+            return speeds.Take(breakAfter).Concat(new[] { float.NaN }).Concat(speeds.Skip(breakAfter));
+        }
+
+        [Test]
+        public void DownloadsTheLogIntoARecording()
+        {
+            VdrFile.UseNewFolder();
+            List<RecorderStandIn.LogRecord> log = _device.Recorder.Log;
+            Download();
+
+            TruckInformation truck = VDRecordCache.Trucks.Single();
+            Assert.That(truck.SerialNumber, Is.EqualTo("VDR0001"));
+            Assert.That(truck.FriendlyName, Is.EqualTo("Engine 7"));
+            // Two runs of 60 s, and a break a second after the first.
+            Assert.That(Speeds(log), Is.EqualTo(ExpectedSpeeds(log, 60)).Within(0.001f));
+            CacheableVDRecordReader.RecordBreakSpan gap = VDRecordCache.GetRecordBreakSpans("VDR0001", log[0].Time, log.Last().Time).Single();
+            Assert.That(gap.BreakTime, Is.EqualTo(log[59].Time.AddSeconds(1)));
+            Assert.That(gap.PostBreakRecordTime, Is.EqualTo(log[60].Time));
+
+            // 20 s into the first run: 33 km/h, 3 km/h faster than a second before.
+            VDRecordCache.Snapshot snapshot = VDRecordCache.CreateSnapshotEnumerator("VDR0001", log[20].Time, log[20].Time).First();
+            Assert.That(((IVDRecord<float>)snapshot.Records[MsgID.ACCELERATION]).RecordValue, Is.EqualTo(3 / 35.28f).Within(0.0001f));
+            Assert.That(((IVDRecord<float>)snapshot.Records[MsgID.ENGINERPM]).RecordValue, Is.EqualTo(700 + 30 * 33));
+            Assert.That(((IVDRecord<SeatStateRecord.SeatState>)snapshot.Records[MsgID.SEAT_STATE_01]).RecordValue,
+                Is.EqualTo(SeatStateRecord.SeatState.OCCUPIED_BUCKLED));
+            Assert.That(((IVDRecord<bool>)snapshot.Records[MsgID.PARKBRAKE]).RecordValue, Is.False);
+            Assert.That(((IVDRecord<bool>)snapshot.Records[MsgID.EMASTER]).RecordValue, Is.True);
+        }
+
+        [Test]
+        public void ALostFrameIsAskedForAgain()
+        {
+            string folder = VdrFile.UseNewFolder();
+            List<RecorderStandIn.LogRecord> log = _device.Recorder.Log;
+            _device.Recorder.FrameToLose = 1;
+            Download();
+
+            // The first frame holds 16 seconds; the second is lost and asked for again.
+            Assert.That(_device.Recorder.Transfers[1].Key, Is.EqualTo(log[16].Time));
+            Assert.That(File.ReadAllLines(Directory.GetFiles(folder).Single()), Is.Unique);
+            Assert.That(Speeds(log), Is.EqualTo(ExpectedSpeeds(log, 60)).Within(0.001f));
+        }
+
+        [Test]
+        public void ASecondDownloadAsksOnlyForWhatFollows()
+        {
+            VdrFile.UseNewFolder();
+            List<RecorderStandIn.LogRecord> log = _device.Recorder.Log;
+            Download();
+            DateTime end = log.Last().Time;
+            log.AddRange(Enumerable.Range(0, 5).Select(i => new RecorderStandIn.LogRecord { Time = end.AddMinutes(10).AddSeconds(i), VehicleSpeed = 2560 }));
+            Download();
+
+            Assert.That(_device.Recorder.Transfers[1], Is.EqualTo(new KeyValuePair<DateTime, DateTime>(end.AddSeconds(1), log.Last().Time)));
+            Assert.That(VDRecordCache.RecordReaders["VDR0001"].Count, Is.EqualTo(2));
+            Assert.That(Speeds(log.Skip(120)), Is.All.EqualTo(10 * 0.6213712f).Within(0.001f));
         }
 
         [Test]

@@ -109,8 +109,10 @@ namespace com.peldenia.PC.VDR
             if (_writer == null)
             {
                 // The writer is opened lazily on the first flush and kept open, so later flushes
-                // append to the same file instead of overwriting it.
+                // append to the same file instead of overwriting it. Its footer lines end in \r\n,
+                // as the reader expects, whatever the platform's own line end.
                 _writer = new StreamWriter(_fileName);
+                _writer.NewLine = "\r\n";
             }
 
             foreach (IVDRecord record in _cache)

@@ -273,7 +273,9 @@ namespace com.peldenia.PC.VDR.Flow
         {
             System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(Assembly.GetEntryAssembly().Location);
             config.AppSettings.Settings.Remove(ENC_PASS_HASH + "@" + serialNumber);
-            config.Save();
+            // Saved in full: under Mono a Modified save writes only what changed and drops the
+            // program's other settings, which a download that follows the sign-in reads.
+            config.Save(ConfigurationSaveMode.Full);
         }
 
         public bool Authenticate()
@@ -461,6 +463,40 @@ namespace com.peldenia.PC.VDR.Flow
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Starts downloading the recorder's data from start to end into a new recording
+        /// (GetDataRange gives the span the recorder holds). The span is first trimmed against the
+        /// recordings already cached. Progress is raised through DataTransferProgress and the end
+        /// through DataTransferComplete.
+        /// </summary>
+        public void StartDataTransfer(DateTime start, DateTime end)
+        {
+            string serialNumber = GetSerialNumber();
+            string friendlyName = GetFriendlyName();
+            var support = (GetRecordSupportResponse)_dispatcher.InitiateDialog(new GetRecordSupport());
+            if (support == null)
+                throw CommunicationsTimeoutException.Singleton;
+
+            GetRequiredSpan(serialNumber, ref start, ref end);
+            lock (_dataTransferSynch)
+            {
+                _support = support;
+                _writer = VDRecordCache.CreateWriter(start, end, serialNumber, friendlyName);
+                _firstDataTransferTime = start;
+                _lastDataTransferTime = start;
+                _nextDataTransferTime = start;
+                _dataTransferSequence = -1;
+                FirstDataTransferReceived = false;
+                DataTransferActive = true;
+                SearchExpiration = DateTime.Now.AddSeconds(SearchDelay);
+            }
+            BeginDataTransfer request = new BeginDataTransfer(start, end);
+            ThreadPool.QueueUserWorkItem(delegate
+            {
+                _dispatcher.InitiateDialog(request);
+            });
         }
 
         public IVehicleConfig GetVehicleConfig()
@@ -760,15 +796,15 @@ namespace com.peldenia.PC.VDR.Flow
                     }
                 }
             }
-            // Assumes the transfer holds at least one record. A record break moves the resume
-            // point to the break time, so a restart continues after the gap.
+            // Assumes the transfer holds at least one record. A restart resumes a second after the
+            // last record written, or after the break time, so it continues after the gap.
             _lastDataTransferTime = transfer.Records[transfer.Records.Count - 1].DateTime;
             if (transfer.RecordBreakTime != DateTime.MinValue)
             {
                 _writer.Add(new RecordBreak(transfer.RecordBreakTime));
                 _lastDataTransferTime = transfer.RecordBreakTime;
             }
-            _nextDataTransferTime = _lastDataTransferTime.AddSeconds(0);
+            _nextDataTransferTime = _lastDataTransferTime.AddSeconds(1);
             NotifyDataTransferProgress();
         }
 
@@ -834,6 +870,9 @@ namespace com.peldenia.PC.VDR.Flow
             ThreadPool.QueueUserWorkItem(delegate
             {
                 response = _dispatcher.InitiateDialog(request);
+                // Once the recorder has answered, its restarted transfer is numbered from 0 again.
+                lock (_dataTransferSynch)
+                    _dataTransferSequence = -1;
             });
         }
 
