@@ -60,11 +60,11 @@ namespace com.peldenia.PC.SiLabs
 		
 		public static string GetProductDescription(uint deviceIndex)
 		{
-			string description = String.Empty;
+			StringBuilder description = new StringBuilder(NativeConstants.CP210x_MAX_DEVICE_STRLEN);
 
-			ThrowResult(NativeMethods.CP210x_GetProductString(deviceIndex, ref description, NativeConstants.CP210x_RETURN_DESCRIPTION));
+			ThrowResult(NativeMethods.CP210x_GetProductString(deviceIndex, description, NativeConstants.CP210x_RETURN_DESCRIPTION));
 			
-			return description;
+			return description.ToString();
 		}
 
 		private static readonly UnicodeEncoding UNICODE_ENCODING = new UnicodeEncoding();
@@ -89,11 +89,11 @@ namespace com.peldenia.PC.SiLabs
 
 		public static string GetSerialNumber(uint deviceIndex)
 		{
-			string serialNumber = String.Empty;
+			StringBuilder serialNumber = new StringBuilder(NativeConstants.CP210x_MAX_DEVICE_STRLEN);
 
-			ThrowResult(NativeMethods.CP210x_GetProductString(deviceIndex, ref serialNumber, NativeConstants.CP210x_RETURN_SERIAL_NUMBER));
+			ThrowResult(NativeMethods.CP210x_GetProductString(deviceIndex, serialNumber, NativeConstants.CP210x_RETURN_SERIAL_NUMBER));
 			
-			return serialNumber;
+			return serialNumber.ToString();
 		}
 
 		private static string GetSerialNumber(IntPtr deviceHandle)
@@ -113,11 +113,11 @@ namespace com.peldenia.PC.SiLabs
 
 		public static string GetFullPath(uint deviceIndex)
 		{
-			string fullPath = String.Empty;
+			StringBuilder fullPath = new StringBuilder(NativeConstants.CP210x_MAX_DEVICE_STRLEN);
 
-			ThrowResult(NativeMethods.CP210x_GetProductString(deviceIndex, ref fullPath, NativeConstants.CP210x_RETURN_FULL_PATH));
+			ThrowResult(NativeMethods.CP210x_GetProductString(deviceIndex, fullPath, NativeConstants.CP210x_RETURN_FULL_PATH));
 			
-			return fullPath;
+			return fullPath.ToString();
 		}
 
 		/// <summary>
@@ -370,8 +370,8 @@ namespace com.peldenia.PC.SiLabs
 			);
 
 			/// <summary>
-			/// The string is marshalled as ANSI through a by-ref pointer, so the native side
-			/// supplies the buffer contents.
+			/// The string is marshalled as ANSI into the caller's sized buffer, which the native
+			/// side fills.
 			/// </summary>
 			[DllImport(
 				@"CP210xManufacturing.dll",
@@ -380,8 +380,7 @@ namespace com.peldenia.PC.SiLabs
 			public static extern int CP210x_GetProductString
 			(
 				uint		dwDeviceNum,
-				[MarshalAs(UnmanagedType.LPStr)]
-				ref string	lpvDeviceString,
+				StringBuilder	lpvDeviceString,
 				uint		dwFlags
 			);
 

@@ -180,6 +180,10 @@ namespace com.peldenia.PC.SiLabs
 
                     if (result == WAIT_RESULT.WAIT_TIMEOUT)
                     {
+                        // The pending read is cancelled, and its end collected, before the next
+                        // pass issues a new one into a new buffer.
+                        USBExpressAPI.CancelIo(_handle);
+                        USBExpressAPI.GetOverlappedResult(_handle, ref overlapped, out bytesReady, true);
                         // Only a wait that used the short interval counts as the end of a data
                         // burst. Expiry of the 5000 ms idle wait raises nothing.
                         if (timeout == ReadIntervalTimeout)
@@ -235,6 +239,10 @@ namespace com.peldenia.PC.SiLabs
                     // handle itself stays open until Close.
                     _haltReadThread = true;
                 }
+                else
+                    // Any other failed read releases the handle lock too, and the next pass reads
+                    // again.
+                    _readEvent.Set();
             }
         }
 
@@ -246,7 +254,7 @@ namespace com.peldenia.PC.SiLabs
         {
             uint bytesWritten;
             byte[] buffer = data.ToArray();
-            SI_STATUS status = USBExpressAPI.SI_Write(_handle, ref buffer, (uint)buffer.Length, out bytesWritten, IntPtr.Zero);
+            SI_STATUS status = USBExpressAPI.SI_Write(_handle, buffer, (uint)buffer.Length, out bytesWritten, IntPtr.Zero);
         }
     }
     #endregion

@@ -208,13 +208,13 @@ namespace com.peldenia.PC.SiLabs
         public static extern SI_STATUS SI_Read(IntPtr cyHandle, byte[] lpBuffer, DWORD dwBytesToRead, [Out] out DWORD lpdwBytesReturned, ref NativeOverlapped overlapped);
 
         /// <summary>
-        /// The byte array is marshalled by reference, so the native side receives a pointer to the
-        /// array reference instead of the array data.
+        /// The byte array is pinned for the call, so the native side receives a pointer to the
+        /// array data.
         /// </summary>
         [DllImport("SiUSBXp.dll", SetLastError = true)]
-        public static extern SI_STATUS SI_Write(IntPtr cyHandle, ref byte[] lpBuffer, UInt32 dwBytesToWrite, [Out] out DWORD lpdwBytesWritten, IntPtr overlapped);
+        public static extern SI_STATUS SI_Write(IntPtr cyHandle, byte[] lpBuffer, UInt32 dwBytesToWrite, [Out] out DWORD lpdwBytesWritten, IntPtr overlapped);
         [DllImport("SiUSBXp.dll", SetLastError = true)]
-        public static extern SI_STATUS SI_DeviceIOControl(IntPtr cyHandle, DWORD dwIoControlCode, ref byte[] lpInBuffer, DWORD dwBytesToRead, ref byte[] lpOutBuffer, DWORD dwBytesToWrite, [Out] out DWORD lpdwBytesSucceeded);
+        public static extern SI_STATUS SI_DeviceIOControl(IntPtr cyHandle, DWORD dwIoControlCode, byte[] lpInBuffer, DWORD dwBytesToRead, [Out] byte[] lpOutBuffer, DWORD dwBytesToWrite, [Out] out DWORD lpdwBytesSucceeded);
         [DllImport("SiUSBXp.dll", SetLastError = true)]
         public static extern SI_STATUS SI_FlushBuffers(IntPtr cyHandle, UCHAR FlushTransmit, UCHAR FlushReceive);
         /// <summary>
@@ -239,9 +239,9 @@ namespace com.peldenia.PC.SiLabs
         [DllImport("SiUSBXp.dll", SetLastError = true)]
         public static extern SI_STATUS SI_SetBreak(IntPtr cyHandle, Int16 wBreakState);
         [DllImport("SiUSBXp.dll", SetLastError = true)]
-        public static extern SI_STATUS SI_ReadLatch(HANDLE cyHandle, [Out] out SI_GPIO lpbLatch);
+        public static extern SI_STATUS SI_ReadLatch(HANDLE cyHandle, [Out] out SI_READ_LATCH lpbLatch);
         [DllImport("SiUSBXp.dll", SetLastError = true)]
-        public static extern SI_STATUS SI_WriteLatch(IntPtr cyHandle, SI_GPIO bMask, SI_GPIO bLatch);
+        public static extern SI_STATUS SI_WriteLatch(IntPtr cyHandle, SI_WRITE_LATCH bMask, SI_WRITE_LATCH bLatch);
         [DllImport("SiUSBXp.dll", SetLastError = true)]
         public static extern SI_STATUS SI_GetPartNumber(IntPtr cyHandle, [Out] out byte lpbPartNum);
         [DllImport("SiUSBXp.dll", SetLastError = true)]
@@ -257,6 +257,8 @@ namespace com.peldenia.PC.SiLabs
        int milliseconds);
 
 
+        [DllImport("kernel32.dll", SetLastError = true)]
+        public static extern bool CancelIo(IntPtr hFile);
         [DllImport("kernel32.dll", SetLastError = true)]
         public static extern bool GetOverlappedResult(IntPtr hFile, [System.Runtime.InteropServices.In] ref NativeOverlapped lpOverlapped, out DWORD lpNumberOfBytesTransferred, bool bWait);
 
