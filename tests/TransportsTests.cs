@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using com.peldenia.PC.Transports;
 using com.peldenia.PC.Transports.VDR;
+using VMUX = com.peldenia.PC.Transports.VMUX;
 using com.peldenia.PC.Util;
 using NUnit.Framework;
 
@@ -72,6 +73,57 @@ namespace com.peldenia.PC.Tests
             Assert.That(dispatcher.InitiateDialog(new Ping(), TimeSpan.FromMilliseconds(300)), Is.Null);
             Assert.That(DateTime.Now - start, Is.GreaterThanOrEqualTo(TimeSpan.FromMilliseconds(250)));
             dispatcher.Stop();
+        }
+
+        /// <summary>A V-MUX ping reply from a node: the ping's frame with the reply command.</summary>
+        static byte[] PingReply(ushort node)
+        {
+            byte[] frame = new VMUX.PCPing(node).GetBytes().ToArray();
+            frame[2] += 4;
+            frame[5] += 4;
+            return frame;
+        }
+
+        [Test]
+        public void DialogMessagesStayWithTheDialog()
+        {
+            // A reply the ping waits on (node 12345) belongs to the dialog, not to the listeners.
+            LoopTranceiver link = new LoopTranceiver();
+            MessageDispatcher dispatcher = new MessageDispatcher(new VMUX.VMUXMessageBuilder(), link, TimeSpan.FromSeconds(2));
+            List<IMessage> unsolicited = new List<IMessage>();
+            dispatcher.AsynchronousMessageReceived += unsolicited.Add;
+            dispatcher.Start();
+            link.Answer = sent => PingReply(12345).Concat(PingReply(7)).ToList();
+            Assert.That(((VMUX.PCPingReply)dispatcher.InitiateDialog(new VMUX.PCPing(7))).NodeNumber, Is.EqualTo(7));
+            Assert.That(unsolicited, Is.Empty);
+            dispatcher.Stop();
+        }
+
+        class Flags : VMUX.PCGetEmbeddedVersion
+        {
+            public Flags() : base(true, true) { State = false; Extended = false; }
+        }
+
+        [Test]
+        public void FrameFlagsClearOnTheirOwn()
+        {
+            Flags frame = new Flags();
+            Assert.That(frame.State, Is.False);
+            Assert.That(frame.Extended, Is.False);
+            Assert.That(frame.Command, Is.EqualTo(VMUX.CommandValue.PC_GET_EMBEDDED_VERSION));
+        }
+
+        [Test]
+        public void RecorderDispatcherKeepsTheTimeoutAndClosesTheLink()
+        {
+            LoopTranceiver link = new LoopTranceiver();
+            VDRMessageDispatcher dispatcher = new VDRMessageDispatcher(link, TimeSpan.FromSeconds(5));
+            dispatcher.Start();
+            DateTime start = DateTime.Now;
+            Assert.That(dispatcher.InitiateDialog(new Ping(), TimeSpan.FromMilliseconds(300)), Is.Null);
+            Assert.That(DateTime.Now - start, Is.LessThan(TimeSpan.FromSeconds(2)));
+            dispatcher.Dispose();
+            Assert.That(link.IsOpen, Is.False);
         }
 
         class Keyed : IComparable<Keyed>

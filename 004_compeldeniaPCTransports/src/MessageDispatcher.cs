@@ -122,12 +122,14 @@ namespace com.peldenia.PC.Transports {
 
         protected virtual void OnMessageReceived(IMessage msg) {
             // A message the pending dialog rejects is still delivered as an asynchronous event, so
-            // nothing received is dropped.
-            if (_currentDialog != null) {
-                IsReplyResult result = _currentDialog.IsReply(msg);
+            // nothing received is dropped; one that belongs to it (WAIT) is not. The dialog is read
+            // once, as a timing-out dialog clears the field.
+            IDialog dialog = _currentDialog;
+            if (dialog != null) {
+                IsReplyResult result = dialog.IsReply(msg);
 
                 if (result == IsReplyResult.YES) _replyEvent.Set();
-                else FireAsynchronousMessageReceived(msg);
+                else if (result == IsReplyResult.NO) FireAsynchronousMessageReceived(msg);
             }
             else FireAsynchronousMessageReceived(msg);
         }

@@ -106,7 +106,8 @@ namespace com.peldenia.PC.Transports {
             // Only character data is read; EOF events and events arriving after Close are ignored.
             if (e.EventType == System.IO.Ports.SerialData.Chars && IsOpen) {
                 byte[] data = new byte[_port.BytesToRead];
-                _port.Read(data, 0, data.Length);
+                // A read may return fewer bytes than were counted; only those are passed on.
+                System.Array.Resize(ref data, _port.Read(data, 0, data.Length));
       
                 System.Diagnostics.Trace.WriteLine("port rcv " + System.DateTime.Now.ToString("o") + ">>" + _port.PortName + "<< >>Len:" + data.Length + "<< >");
 

@@ -32,9 +32,11 @@ namespace com.peldenia.PC.Transports
 
         protected override void OnMessageReceived(IMessage msg)
         {
-            if (CurrentDialog != null)
+            // The dialog is read once, as a timing-out dialog clears it.
+            IDialog dialog = CurrentDialog;
+            if (dialog != null)
             {
-                IsReplyResult isReply = CurrentDialog.IsReply(msg);
+                IsReplyResult isReply = dialog.IsReply(msg);
                 // Messages held from earlier are flushed before this one is queued, so only the
                 // latest WAIT message is kept.
                 if (isReply == IsReplyResult.WAIT)

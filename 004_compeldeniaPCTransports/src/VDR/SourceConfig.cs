@@ -29,12 +29,12 @@ namespace com.peldenia.PC.Transports.VDR
         public SourceConfig(SourceSupportField supportField, params PinConfiguration[] pins)
         {
             // The pin count in the support field must equal the number of pins given.
-            if ((pins == null && supportField.PinCount != 0) || supportField.PinCount != pins.Length) { throw new ArgumentException("SourceConfig constructor must have a matching support field pin count and number of pin config arguments"); }
+            if ((pins == null && supportField.PinCount != 0) || (pins != null && supportField.PinCount != pins.Length)) { throw new ArgumentException("SourceConfig constructor must have a matching support field pin count and number of pin config arguments"); }
             byte[] data = new byte[supportField.PinCount + 1];
 
             data[0] = supportField.GetByte();
 
-            for (int i = 0; i < pins.Length; ++i) data[i + 1] = pins[i].GetByte();
+            for (int i = 0; i < supportField.PinCount; ++i) data[i + 1] = pins[i].GetByte();
 
             _bytes = data;
         }

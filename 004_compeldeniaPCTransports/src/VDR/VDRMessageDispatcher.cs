@@ -13,13 +13,13 @@ namespace com.peldenia.PC.Transports.VDR {
         }
 
         /// <summary>
-        /// Stop first so no data arrives while the rate and dispatcher change; 9600 leaves the
-        /// current rate untouched.
+        /// Stop first so no data arrives while the rate and dispatcher change.
         /// </summary>
         public void HotSwapDispatcher(BaudRate baud) {
             Stop();
             switch (baud) {
                 case BaudRate.BAUD_9600_BPS:
+                    ((SerialCommTransceiver)_innerDispatcher.Tranceiver).BaudRate = 9600;
                     break;
                 case BaudRate.BAUD_57600_BPS:
                     ((SerialCommTransceiver)_innerDispatcher.Tranceiver).BaudRate = 57600;
@@ -53,11 +53,8 @@ namespace com.peldenia.PC.Transports.VDR {
             get { return _innerDispatcher.Tranceiver; }
         }
 
-        /// <summary>
-        /// The timeout argument is not passed on; the inner default timeout applies.
-        /// </summary>
         public IMessage InitiateDialog(IDialog dialog, System.TimeSpan timeout) {
-            return _innerDispatcher.InitiateDialog(dialog);
+            return _innerDispatcher.InitiateDialog(dialog, timeout);
         }
 
         public IMessage InitiateDialog(IDialog dialog) {
@@ -97,7 +94,8 @@ namespace com.peldenia.PC.Transports.VDR {
         }
 
         public void Dispose()  {
-            
+            // Stops the inner dispatcher, which closes its transceiver.
+            _innerDispatcher.Dispose();
         }
     }
 }

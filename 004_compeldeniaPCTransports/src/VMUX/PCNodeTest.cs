@@ -194,7 +194,7 @@ namespace com.peldenia.PC.Transports.VMUX
 
                 public ExtendedCanID(byte source, ushort pgn, byte dataPage, byte priority)
                 {
-                    // Must start zeroed, because DataPage and Priority only OR bits into byte 3.
+                    // Starts zeroed; DataPage and Priority share byte 3.
                     _id = new byte[4];
                     Source = source;
                     PGN = pgn;
@@ -217,17 +217,16 @@ namespace com.peldenia.PC.Transports.VMUX
                 public byte DataPage
                 {
                     get { return (byte)(_id[3] & 0x03); }
-                    // ORs without clearing, so setting a smaller page after a larger one keeps the
-                    // old bits. Only bits 0–1 are kept.
-                    set { _id[3] |= (byte)(value & 0x03); }
+                    // Replaces bits 0–1 only; the priority bits are kept.
+                    set { _id[3] = (byte)((_id[3] & ~0x03) | (value & 0x03)); }
                 }
 
                 public byte Priority
                 {
                     get { return (byte)((_id[3] & 0x1C) >> 2); }
                     // Priority occupies bits 2–4 of byte 3. For example, 5 becomes 0x14. Like
-                    // DataPage, bits are ORed and not cleared.
-                    set { _id[3] |= (byte)((value << 2) & 0x1C); }
+                    // DataPage, only its own bits are replaced.
+                    set { _id[3] = (byte)((_id[3] & ~0x1C) | ((value << 2) & 0x1C)); }
                 }
 
                 public uint Value

@@ -36,7 +36,7 @@ namespace com.peldenia.PC.Transports.VMUX
             get { return (_bytes[2] & STATE_MASK) != 0; }
             protected set
             {
-                byte state_reset = (byte)(0xFF * STATE_MASK);
+                byte state_reset = (byte)(0xFF ^ STATE_MASK);
                 _bytes[2] = (byte)(_bytes[2] & state_reset);
                 if (value) _bytes[2] = (byte)(_bytes[2] | STATE_MASK);
             }
@@ -47,7 +47,7 @@ namespace com.peldenia.PC.Transports.VMUX
             get { return (_bytes[2] & EXTENDED_MASK) != 0; }
             protected set
             {
-                byte state_reset = (byte)(0xFF * EXTENDED_MASK);
+                byte state_reset = (byte)(0xFF ^ EXTENDED_MASK);
                 _bytes[2] = (byte)(_bytes[2] & state_reset);
                 if (value) _bytes[2] = (byte)(_bytes[2] | EXTENDED_MASK);
             }
