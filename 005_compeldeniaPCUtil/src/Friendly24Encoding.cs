@@ -20,54 +20,58 @@ namespace com.peldenia.PC.Util {
         public override int GetByteCount(char[] chars, int index, int count) {
             Int32 val = ConvertToInt(chars, index, count);
 
-            // Number of bytes needed for the value, e.g. 300 needs 2. A value of 0 gives Log =
-            // -infinity, so the conversion fails.
+            // Number of bytes needed for the value, e.g. 300 needs 2; 0 needs one.
+            if (val == 0) return 1;
             return System.Convert.ToInt32(Math.Floor(Math.Log(val, 256)) + 1);
         }
 
         public override int GetBytes(char[] chars, int charIndex, int charCount, byte[] bytes, int byteIndex) {
             Int32 val = ConvertToInt(chars, charIndex, charCount);
 
-            // Writes as many bytes as the whole array holds, ignoring byteIndex in the bound, so
-            // the byteIndex > 0 case runs past the end.
-            for (int i = 0; i < bytes.Length; i++) {
+            // Writes the bytes the value needs, from byteIndex on.
+            int byteCount = GetByteCount(chars, charIndex, charCount);
+            for (int i = 0; i < byteCount; i++) {
                 bytes[byteIndex + i] = (Byte)((val >> (8 * i)) & _BYTE_MASK);
             }
-            return bytes.Length;
+            return byteCount;
         }
         #endregion
 
         #region Decoding
 
         public override int GetCharCount(byte[] bytes, int index, int count) {
-            Int32 val = ConvertToInt(bytes, index, count);
+            // Read unsigned, so a fourth byte of 0x80 or more is a large value, not a negative one.
+            UInt32 val = (UInt32)ConvertToInt(bytes, index, count);
 
+            if (val == 0) return 1;
             return System.Convert.ToInt32(Math.Floor(Math.Log(val, 24)) + 1);
         }
 
         public override int GetChars(byte[] bytes, int byteIndex, int byteCount, char[] chars, int charIndex) {
-            Int32 val = ConvertToInt(bytes, byteIndex, byteCount);
+            UInt32 val = (UInt32)ConvertToInt(bytes, byteIndex, byteCount);
 
-            for (int i = 0; i < chars.Length; i++) {
-                // Little-endian base 24: 25 becomes '1','1'. The whole chars array is filled, so
-                // extra slots become '0'.
-                chars[charIndex + i] = _TABLE[val % 24];
-                val = System.Convert.ToInt32(Math.Floor(val / 24d));
+            int charCount = GetCharCount(bytes, byteIndex, byteCount);
+            for (int i = 0; i < charCount; i++) {
+                // Little-endian base 24: 25 becomes '1','1'. The chars the value needs are written
+                // from charIndex on.
+                chars[charIndex + i] = _TABLE[(int)(val % 24)];
+                val /= 24;
             }
-            return chars.Length;
+            return charCount;
         }
 
         #endregion
 
         #region Conversion Utilities
         /// <summary>
-        /// A character not in the table gives -1 and makes the sum wrong. Results past Int32 range
+        /// A character not in the table throws ArgumentException. Results past Int32 range
         /// throw OverflowException.
         /// </summary>
         private Int32 ConvertToInt(Char[] chars, Int32 index, Int32 count) {
             Int32 val = 0;
             for (int i = 0; i < count; i++) {
                 Int32 pos = _TABLE.IndexOf(chars[index + i]);
+                if (pos == -1) throw new ArgumentException("'" + chars[index + i] + "' is not a Friendly24 character.", "chars");
                 val += System.Convert.ToInt32((pos * Math.Pow(24, i)));
             }
             return val;
@@ -76,8 +80,8 @@ namespace com.peldenia.PC.Util {
         private Int32 ConvertToInt(Byte[] bytes, Int32 index, Int32 count) {
             Int32 val = 0;
             for (int i = 0; i < count; i++) {
-                // Little-endian; a fourth byte of 0x80 or more makes val negative, and the later %
-                // 24 then indexes out of range.
+                // Little-endian; a fourth byte of 0x80 or more sets the sign bit, so callers read
+                // the result unsigned.
                 val |= (bytes[i + index] << (8 * i));
             }
             return val;

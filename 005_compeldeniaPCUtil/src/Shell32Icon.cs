@@ -10,6 +10,8 @@ namespace com.peldenia.PC.Util {
 		[DllImport("Shell32.dll")]
 		private static extern int ExtractIconEx(string libName, int iconIndex, IntPtr[] largeIcon,
 											   IntPtr[] smallIcon, int nIcons);
+		[DllImport("user32.dll")]
+		private static extern bool DestroyIcon(IntPtr hIcon);
 		public static Icon GetSmallIcon(int index) {
 			return GetSmallIcon(index, "shell32.dll");
 		}
@@ -35,10 +37,12 @@ namespace com.peldenia.PC.Util {
 			// The return value is not checked; on failure the handles stay zero and
 			// Icon.FromHandle gets IntPtr.Zero.
 			ExtractIconEx(libName, index, large, small, 1);
-			// FromHandle does not take ownership, so the native icon handles are never destroyed
-			// and leak.
-			largeIcon = Icon.FromHandle(large[0]);
-			smallIcon = Icon.FromHandle(small[0]);
+			// FromHandle does not take ownership, so the icons are copied and both native handles
+			// destroyed.
+			largeIcon = (Icon)Icon.FromHandle(large[0]).Clone();
+			smallIcon = (Icon)Icon.FromHandle(small[0]).Clone();
+			DestroyIcon(large[0]);
+			DestroyIcon(small[0]);
 		}
 	}
 }

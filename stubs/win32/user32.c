@@ -2,6 +2,8 @@
  * Stand-in for the Windows user32.dll on Linux/Mono: only the functions this suite imports.
  * It answers as a PC where no window has a system menu and device notifications register fine.
  */
+#include <dlfcn.h>
+#include <stddef.h>
 #include <stdint.h>
 
 typedef void *HANDLE;
@@ -18,3 +20,15 @@ HANDLE RegisterDeviceNotification(HANDLE hRecipient, HANDLE filter, int32_t flag
 HANDLE RegisterDeviceNotificationA(HANDLE hRecipient, HANDLE filter, int32_t flags) { return (HANDLE)1; }
 HANDLE RegisterDeviceNotificationW(HANDLE hRecipient, HANDLE filter, int32_t flags) { return (HANDLE)1; }
 int UnregisterDeviceNotification(HANDLE handle) { return 1; }
+
+/* Under Mono an icon handle is a libgdiplus bitmap (see Shell32.c), so destroying it disposes it. */
+int DestroyIcon(HANDLE hIcon)
+{
+    static int (*dispose)(HANDLE image) = NULL;
+    if (dispose == NULL) {
+        void *gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY);
+        if (gdiplus != NULL)
+            dispose = (int (*)(HANDLE))dlsym(gdiplus, "GdipDisposeImage");
+    }
+    return hIcon != NULL && dispose != NULL && dispose(hIcon) == 0;
+}

@@ -54,8 +54,10 @@ namespace com.peldenia.PC.Util.Application
         /// </summary>
         public static void Warning(string message)
         {
-            if(_warn != null)
-                _warn(message);
+            // Read once, as another thread may remove the last handler in between.
+            Action<string> handler = _warn;
+            if(handler != null)
+                handler(message);
         }
     }
 }

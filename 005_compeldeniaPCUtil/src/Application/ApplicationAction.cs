@@ -393,7 +393,7 @@ namespace com.peldenia.PC.Util.Application
         }
 
         /// <summary>
-        /// Called from QueueItem on the caller's thread after the job is already enqueued.
+        /// Called from QueueItem on the caller's thread before the job is enqueued.
         /// </summary>
         public override void InvokePreparation()
         {

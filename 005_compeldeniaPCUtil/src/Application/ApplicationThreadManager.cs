@@ -31,65 +31,81 @@ namespace com.peldenia.PC.Util.Application
         {
             while(!_stop)
             {
-                
-                // AutoResetEvent lets one wait through per Set, so several QueueItem calls before
-                // this point still end in a single drain.
-                _itemQueuedEvent.WaitOne();
-                
-                // Stop sets the event only to wake this wait; exit without running queued jobs.
-                if(_stop)
-                    break;
-
-                while(_workQueue.Count > 0 && !_stop)
+                try
                 {
-                    bool thrown = false;
-                    var item = _workQueue.Dequeue();
-                    Exception e;
-                    try
+                
+                    // AutoResetEvent lets one wait through per Set, so several QueueItem calls before
+                    // this point still end in a single drain.
+                    _itemQueuedEvent.WaitOne();
+                
+                    // Stop sets the event only to wake this wait; exit without running queued jobs.
+                    if(_stop)
+                        break;
+
+                    while(!_stop)
                     {
-                        _inWork = true;
-                        item.InvokeWork();
-                    }
-                    catch(Exception ex)
-                    {
-                        e = ex;
-                        thrown = true;
-                        // A ThreadAbortException raised by AbortCurrentItemWork would be rethrown
-                        // at the end of the catch; ResetAbort cancels that so the loop moves on to
-                        // the next job.
-                        if(Thread.CurrentThread.ThreadState == ThreadState.AbortRequested)
-                            Thread.ResetAbort();
-                        // After Stop, failures are dropped rather than reported.
-                        if(!_stop)
-                            if(!item.InvokeExceptionHandler(e))
-                                RaiseExceptionThrown(e);
-                    }
-                    finally
-                    {
-                        // Cleared even when Work throws, so AbortCurrentItemWork is not aimed at a
-                        // later step.
-                        _inWork = false;
-                    }
-                    // Finish runs only after Work succeeded, and it runs outside _inWork, so it
-                    // cannot be aborted.
-                    if(!thrown)
+                        bool thrown = false;
+                        IApplicationItem item;
+                        // QueueItem enqueues on another thread, so the queue is read under its lock.
+                        lock(_workQueue)
+                        {
+                            if(_workQueue.Count == 0)
+                                break;
+                            item = _workQueue.Dequeue();
+                        }
+                        Exception e;
                         try
                         {
-                            if(!_stop)
-                                item.InvokeFinish();
+                            _inWork = true;
+                            item.InvokeWork();
                         }
                         catch(Exception ex)
                         {
                             e = ex;
-
+                            thrown = true;
+                            // A ThreadAbortException raised by AbortCurrentItemWork would be rethrown
+                            // at the end of the catch; ResetAbort cancels that so the loop moves on to
+                            // the next job.
+                            if(Thread.CurrentThread.ThreadState == ThreadState.AbortRequested)
+                                Thread.ResetAbort();
+                            // After Stop, failures are dropped rather than reported.
                             if(!_stop)
                                 if(!item.InvokeExceptionHandler(e))
                                     RaiseExceptionThrown(e);
                         }
+                        finally
+                        {
+                            // Cleared even when Work throws, so AbortCurrentItemWork is not aimed at a
+                            // later step.
+                            _inWork = false;
+                        }
+                        // Finish runs only after Work succeeded, and it runs outside _inWork, so
+                        // AbortCurrentItemWork does not aim at it.
+                        if(!thrown)
+                            try
+                            {
+                                if(!_stop)
+                                    item.InvokeFinish();
+                            }
+                            catch(Exception ex)
+                            {
+                                e = ex;
+
+                                if(!_stop)
+                                    if(!item.InvokeExceptionHandler(e))
+                                        RaiseExceptionThrown(e);
+                            }
+                    }
+                    // Signals Working once the drain is over, whether it ended on an empty queue or on
+                    // Stop.
+                    _workingHandle.Set();
                 }
-                // Signals Working once the drain is over, whether it ended on an empty queue or on
-                // Stop.
-                _workingHandle.Set();
+                // An abort asked for just as Work ended lands after it, in Finish or the wait; it
+                // is cancelled here so the worker goes on serving the queue.
+                catch(ThreadAbortException)
+                {
+                    Thread.ResetAbort();
+                }
             }
         }
 
@@ -185,14 +201,15 @@ namespace com.peldenia.PC.Util.Application
         /// <param name="item"></param>
         public void QueueItem(IApplicationItem item)
         {
+            // Preparation runs on the caller's thread before the job is enqueued, so Work never
+            // starts before it.
+            item.InvokePreparation();
             // Reset before enqueueing so a waiter on Working does not see an earlier completion
             // for this job.
             _workingHandle.Reset();
-            _workQueue.Enqueue(item);
+            lock(_workQueue)
+                _workQueue.Enqueue(item);
             _itemQueuedEvent.Set();
-            // Preparation runs on the caller's thread after the job is enqueued and signalled, so
-            // the worker may start Work before this returns.
-            item.InvokePreparation();
         }
     }
 }

@@ -12,9 +12,10 @@ namespace com.peldenia.PC.Util.ComponentModel {
         protected Type _val;
 
         public static string GetEnumDescription(Enum value) {
-            // A value that is not a single named member has no field, so fi is null and the next
-            // line throws.
+            // A value that is not a single named member has no field and shows as its own text.
             FieldInfo fi = value.GetType().GetField(value.ToString());
+            if (fi == null)
+                return value.ToString();
 
             DescriptionAttribute[] attributes = (DescriptionAttribute[])fi.GetCustomAttributes(typeof(DescriptionAttribute), false);
 

@@ -91,10 +91,9 @@ namespace com.peldenia.PC.Util.ComponentModel {
             }
             public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType) {
                 if (value is Enum && destinationType == typeof(String)) {
-                    // Goes through the wrapped converter's ConvertFrom with an Enum, which only
-                    // works if that converter returns the display string for an Enum input, as
-                    // EnumValueConverter does.
-                    return String.Format((String)_parent.ConvertFrom(context, culture, value), _typeDescriptor.FormatArgs);
+                    // The wrapped converter gives the display string: the description for
+                    // EnumValueConverter, the member name for a plain EnumConverter.
+                    return String.Format((String)_parent.ConvertTo(context, culture, value, destinationType), _typeDescriptor.FormatArgs);
                 } else if (value is String && destinationType == typeof(string)) {
                     return value;
                 }

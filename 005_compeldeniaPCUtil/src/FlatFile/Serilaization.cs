@@ -64,9 +64,9 @@ namespace com.peldenia.PC.Util.FlatFile {
             }
 
             public void Reset() {
-                // Moves the underlying stream without clearing the reader's buffer, so buffered
-                // text is still read first.
+                // The reader's buffer is dropped too, so reading starts again at the beginning.
                 _reader.BaseStream.Position = 0;
+                _reader.DiscardBufferedData();
             }
 
             #endregion

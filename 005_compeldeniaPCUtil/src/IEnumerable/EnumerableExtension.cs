@@ -81,9 +81,8 @@ namespace com.peldenia.PC.Util.IEnumerable
 
 		public static IEnumerable<T> RemoveDefaults<T>( this IEnumerable<T> sequence )
 		{
-			// Except is a set operation, so besides dropping default(T) it also removes
-			// duplicates.
-			return sequence.AsQueryable().Except( Enumerable.Repeat<T>( default(T), 1 ) );
+			// Only default(T) is dropped; repeated values stay.
+			return sequence.Where( item => !EqualityComparer<T>.Default.Equals( item, default(T) ) );
 		}
 
 		/// <summary>
@@ -139,8 +138,8 @@ namespace com.peldenia.PC.Util.IEnumerable
 		// This method first checks T[], List<T>, Queue<T>, Stack<T> before just calling ToArray.
 		public static T[] ToArray<T>( this IList<T> list )
 		{
-			// An array is returned as the same instance, not a copy.
-			if ( list is T[] ) return (T[])list;
+			// An array is copied too, so changing the result leaves the source alone.
+			if ( list is T[] ) return (T[])( (T[])list ).Clone();
 			if ( list is List<T> ) return ( (List<T>)list ).ToArray();
 			if ( list is Queue<T> ) return ( (Queue<T>)list ).ToArray();
 			if ( list is Stack<T> ) return ( (Stack<T>)list ).ToArray();
@@ -234,21 +233,22 @@ namespace com.peldenia.PC.Util.IEnumerable
 						}
 						else
 						{
-							ServeCollection();
+							bool served = ServeCollection( _sourceEnumerator.Current );
 
 							// The element that closed a run is fed again to the now-reset
 							// intermediate, so it opens the next run.
 							_intermediate = _intermediateSelector( _sourceEnumerator.Current, _intermediate );
 
-							return true;
+							// An empty result set serves nothing, and the source is read on.
+							if ( served ) return true;
 						}
 					}
 
-					// A run still open when the source ends is served as the last result set.
+					// A run still open when the source ends is served as the last result set, with
+					// no closing element, as the ended source has none.
 					if ( ( _intermediate != null ) && ( _intermediate.Equals( default( TIntermediate ) ) == false ) )
 					{
-						ServeCollection();
-						return true;
+						return ServeCollection( default( TSource ) );
 					}
 					else
 					{
@@ -263,14 +263,16 @@ namespace com.peldenia.PC.Util.IEnumerable
 				}
 			}
 
-			private void ServeCollection()
+			/// <summary>
+			/// Returns false when the run's result set is empty.
+			/// </summary>
+			private bool ServeCollection( TSource closing )
 			{
-				_resultSet = _resultSelector( _sourceEnumerator.Current, _intermediate ).GetEnumerator();
-				// Takes the first element without checking, so an empty result set still yields
-				// one default(TResult) value.
-				_resultSet.MoveNext();
-				_currentValue = _resultSet.Current;
+				_resultSet = _resultSelector( closing, _intermediate ).GetEnumerator();
 				_intermediate = default( TIntermediate );
+				if ( _resultSet.MoveNext() == false ) return false;
+				_currentValue = _resultSet.Current;
+				return true;
 			}
 
 			public void Reset()
