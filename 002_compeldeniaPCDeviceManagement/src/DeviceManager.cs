@@ -281,8 +281,10 @@ namespace com.peldenia.PC.DeviceManagement
 
                 SP_DEVICE_INTERFACE_DETAIL_DATA deviceInterfaceDetailData = new SP_DEVICE_INTERFACE_DETAIL_DATA();
                 // Detail cbSize counts the fixed header only: the 4-byte cbSize plus one char, so
-                // 6 with Unicode. It is never the full buffer length.
-                deviceInterfaceDetailData.cbSize = 4 + Marshal.SystemDefaultCharSize;
+                // 6 with Unicode, padded to 8 in a 64-bit process. It is never the full buffer
+                // length.
+                int headerSize = IntPtr.Size == 8 ? 8 : 4 + Marshal.SystemDefaultCharSize;
+                deviceInterfaceDetailData.cbSize = headerSize;
 
                 uint bufferSize;
 
@@ -293,12 +295,12 @@ namespace com.peldenia.PC.DeviceManagement
                 IntPtr detailDataBuffer = Marshal.AllocHGlobal((int)bufferSize);
                 // The same header size goes into the unmanaged buffer, because that buffer, not
                 // the managed struct, is what the second call reads.
-                Marshal.WriteInt32(detailDataBuffer, (4 + Marshal.SystemDefaultCharSize));
+                Marshal.WriteInt32(detailDataBuffer, headerSize);
 
                 success = SetupDiGetDeviceInterfaceDetail(_deviceInfoSet, ref deviceInterfaceData, detailDataBuffer, bufferSize, out bufferSize, ref deviceInfoData);
 
                 // The path starts right after the 4-byte cbSize field.
-                IntPtr pDevicePathName = new IntPtr(detailDataBuffer.ToInt32() + 4);
+                IntPtr pDevicePathName = new IntPtr(detailDataBuffer.ToInt64() + 4);
                 _current = new DeviceInfo();
                 _current.Path = Marshal.PtrToStringAuto(pDevicePathName);
                 _current.Node = deviceInfoData.DevInst;
@@ -425,14 +427,14 @@ namespace com.peldenia.PC.DeviceManagement
         #region Link To Windows Events
         /// <summary>
         /// Reads a string value from the devnode's hardware registry key. The 16-char builder holds
-        /// short values only.
+        /// short values only; the size passed is its size in bytes.
         /// </summary>
         public static string GetDeviceRegInfo(IntPtr node, string valueName)
         {
             IntPtr subkey0;
             uint subkey0_open = CM_Open_DevNode_Key(node, KEY_QUERY_VALUE, 0, RegDisposition_OpenExisting, out subkey0, CM_REGISTRY_HARDWARE);
             StringBuilder sb = new StringBuilder(16);
-            uint capacity = (uint)sb.Capacity;
+            uint capacity = (uint)(sb.Capacity * sizeof(char));
 
             int query_value_result = RegQueryValueEx
             (
