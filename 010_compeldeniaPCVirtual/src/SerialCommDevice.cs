@@ -70,12 +70,13 @@ namespace com.peldenia.PC.Virtual
       // A missing setting leaves the dictionary empty, so no serial devices are offered.
       if (portNames != null)
       {
-        // Each entry of the semicolon-separated list becomes one device keyed by its text.
-        // Dictionary.Add throws on a repeated name, so duplicate entries fail the whole listing;
-        // an empty entry, as from a trailing semicolon, yields a device with an empty name.
-        foreach(string name in portNames.Split(new char[] { ';' }))
+        // Each entry of the semicolon-separated list becomes one device keyed by its trimmed
+        // text; empty entries, as from a trailing semicolon, and repeated names are skipped.
+        foreach(string entry in portNames.Split(new char[] { ';' }))
         {
-          deviceInterfaces.Add(name, new SerialCommDevice(name));
+          string name = entry.Trim();
+          if (name.Length > 0 && !deviceInterfaces.ContainsKey(name))
+            deviceInterfaces.Add(name, new SerialCommDevice(name));
         }
       }
 
