@@ -64,6 +64,13 @@ namespace com.peldenia.PC.Tests
                 new[] { FireRun.Stage.RESPONSE, FireRun.Stage.SCENE, FireRun.Stage.NE_TRAVEL, FireRun.Stage.PARKED },
                 new[] { FireRun.Stage.PARKED, FireRun.Stage.NE_TRAVEL, FireRun.Stage.PARKED } }));
             Assert.That(runs[1].StartTime, Is.EqualTo(T0.AddSeconds(60)));
+
+            // A travel run straight into a response: both runs are parsed.
+            Timeline travelThenResponse = new Timeline();
+            travelThenResponse.Add(new Timeline.Marker(FireRun.Stage.NE_TRAVEL, T0, T0.AddSeconds(5)));
+            travelThenResponse.Add(new Timeline.Marker(FireRun.Stage.RESPONSE, T0.AddSeconds(5), T0.AddSeconds(10)));
+            Assert.That(FireRun.ParseIntoRuns(travelThenResponse).Select(r => r.Select(m => m.Stage)), Is.EqualTo(new[] {
+                new[] { FireRun.Stage.NE_TRAVEL }, new[] { FireRun.Stage.RESPONSE } }));
         }
     }
 }

@@ -167,14 +167,13 @@ namespace com.peldenia.PC.VDR.FireRunAnalyzer {
 
 					if (i + 1 < stageTimeline.Count && stageTimeline[i+1].Stage == Stage.PARKED) { // include next state
 						tripRun.Add(stageTimeline[i+1]);
+						// Skips the parked period taken as the trailing state, so it is not
+						// examined again; any other following entry, such as a response, is.
+						i++;
 					}
 
 
 					runList.Add(tripRun);
-
-					// Skips the following entry so a parked period already taken as the trailing
-					// state is not examined again.
-					i++;
 				}
 			}
 
