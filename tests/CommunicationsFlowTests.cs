@@ -138,6 +138,13 @@ namespace com.peldenia.PC.Tests
             _device.Recorder.IsSilent = true;
             Thread.Sleep(6000);
             Assert.That(failures, Is.EqualTo(1));
+
+            // So does unplugging the recorder.
+            _device.Recorder.IsSilent = false;
+            _flow.InitDevice(_device);
+            Assert.That(_flow.Authenticate("password", false), Is.True);
+            Ui.Unplug(_device);
+            Assert.That(SpinWait.SpinUntil(() => failures == 2, 5000), Is.True);
         }
 
         /// <summary>

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using com.peldenia.PC.VDR;
 using NUnit.Framework;
 
@@ -57,6 +61,62 @@ namespace com.peldenia.PC.Tests
             List<CacheableVDRecordReader.RecordBreakSpan> spans = VDRecordCache.GetRecordBreakSpans("VDR1234", T0, T0.AddSeconds(63)).ToList();
             Assert.That(spans.Single().BreakTime, Is.EqualTo(T0.AddSeconds(5)));
             Assert.That(spans.Single().PostBreakRecordTime, Is.EqualTo(T0.AddSeconds(60)));
+
+            // Before the first record there is no snapshot.
+            Assert.That(VDRecordCache.RecordReaders["VDR1234"].Single().GetSnapshotAt(T0.AddSeconds(-1)), Is.Null);
+            // A rescan lists each recording once for the cache to evict.
+            VDRecordCache.ClearCache();
+            Assert.That(VDRecordCache.Trucks.Single().NumOfDownloads, Is.EqualTo(1));
+            IList<VDRecordCache.ICacheableVDRecordCollection> evictable = (IList<VDRecordCache.ICacheableVDRecordCollection>)typeof(VDRecordCache)
+                .GetField("_priorityList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Assert.That(evictable.OfType<CacheableVDRecordReader>().Count(), Is.EqualTo(1));
+        }
+
+        /// <summary>
+        /// Recordings are written and read the same way on every machine: a recording without
+        /// footers (as an earlier flush left them) reads to its end, a reader lets its file go, a
+        /// writer that flushed everything still writes its footers, and a fraction survives a
+        /// culture with a decimal comma.
+        /// </summary>
+        [Test]
+        public void RecordingsWriteAndReadWhole()
+        {
+            WriteDay();
+            string file = Directory.GetFiles(VDRecordCache.NorvirixProperPathName).Single();
+            string text = File.ReadAllText(file);
+            File.WriteAllText(file, text.Substring(0, text.IndexOf('#')));
+            VDRecordCache.ClearCache();
+            List<VDRecordCache.Snapshot> snapshots = null;
+            Thread reading = new Thread(() => snapshots = VDRecordCache.CreateSnapshotEnumerator("VDR1234", T0, T0.AddSeconds(63)).ToList()) { IsBackground = true };
+            reading.Start();
+            Assert.That(reading.Join(10000), Is.True, "read to the end");
+            Assert.That(snapshots.Count, Is.EqualTo(10));
+
+            // A copy that the cache does not hold open.
+            string copy = Path.Combine(VdrFile.UseNewFolder(), Path.GetFileName(file));
+            File.Copy(file, copy);
+            CacheableVDRecordReader.CreateCacheableVDRecordReader(copy).Dispose();
+            File.Open(copy, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+
+            VdrFile.UseNewFolder();
+            CacheableVDRecordWriter writer = VDRecordCache.CreateWriter(T0, T0.AddSeconds(1), "VDR0009", "Pumper 1");
+            writer.Add(new VehicleSpeedRecord(T0, 10));
+            writer.Add(new VehicleSpeedRecord(T0.AddSeconds(1), 20));
+            writer.InvalidateContainedObjects();
+            writer.Dispose();
+            Assert.That(VDRecordCache.Trucks.Single().FriendlyName, Is.EqualTo("Pumper 1"));
+
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                string line = VDRecordBase.CSVDataSerializeVDRecord(new EngineRPMRecord(T0, 700.5f));
+                Assert.That(((IVDRecord<float>)VDRecordBase.BuildVDRecord(line)).RecordValue, Is.EqualTo(700.5f));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         /// <summary>
@@ -81,6 +141,23 @@ namespace com.peldenia.PC.Tests
                 Assert.That(subset.Select(s => s.DateTime), Is.EqualTo(steps.Skip(i).Select(s => s.DateTime)), "index " + i);
                 Assert.That(subset[0].Records.Count, Is.EqualTo(steps[i].Records.Count), "index " + i);
             }
+            Assert.That(all.CreateSubsetStartingAt(steps.Count).Any(), Is.False);
+        }
+
+        /// <summary>
+        /// A range that starts on the break ending the first recording (named to run on past it)
+        /// starts at the next one.
+        /// </summary>
+        [Test]
+        public void ARangeFromTheLastBreakStartsAtTheNextRecording()
+        {
+            string folder = VdrFile.UseNewFolder();
+            new VdrFile().Add(T0, MsgID.VSPEED, "10").Break(T0.AddSeconds(2)).Add(T0.AddSeconds(3), MsgID.VSPEED, "10").Break(T0.AddSeconds(5))
+                .Write(folder, "VDR1236", "Engine 6", T0, T0.AddSeconds(8));
+            new VdrFile().Add(T0.AddSeconds(10), MsgID.VSPEED, "20").Add(T0.AddSeconds(14), MsgID.VSPEED, "20")
+                .Write(folder, "VDR1236", "Engine 6", T0.AddSeconds(10), T0.AddSeconds(14));
+            Assert.That(VDRecordCache.CreateSnapshotEnumerator("VDR1236", T0.AddSeconds(5), T0.AddSeconds(14)).First().DateTime,
+                Is.EqualTo(T0.AddSeconds(10)));
         }
 
         /// <summary>
@@ -92,6 +169,11 @@ namespace com.peldenia.PC.Tests
             SeatStateRecord.SeatState unbuckled = SeatStateRecord.SeatState.OCCUPIED_UNBUCKLED, buckled = SeatStateRecord.SeatState.OCCUPIED_BUCKLED;
             Assert.That(new[] { unbuckled, buckled }.IfEver(), Is.EqualTo(unbuckled));
             Assert.That(new[] { buckled, unbuckled }.IfEver(), Is.EqualTo(unbuckled));
+
+            // Seat records of one time sort by seat, and one seat's record equals itself.
+            SeatStateRecord driver = new SeatStateRecord(T0, buckled, MsgID.SEAT_STATE_01);
+            Assert.That(driver.CompareTo(driver), Is.EqualTo(0));
+            Assert.That(driver.CompareTo(new SeatStateRecord(T0, buckled, MsgID.SEAT_STATE_00)), Is.EqualTo(1));
         }
 
         [Test]

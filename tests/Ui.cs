@@ -84,6 +84,17 @@ namespace com.peldenia.PC.Tests
             });
         }
 
+        /// <summary>
+        /// Raises a device's own unplugged event, as the device manager does when it is removed.
+        /// </summary>
+        public static void Unplug(DeviceManagement.IDeviceInterface device)
+        {
+            FieldInfo handlers = typeof(DeviceManagement.DeviceInterfaceBase<Virtual.SerialCommDevice>).GetField("DeviceAvailability", BindingFlags.Instance | BindingFlags.NonPublic);
+            object removed = Activator.CreateInstance(typeof(DeviceManagement.DeviceAvailabilityEventArgs), BindingFlags.Instance | BindingFlags.NonPublic,
+                null, new object[] { null, DeviceManagement.Availablility.UNAVAILABLE }, null);
+            ((EventHandler<DeviceManagement.DeviceAvailabilityEventArgs>)handlers.GetValue(device))(device, (DeviceManagement.DeviceAvailabilityEventArgs)removed);
+        }
+
         static string ReadMessage(Form box)
         {
             // Mono's message box paints its text; it keeps it in a field.

@@ -209,6 +209,8 @@ namespace com.peldenia.PC.Tests
             Assert.That(lines[0], Is.EqualTo("Date/Time,Seat Driver,Acceleration,Deceleration,EMASTER,Parking Brake,ABS,Throttle,Engine RPM,Vehicle Speed (MPH)"));
             Assert.That(lines[6].Split(',').Length, Is.EqualTo(lines[0].Split(',').Length));
             Assert.That(lines[6], Does.Contain((80 * 0.6213712f).ToString()));
+            // Throttle in percent.
+            Assert.That(lines[6], Does.Contain(",80,2000,"));
         }
 
         [Test]

@@ -445,8 +445,8 @@ namespace com.peldenia.PC.VDR
         /// <returns></returns>
         public VDRecordCache.Snapshot GetSnapshotAt(DateTime time)
         {
-            // Check to see if the time is beyond the last record
-            if (time > TrueEnd)
+            // Check to see if the time is beyond the last record, or before the first
+            if (time > TrueEnd || time < TrueStart)
                 return null;
 
             lock (_synchCache)
@@ -457,8 +457,8 @@ namespace com.peldenia.PC.VDR
 
                 // Pick the one that starts closest to the requested time
                 CachedSnapshot cache = null;
-                // The persistent cache always holds the offset-0 snapshot, so persistStart is null
-                // only for a time before the first record.
+                // The persistent cache always holds the offset-0 snapshot, so persistStart is not
+                // null for a time from the first record on.
                 if (dynamicStart == null || dynamicStart.DateTime < persistStart.DateTime)
                     cache = persistStart;
                 else
@@ -659,6 +659,8 @@ namespace com.peldenia.PC.VDR
         public void Dispose()
         {
             InvalidateContainedObjects();
+            // The file opened by CreateCacheableVDRecordReader is closed with the reader.
+            _stream.Close();
         }
 
         #endregion

@@ -140,11 +140,12 @@ namespace com.peldenia.PC.VDR
 
         public void Dispose()
         {
-            // Footers are written only when records were still cached at disposal; if everything
-            // was flushed earlier, the file is closed with no footer lines.
+            // Records still cached are flushed first; footers follow whenever records were
+            // written, even if every one was flushed earlier.
             if (CacheCount != 0)
-            {
                 InvalidateContainedObjects();
+            if (_writer != null)
+            {
                 StringBuilder footer = new StringBuilder();
                 // Footer line format is the marker followed by space-separated offsets; the reader
                 // splits on single spaces and parses each token as a long.

@@ -28,5 +28,7 @@ namespace com.peldenia.PC.VDR
         {
             return (value * 100).ToString();
         }
+
+        public override string ExportFormatValue { get { return GetExportFormatValue(RecordValue); } }
     }
 }

@@ -73,9 +73,10 @@ namespace com.peldenia.PC.VDR
         {
             int result = base.CompareTo(other);
 
-            // SEAT_STATE records of the same time are sorted by their seat index.
+            // SEAT_STATE records of the same time are sorted by their seat index; the same seat
+            // compares equal.
             if (result == 0 && other is SeatStateRecord)
-                return (MsgID > other.MsgID ? 1 : -1);
+                return (MsgID > other.MsgID ? 1 : MsgID < other.MsgID ? -1 : 0);
 
             // Records at the same time whose other record is not a seat state still compare equal.
             return result;

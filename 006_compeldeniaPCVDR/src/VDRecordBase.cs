@@ -99,8 +99,8 @@ namespace com.peldenia.PC.VDR
         {
             switch (msgID)
             {
-                case MsgID.ACCELERATION:            return new AccelerationRecord(recordTime, float.Parse(value));
-                case MsgID.DECELERATION:            return new DecelerationRecord(recordTime, float.Parse(value));
+                case MsgID.ACCELERATION:            return new AccelerationRecord(recordTime, float.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
+                case MsgID.DECELERATION:            return new DecelerationRecord(recordTime, float.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
                 case MsgID.EMASTER:                 return new EmergencyMasterRecord(recordTime, (byte.Parse(value) == 1));
                 case MsgID.SEAT_STATE_00:           return new SeatStateRecord(recordTime, (SeatStateRecord.SeatState)Enum.ToObject(typeof(SeatStateRecord.SeatState), byte.Parse(value, System.Globalization.NumberStyles.HexNumber)), msgID);
                 case MsgID.SEAT_STATE_01:           return new SeatStateRecord(recordTime, (SeatStateRecord.SeatState)Enum.ToObject(typeof(SeatStateRecord.SeatState), byte.Parse(value, System.Globalization.NumberStyles.HexNumber)), msgID);
@@ -118,12 +118,12 @@ namespace com.peldenia.PC.VDR
                 case MsgID.SEAT_STATE_13:           return new SeatStateRecord(recordTime, (SeatStateRecord.SeatState)Enum.ToObject(typeof(SeatStateRecord.SeatState), byte.Parse(value, System.Globalization.NumberStyles.HexNumber)), msgID);
                 case MsgID.SERVICEBRAKE:            return new ServiceBrakeRecord(recordTime, (byte.Parse(value) == 1));
                 case MsgID.ABS:                     return new ABSRecord(recordTime, (byte.Parse(value) == 1));
-                case MsgID.ENGINERPM:               return new EngineRPMRecord(recordTime, float.Parse(value));
+                case MsgID.ENGINERPM:               return new EngineRPMRecord(recordTime, float.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
                 case MsgID.PARKBRAKE:               return new ParkBrakeRecord(recordTime, (byte.Parse(value) == 1));
-                case MsgID.THROTTLE:                return new EngineThrottleRecord(recordTime, float.Parse(value));
+                case MsgID.THROTTLE:                return new EngineThrottleRecord(recordTime, float.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
                 // Speed is converted here, when the record is built, so the unit setting in force
                 // when a log is loaded decides the stored speed.
-                case MsgID.VSPEED:                  return new VehicleSpeedRecord(recordTime, ConvertVehicleSpeed(float.Parse(value)));
+                case MsgID.VSPEED:                  return new VehicleSpeedRecord(recordTime, ConvertVehicleSpeed(float.Parse(value, System.Globalization.CultureInfo.InvariantCulture)));
                 case MsgID.RECORD_BREAK:            return new RecordBreak(recordTime);
                 default:                            throw new NotImplementedException("BuildVDRecord has not yet been implemented for " + msgID);
             }
@@ -238,8 +238,10 @@ namespace com.peldenia.PC.VDR
             builder.Append(",");
 
             // Doing things this way to save memory space (not a huge deal)
+            // Floats are written in the invariant culture, as BuildVDRecord reads them: a comma
+            // would split the field.
             if (record is FloatRecord)
-                builder.Append(((FloatRecord)record).RecordValue);
+                builder.Append(((FloatRecord)record).RecordValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
             else if (record is BoolRecord)
                 builder.Append((((BoolRecord)record).RecordValue) ? 1 : 0);
             else if (record is SeatStateRecord)
@@ -266,7 +268,8 @@ namespace com.peldenia.PC.VDR
 
         /// <summary>
         /// Reads bytes up to '\r' and takes each byte as one character, so only single-byte text
-        /// reads back correctly.
+        /// reads back correctly. At the end of the stream, with no '\r' read, there is no record:
+        /// null.
         /// </summary>
         public static IVDRecord CSVDataSerializeVDRecord(Stream stream)
         {
@@ -275,7 +278,10 @@ namespace com.peldenia.PC.VDR
 
             do
             {
-                c = (char)stream.ReadByte();
+                int b = stream.ReadByte();
+                if (b == -1)
+                    return null;
+                c = (char)b;
                 builder.Append(c);
             }
             while (c != '\r');

@@ -107,6 +107,13 @@ namespace com.peldenia.PC.VDR
                     foreach (CacheableVDRecordReader reader in coll)
                     {
                         reader.Clear();
+                        // The dropped reader leaves the eviction list and its counts, so a rescan
+                        // adds each file once.
+                        lock (_SYNCH_PRIORITY)
+                            _priorityList.Remove(reader);
+                        reader.NewItemsCached -= NewItemsCached;
+                        reader.ContainedObjectsRemoved -= ContainedObjectsRemoved;
+                        reader.ElevatePriority -= ElevatePriority;
                     }
                     coll.Clear();
                 }
@@ -132,9 +139,9 @@ namespace com.peldenia.PC.VDR
         }
         public static CacheableVDRecordWriter CreateWriter(DateTime begin, DateTime end, string serialNumber, string friendlyName)
         {
-            // Dropping both maps makes the file this writer produces show up on the next
-            // RecordReaders access.
-            _recordReaders = null;
+            // Dropping both maps, and the readers with them, makes the file this writer produces
+            // show up on the next RecordReaders access.
+            ClearCache();
             _trucks = null;
             CacheableVDRecordWriter ret = new CacheableVDRecordWriter(begin, end, serialNumber, friendlyName);
             _priorityList.Add(ret);
@@ -372,7 +379,8 @@ namespace com.peldenia.PC.VDR
 
             DateTime End
             {
-                get { return ((TimeSpanList)_enumerators[_enumerators.Count() - 1]).TrueEnd; }
+                // With no enumerators, as for a subset past the last snapshot, nothing is left.
+            get { return _enumerators.Length == 0 ? DateTime.MinValue : ((TimeSpanList)_enumerators[_enumerators.Count() - 1]).TrueEnd; }
             }
 
             Snapshot CurrentInternal
@@ -450,13 +458,13 @@ namespace com.peldenia.PC.VDR
                 return Enumerable.Empty<Snapshot>();
 
             // If start falls exactly on a break, it steps one second past it. If that passes the
-            // first reader's last record and more readers follow, start moves to the first
+            // first reader's last record and more readers follow, start moves to the next
             // reader's Start instead.
             if (readers.ElementAt(0).BreakAt(start))
             {
                 start = start.AddSeconds(1);
                 if (start > readers.ElementAt(0).LastRecord.RecordTime && readers.Count() > 1)
-                    start = readers.ElementAt(0).Start;
+                    start = readers.ElementAt(1).Start;
             }
 
             IEnumerator<Snapshot>[] enumerators = readers.Select(reader => reader.ListDataOverTime(start, end).GetEnumerator()).ToArray();

@@ -342,7 +342,9 @@ namespace com.peldenia.PC.VDR.Flow
         private void HeartbeatTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             var ping = new Ping();
-            var response = _dispatcher.InitiateDialog(ping);
+            // A removed device leaves no dispatcher, which fails the link as a missed ping does.
+            var dispatcher = _dispatcher;
+            var response = dispatcher == null ? null : dispatcher.InitiateDialog(ping);
             // Pings of a timer that has already failed or been replaced are queued behind the one
             // that failed it; they must not fail the link again.
             if (sender != _heartbeatTimer)
