@@ -79,10 +79,10 @@ namespace com.peldenia.PC.VDR.Viewer.WPF {
             // Worked example: a max of 0xC0 gives Min(0x3F, 0x38) = 0x38. A max below 0x88 makes
             // the subtraction negative, and the cast to byte wraps it to a large value.
             byte legalMax = (byte)Math.Min(0xFF - max, max - GREY_AVOIDANCE);
-            // Only a minimum channel above the limit is lowered to it, which widens the gap
-            // between the strongest and weakest channels.
+            // Only a minimum channel above the limit is lowered, to a random value below it, which
+            // widens the gap between the strongest and weakest channels.
             if(min > legalMax) {
-                rand.Next(0, legalMax);
+                legalMax = (byte)rand.Next(0, legalMax);
                 // placing the color into the proper position
                 if(min == color.R)
                     color.R = legalMax;

@@ -106,9 +106,9 @@ namespace com.peldenia.PC.VDR.Viewer.WPF {
         private void DataBox_SizeChanged(object sender, SizeChangedEventArgs e) {
             ScrollBar horizontalScrollBar = (ScrollBar)this.FindName("HorizontalScrollBar");
             ScrollViewer viewer = (ScrollViewer)DataBox.Template.FindName("HorizontalScrollViewer", DataBox);
-            // Item count is compared with a viewport size in pixels; with no overflow the maximum
-            // is 0 and the bar cannot move.
-            if(DataBox.Items.Count <= horizontalScrollBar.ViewportSize) {
+            // With no overflow the viewer has nothing to scroll; the maximum is 0 and the bar
+            // cannot move.
+            if(viewer.ScrollableWidth <= 0) {
                 horizontalScrollBar.Maximum = 0;
             } else {
                 horizontalScrollBar.Maximum = viewer.ScrollableWidth;
@@ -119,10 +119,9 @@ namespace com.peldenia.PC.VDR.Viewer.WPF {
                 // Roughly one item's width per small step, e.g. a scrollable width of 900 over 30
                 // items gives 30.
                 horizontalScrollBar.SmallChange = viewer.ScrollableWidth / DataBox.Items.Count;
-                // Guarded because dividing by a zero viewport width would give an infinite large
-                // step.
+                // A page is one viewport wide; a zero viewport width leaves the step as it was.
                 if(viewer.ViewportWidth != 0) {
-                    horizontalScrollBar.LargeChange = viewer.ScrollableWidth / (DataBox.Items.Count / viewer.ViewportWidth);
+                    horizontalScrollBar.LargeChange = viewer.ViewportWidth;
                 }
             }
 

@@ -458,12 +458,13 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
 
         /// <summary>
         /// Replacing the data rebuilds the controller, which resets all settings, hidden rows and
-        /// precision, and then clears every cache.
+        /// precision, and then clears every cache; the graphs are rebuilt for the new data.
         /// </summary>
         public void SetData(IEnumerable<VDRecordCache.Snapshot> data)
         {
             _data = data;
             _summaryController = new SummaryController(this);
+            _dirty = true;
             ResetAllCache();
         }
         

@@ -10,6 +10,8 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
         [DllImport("Shell32.dll", EntryPoint = "ExtractIconEx")]
         static extern int ExtractIconEx(string libName, int iconIndex,
         IntPtr[] largeIcon, IntPtr[] smallIcon, int nIcons);
+        [DllImport("user32.dll")]
+        static extern bool DestroyIcon(IntPtr hIcon);
 
         /// <summary>
         /// Retrieves the small icon at the specified index from the
@@ -75,10 +77,11 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
             // FromHandle gets a zero handle.
             ExtractIconEx(libName, index, large, small, 1);
 
-            // The icons wrap the native handles rather than owning copies, and nothing here
-            // destroys them.
-            largeIcon = System.Drawing.Icon.FromHandle(large[0]);
-            smallIcon = System.Drawing.Icon.FromHandle(small[0]);
+            // The icons are copies of the native ones, so both native handles are destroyed.
+            largeIcon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(large[0]).Clone();
+            smallIcon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(small[0]).Clone();
+            DestroyIcon(large[0]);
+            DestroyIcon(small[0]);
         }
     }
 }
