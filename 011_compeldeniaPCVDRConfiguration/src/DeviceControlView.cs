@@ -129,8 +129,8 @@ namespace com.peldenia.PC.VDR.Configuration
             _deviceView.SelectedDeviceChanged += new Action(DeviceView_SelectedDeviceChanged);
             _deviceView.DeviceAvailability += new Action<IDeviceInterface, DeviceAvailabilityEventArgs>(DeviceView_DeviceAvailability);
             _status.StatusChanged += new Action<Status>(Status_StatusChanged);
-            // A zero factor passed to Scale collapses the control's size and location to zero.
-            Scale(new SizeF(0.0f, 0.0f));
+            // A factor of one keeps the control's size and location as laid out.
+            Scale(new SizeF(1.0f, 1.0f));
             // Runs once on load; later attempts come only when a device is plugged in.
             AttemptAutomatedConnection();
         }
@@ -142,12 +142,15 @@ namespace com.peldenia.PC.VDR.Configuration
 
         /// <summary>
         /// Raised off the UI thread, so the reset is marshalled with Invoke. Clearing
-        /// _currentDevice first keeps the later SelectDevice(null) from reconnecting.
+        /// _currentDevice first keeps the later SelectDevice(null) from reconnecting; its
+        /// availability handler goes with it, so its unplugging cannot close a later connection.
         /// </summary>
         private void CommunicationsFlow_HeartbeatFailed()
         {
             Invoke(new Action(() =>
                 {
+                    if (_currentDevice != null)
+                        _currentDevice.DeviceAvailability -= SelectedDevice_DeviceAvailability;
                     _currentDevice = null;
                     _deviceView.SelectDevice(null);
                     _status.SetDisconnected();
@@ -373,12 +376,15 @@ namespace com.peldenia.PC.VDR.Configuration
         }
 
         /// <summary>
-        /// Clearing _currentDevice on failure lets reselecting the same device try again.
+        /// Clearing _currentDevice on failure, with its availability handler, lets reselecting the
+        /// same device try again.
         /// </summary>
         private void FinishConnecting(String deviceName)
         {
             if (deviceName == null)
             {
+                if (_currentDevice != null)
+                    _currentDevice.DeviceAvailability -= SelectedDevice_DeviceAvailability;
                 _currentDevice = null;
                 _status.SetConnectionFailed();
             }

@@ -42,8 +42,9 @@ namespace com.peldenia.PC.VDR.Configuration
 				}
 			}
 
-			// A null list is stored as given; SetSource checks for null before it uses the list.
-			DisallowedPropertyValues = new Dictionary<string, IList<object>>() { { "Source", sources } };
+			// A null list is stored as given; SetSource checks for null before it uses the list. It
+			// goes to the parent's live config, which the fallback above may have replaced.
+			_parent.EncapsulatedSeatConfig.DisallowedPropertyValues = new Dictionary<string, IList<object>>() { { "Source", sources } };
 		}
 
 		protected override object[] FormatArgs

@@ -313,11 +313,11 @@ namespace com.peldenia.PC.VDR.Configuration
 
 		private void SeatView_Load(object sender, EventArgs e)
 		{
-			// Selectability is switched on at load, so IsReadOnly reads true before the control
-			// has loaded.
-			SetStyle(ControlStyles.Selectable, true);
+			// Selectability is switched on at load, unless the view was made read-only before.
+			SetStyle(ControlStyles.Selectable, !_isReadOnly);
 		}
 
+		private bool _isReadOnly = false;
 		/// <summary>
 		/// Read-only is the Selectable style turned off, which also hides the painted border.
 		/// </summary>
@@ -329,6 +329,7 @@ namespace com.peldenia.PC.VDR.Configuration
 			}
 			set
 			{
+				_isReadOnly = value;
 				SetStyle(ControlStyles.Selectable, !value);
 				Invalidate();
 			}

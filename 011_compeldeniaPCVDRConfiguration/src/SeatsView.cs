@@ -365,15 +365,11 @@ namespace com.peldenia.PC.VDR.Configuration
             }
             vs.AppendChild(seats);
             var other = document.CreateElement("Other");
-            // Unsupported switches are left out, so the Other element can hold fewer than three
-            // children; loading maps children by position, so a missing earlier switch shifts the
-            // later ones.
+            // Loading maps children by position, so an unsupported switch keeps its place with an
+            // empty SourceConfig.
             foreach (var o in _other)
             {
-                if (o != null)
-                {
-                    other.AppendChild(o.GetXml(document));
-                }
+                other.AppendChild(o != null ? o.GetXml(document) : document.CreateElement("SourceConfig"));
             }
             vs.AppendChild(other);
 

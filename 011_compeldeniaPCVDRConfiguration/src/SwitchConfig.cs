@@ -34,8 +34,9 @@ namespace com.peldenia.PC.VDR.Configuration
                 }
             }
             
-            // A null list is stored as the Source entry unchanged.
-            DisallowedPropertyValues = new Dictionary<string, IList<object>>  { { "Source", sources } };
+            // A null list is stored as the Source entry unchanged, on the parent's live config,
+            // which the fallback above may have replaced.
+            _parent.EncapsulatedSwitchConfig.DisallowedPropertyValues = new Dictionary<string, IList<object>>  { { "Source", sources } };
         }
 
         SwitchSource _source;

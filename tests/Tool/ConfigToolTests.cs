@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -153,6 +154,18 @@ namespace com.peldenia.PC.Tests
             Assert.That(Main.MdiChildren, Is.EquivalentTo(new Form[] { Config, Device }));
             Assert.That(FileView.FriendlyName, Is.Null);
             Assert.That(FileView.VehicleSwitches, Is.Null);
+            // The device pane keeps the sizes it is laid out with.
+            Assert.That(Device.DeviceControlView.Controls.Find("FriendlyNameWriteButton", true).Single().Width, Is.GreaterThan(0));
+
+            // A seat view made read-only before it first shows stays so.
+            using (Form form = new Form())
+            {
+                SeatView seat = new SeatView { IsReadOnly = true };
+                form.Controls.Add(seat);
+                form.Show();
+                Ui.Pump(200);
+                Assert.That(seat.IsReadOnly, Is.True);
+            }
         }
 
         [Test, Order(2)]
@@ -215,6 +228,42 @@ namespace com.peldenia.PC.Tests
             Assert.That(error, Does.Contain("Error occured while opening file."));
             Assert.That(Config.Text, Is.EqualTo(title));
             Assert.That(FileView.FriendlyName, Is.EqualTo("Engine 7"));
+        }
+
+        static Dictionary<string, IList<object>> Disallowed(object config)
+        {
+            return Ui.Field<Dictionary<string, IList<object>>>(config, "DisallowedPropertyValues");
+        }
+
+        /// <summary>
+        /// What a recorder cannot use: the first seat's and the E-master's pins become unavailable
+        /// (they fall back, and the live configs keep the restriction), then the E-master itself;
+        /// a file saved so keeps each switch in its place.
+        /// </summary>
+        [Test, Order(4)]
+        public void UnavailableSourcesStayWithTheLiveConfigs()
+        {
+            OpenFile(CONFIG);
+            IList<object>[] unavailable = Enumerable.Range(0, 21).Select(i => (IList<object>)new object[0]).ToArray();
+            unavailable[3] = new object[] { SeatSource.B1_B12 };
+            unavailable[18] = new object[] { SwitchSource.PIN };
+            SeatsView.UnavailableSources = unavailable;
+            object seat = FileView.VehicleSwitches.Seats.First(), eMaster = FileView.VehicleSwitches.Other.First();
+            Assert.That(((ISwitch<SeatSource>)seat).Source, Is.EqualTo(SeatSource.NONE));
+            Assert.That(Disallowed(seat)["Source"], Is.EqualTo(new object[] { SeatSource.B1_B12 }));
+            Assert.That(Disallowed(eMaster)["Source"], Is.EqualTo(new object[] { SwitchSource.PIN }));
+
+            OpenFile(CONFIG);
+            unavailable[18] = null;
+            SeatsView.UnavailableSources = unavailable;
+            string path = Path.Combine(Folder, "unsupported.vdrconfig");
+            Ui.AnswerFileDialog("Save As", path);
+            Menu("_saveAsMenuItem");
+            Ui.AnswerFileDialog("Open", path);
+            Menu("_openMenuItem");
+            Assert.That(FileView.VehicleSwitches.Other.Select(o => o == null ? (SwitchSource?)null : o.Source),
+                Is.EqualTo(new SwitchSource?[] { null, SwitchSource.CAN, SwitchSource.NONE }));
+            SeatsView.UnavailableSources = Enumerable.Range(0, 21).Select(i => (IList<object>)new object[0]).ToArray();
         }
     }
 }

@@ -128,4 +128,44 @@ namespace com.peldenia.PC.Tests
             Assert.That(Connected(), Is.True, Status);
         }
     }
+
+    /// <summary>
+    /// Two recorders plugged in: after the first one's link is lost and the second is connected,
+    /// unplugging the first leaves the second connected.
+    /// </summary>
+    [TestFixture]
+    public class TwoRecorderToolTests : ToolFixture
+    {
+        StandInDevice _first = new StandInDevice(), _second = new StandInDevice();
+
+        protected override void BeforeStart()
+        {
+            _second.Recorder.FriendlyName = "Engine 8";
+            DeviceInterfaceBase<Virtual.SerialCommDevice>.DeviceInterfaces.Add("stand-in", _first);
+            DeviceInterfaceBase<Virtual.SerialCommDevice>.DeviceInterfaces.Add("stand-in 2", _second);
+        }
+
+        public override void Stop()
+        {
+            base.Stop();
+            DeviceInterfaceBase<Virtual.SerialCommDevice>.DeviceInterfaces.Remove("stand-in");
+            DeviceInterfaceBase<Virtual.SerialCommDevice>.DeviceInterfaces.Remove("stand-in 2");
+        }
+
+        [Test]
+        public void UnpluggingAnEarlierRecorderLeavesTheNewOneConnected()
+        {
+            DeviceView devices = Ui.Field<DeviceView>(Device.DeviceControlView, "_deviceView");
+            devices.SelectDevice(_first);
+            Assert.That(Ui.Pump(() => Status == "Communicating with Engine 7"), Is.True, Status);
+            _first.Recorder.IsSilent = true;
+            Assert.That(Ui.Pump(() => Status == "Idle", 15000), Is.True, Status);
+
+            devices.SelectDevice(_second);
+            Assert.That(Ui.Pump(() => Status == "Communicating with Engine 8" && Config.Cursor == Cursors.Default), Is.True, Status);
+            Ui.Unplug(_first);
+            Ui.Pump(1000);
+            Assert.That(Status, Is.EqualTo("Communicating with Engine 8"));
+        }
+    }
 }

@@ -33,6 +33,7 @@ namespace com.peldenia.PC.VDR.Flow
  
         private CacheableVDRecordWriter _writer = null;
         private IMessageDispatcher _dispatcher;
+        private IDeviceInterface _device;
         private System.Timers.Timer _heartbeatTimer;
         private volatile int _dataTransferSequence = -1;
         private DateTime _lastDataTransferTime = DateTime.MinValue;
@@ -81,6 +82,7 @@ namespace com.peldenia.PC.VDR.Flow
             // Releases any earlier dispatcher and timer before a new device is attached, so
             // repeated calls don't stack heartbeats.
             Close();
+            _device = device;
             device.DeviceAvailability += device_DeviceAvailability;
             _dispatcher = device.BuildMessageDispatcher();
             HookDispatcher(_dispatcher);
@@ -884,8 +886,9 @@ namespace com.peldenia.PC.VDR.Flow
         private void device_DeviceAvailability(object sender, DeviceAvailabilityEventArgs e)
         {
             // Once the device is removed, the dispatcher is stopped, unhooked and released, and
-            // later calls on this flow will fail until InitDevice runs again.
-            if (e.Availablility == Availablility.UNAVAILABLE)
+            // later calls on this flow will fail until InitDevice runs again. A device attached
+            // earlier leaves the current one's dispatcher alone.
+            if (e.Availablility == Availablility.UNAVAILABLE && sender == _device)
             {
                 if (_dispatcher != null)
                 {
