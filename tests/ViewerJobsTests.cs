@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using com.peldenia.PC.VDR;
+using com.peldenia.PC.VDR.FireRunAnalyzer;
 using com.peldenia.PC.VDR.PDF;
 using com.peldenia.PC.VDR.Viewer;
 using NUnit.Framework;
@@ -139,6 +142,32 @@ namespace com.peldenia.PC.Tests
             TimeSpan[] bands = { stats.speed.speedDurationBand1, stats.speed.speedDurationBand2, stats.speed.speedDurationBand3, stats.speed.speedDurationBand4 };
             Assert.That(bands, Is.EqualTo(new[] { 0, 5, 3, 3 }.Select(s => TimeSpan.FromSeconds(s))));
             Assert.That(stats.elapsedTime.moving, Is.EqualTo(TimeSpan.FromSeconds(11)));
+
+            // The band limits read the same under a culture with a decimal comma.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Assert.That(Aggregate.getSpeedBand(1).Low, Is.EqualTo(10));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        /// <summary>
+        /// A stage's time in a window counts only the part inside it: a response that began ten
+        /// minutes before and one that runs on for twenty minutes after give ten minutes each.
+        /// </summary>
+        [Test]
+        public void StageTimeIsClippedToItsWindow()
+        {
+            Timeline timeline = new Timeline();
+            timeline.Add(new Timeline.Marker(FireRun.Stage.RESPONSE, T0.AddMinutes(-10), T0.AddMinutes(10)));
+            timeline.Add(new Timeline.Marker(FireRun.Stage.PARKED, T0.AddMinutes(10), T0.AddMinutes(50)));
+            timeline.Add(new Timeline.Marker(FireRun.Stage.RESPONSE, T0.AddMinutes(50), T0.AddMinutes(80)));
+            Assert.That(timeline.CalculateStageDuration(FireRun.Stage.RESPONSE, T0, TimeSpan.FromHours(1)), Is.EqualTo(TimeSpan.FromMinutes(20)));
         }
 
         /// <summary>
@@ -236,6 +265,34 @@ namespace com.peldenia.PC.Tests
             // The state at :30 is the last of the minute's 26 seconds.
             Assert.That(minute[MsgID.ABS], Is.EqualTo(false));
             Assert.That(minute[MsgID.EMASTER], Is.EqualTo(false));
+        }
+
+        /// <summary>
+        /// Speeds and the service brake only, from 09:30 one day to 09:10 the next with a break
+        /// between: what was not recorded has no value, each day's window keeps its own hours,
+        /// and the service brake count goes over the break.
+        /// </summary>
+        [Test]
+        public void ReportDataOfTwoDaysWithSpeedsOnly()
+        {
+            string folder = VdrFile.UseNewFolder();
+            DateTime first = T0.AddMinutes(30), second = T0.AddDays(1).AddMinutes(10);
+            new VdrFile().Add(first, MsgID.VSPEED, "10").Add(first, MsgID.SERVICEBRAKE, "1").Add(first.AddSeconds(5), MsgID.VSPEED, "10")
+                .Break(first.AddSeconds(6))
+                .Add(second, MsgID.VSPEED, "50").Add(second, MsgID.SERVICEBRAKE, "1").Add(second.AddSeconds(5), MsgID.VSPEED, "50")
+                .Write(folder, "VDR6000", "Tanker 1", first, second.AddSeconds(5));
+            IEnumerable<VDRecordCache.Snapshot> both = VDRecordCache.CreateSnapshotEnumerator("VDR6000", first, second.AddSeconds(5));
+            BGReportWorker worker = new BGReportWorker();
+            worker.InitializeBackgroundWorker();
+            SummaryReport report = (SummaryReport)Run(worker.Worker, both);
+
+            SummaryData daily = Ui.Field<SummaryData>(report, "_dailyData");
+            SummaryLine line = daily[daily.GetDatetimeStamps().Min()];
+            Assert.That(line[MsgID.ACCELERATION], Is.Null);
+            Assert.That(line[MsgID.THROTTLE], Is.Null);
+            List<SummaryData> hours = Ui.Field<List<SummaryData>>(report, "_hourlyDataList");
+            Assert.That(hours.Select(h => h.GetDatetimeStamps().Single()), Is.EqualTo(new[] { T0.ToLocalTime(), T0.AddDays(1).ToLocalTime() }));
+            Assert.That(Aggregate.CalculateServiceBrakeCount(both), Is.EqualTo(2));
         }
     }
 }

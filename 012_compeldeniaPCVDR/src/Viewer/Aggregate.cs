@@ -447,20 +447,19 @@ namespace com.peldenia.PC.VDR.Viewer
             reportProgress(worker, e, 8, 8,
                 "Finishing " + sumName);
 
-            // Speed days drive the rows. Every other summary is read with the indexer, so each
-            // speed day must also appear in the other seven dictionaries, or a
-            // KeyNotFoundException is thrown.
+            // Speed days drive the rows. A day that another summary lacks, as when nothing of
+            // that kind was recorded, gets no value (null) there.
             foreach (var day in speedSummary.Keys)
             {
                 SummaryLine sl = new SummaryLine();
                 sl.Add(MessageIDs.SpeedMessageID, speedSummary[day]);
-                sl.Add(MessageIDs.AccelMessageID, accelSummary[day]);
-                sl.Add(MessageIDs.DecelMessageID, decelSummary[day]);
-                sl.Add(MessageIDs.RPMMessageID, rpmSummary[day]);
-                sl.Add(MessageIDs.ThrottleMessageID, throttleSummary[day]);
-                sl.Add(MessageIDs.EmasterMessageID, emasterSummary[day]);
-                sl.Add(MessageIDs.ABSMessageID, absSummary[day]);
-                sl.Add(MessageIDs.FireRunSeatCheckMessageID, seatSummary[day]);
+                sl.Add(MessageIDs.AccelMessageID, valueOrNull(accelSummary, day));
+                sl.Add(MessageIDs.DecelMessageID, valueOrNull(decelSummary, day));
+                sl.Add(MessageIDs.RPMMessageID, valueOrNull(rpmSummary, day));
+                sl.Add(MessageIDs.ThrottleMessageID, valueOrNull(throttleSummary, day));
+                sl.Add(MessageIDs.EmasterMessageID, valueOrNull(emasterSummary, day));
+                sl.Add(MessageIDs.ABSMessageID, valueOrNull(absSummary, day));
+                sl.Add(MessageIDs.FireRunSeatCheckMessageID, valueOrNull(seatSummary, day));
 
                 // day already comes from ToLocalTime().Date, so this second ToLocalTime works on a
                 // date whose Kind is Unspecified. DateTime treats an Unspecified value as UTC here
@@ -485,6 +484,8 @@ namespace com.peldenia.PC.VDR.Viewer
 
             DateTime first = snapshotIter.First().DateTime;
             DateTime last = snapshotIter.Last().DateTime;
+            // Windows start on the hour, so the 24 hours of a window are 24 different hour keys.
+            first = new DateTime(first.Year, first.Month, first.Day, first.Hour, 0, 0, first.Kind);
 
             snapshotIter.GetEnumerator().Reset();
 
@@ -565,19 +566,19 @@ namespace com.peldenia.PC.VDR.Viewer
                     reportProgress(worker, e, 8, 8,
                         "Finishing " + sumName);
 
-                    // Rows follow the speed hours. The other summaries must hold the same hour
-                    // keys or the indexer throws.
+                    // Rows follow the speed hours. An hour that another summary lacks gets no
+                    // value (null) there.
                     foreach (var hour in speedSummary.Keys)
                     {
                         SummaryLine sl = new SummaryLine();
                         sl.Add(MessageIDs.SpeedMessageID, speedSummary[hour]);
-                        sl.Add(MessageIDs.AccelMessageID, accelSummary[hour]);
-                        sl.Add(MessageIDs.DecelMessageID, decelSummary[hour]);
-                        sl.Add(MessageIDs.RPMMessageID, rpmSummary[hour]);
-                        sl.Add(MessageIDs.ThrottleMessageID, throttleSummary[hour]);
-                        sl.Add(MessageIDs.ABSMessageID, absSummary[hour]);
-                        sl.Add(MessageIDs.EmasterMessageID, emasterSummary[hour]);
-                        sl.Add(MessageIDs.FireRunSeatCheckMessageID, seatSummary[hour]);
+                        sl.Add(MessageIDs.AccelMessageID, valueOrNull(accelSummary, hour));
+                        sl.Add(MessageIDs.DecelMessageID, valueOrNull(decelSummary, hour));
+                        sl.Add(MessageIDs.RPMMessageID, valueOrNull(rpmSummary, hour));
+                        sl.Add(MessageIDs.ThrottleMessageID, valueOrNull(throttleSummary, hour));
+                        sl.Add(MessageIDs.ABSMessageID, valueOrNull(absSummary, hour));
+                        sl.Add(MessageIDs.EmasterMessageID, valueOrNull(emasterSummary, hour));
+                        sl.Add(MessageIDs.FireRunSeatCheckMessageID, valueOrNull(seatSummary, hour));
 
                         // Adding to local timestamp via range here.
                         // We need to keep track of the original date start,
@@ -716,18 +717,18 @@ namespace com.peldenia.PC.VDR.Viewer
                             SummaryLine sl = new SummaryLine();
 
                             sl.Add(MessageIDs.SpeedMessageID, speedSummary[minuteHalf]);
-                            sl.Add(MessageIDs.AccelMessageID, accelSummary[minuteHalf]);
-                            sl.Add(MessageIDs.DecelMessageID, decelSummary[minuteHalf]);
-                            sl.Add(MessageIDs.RPMMessageID, rpmSummary[minuteHalf]);
-                            sl.Add(MessageIDs.ThrottleMessageID, throttleSummary[minuteHalf]);
+                            sl.Add(MessageIDs.AccelMessageID, valueOrNull(accelSummary, minuteHalf));
+                            sl.Add(MessageIDs.DecelMessageID, valueOrNull(decelSummary, minuteHalf));
+                            sl.Add(MessageIDs.RPMMessageID, valueOrNull(rpmSummary, minuteHalf));
+                            sl.Add(MessageIDs.ThrottleMessageID, valueOrNull(throttleSummary, minuteHalf));
 
                             // State columns are filled only for minutes that have an ABS entry.
-                            // Otherwise all three are null. The emaster summary must then hold the
-                            // same minute key. A missing seat entry counts as 0 violations.
+                            // Otherwise all three are null. A minute the emaster summary lacks gets
+                            // null there. A missing seat entry counts as 0 violations.
                             if (absSummary.ContainsKey(minuteHalf))
                             {
                                 sl.Add(MessageIDs.ABSMessageID, absSummary[minuteHalf]);
-                                sl.Add(MessageIDs.EmasterMessageID, emasterSummary[minuteHalf]);
+                                sl.Add(MessageIDs.EmasterMessageID, valueOrNull(emasterSummary, minuteHalf));
 
                                 if (seatSummary.ContainsKey(minuteHalf))
                                 {
@@ -782,6 +783,16 @@ namespace com.peldenia.PC.VDR.Viewer
 
             else
                 return snapshotIter.Where(val => val.Records.ContainsKey(msgID));
+        }
+
+        /// <summary>
+        /// A summary's value for the key, or null when the summary has none, which the report
+        /// shows as no data.
+        /// </summary>
+        private static object valueOrNull<K, V>(Dictionary<K, V> summary, K key)
+        {
+            V value;
+            return summary.TryGetValue(key, out value) ? (object)value : null;
         }
 
         private static IEnumerable<VDRecordCache.Snapshot> timerangeSnapshotIter(
@@ -916,7 +927,8 @@ namespace com.peldenia.PC.VDR.Viewer
         }
 
         /// <summary>
-        /// Maps a band index to an integer low/high pair taken from the comma list in BandsSetting.
+        /// Maps a band index to an integer low/high pair taken from the comma list in BandsSetting,
+        /// whose limits are written with a decimal point whatever the culture.
         /// Index 0 starts at 1. Each band starts at the previous limit, and any index past the last
         /// limit gives an open top band. Example with "20,50,90": 0 gives 1–20, 1 gives 20–50, 2
         /// gives 50–90, and 3 or more gives 90–251. The top figure 250.996 rounds to 251. A band
@@ -932,19 +944,19 @@ namespace com.peldenia.PC.VDR.Viewer
             if (bandIdx == 0)
             {
                 // Speed 0 is left out of every band, because the lowest band starts at 1.
-                return new speedBand(1.0f, float.Parse(speedBandSplit[0]));
+                return new speedBand(1.0f, float.Parse(speedBandSplit[0], System.Globalization.CultureInfo.InvariantCulture));
             }
             else if (bandIdx > speedBandSplit.Length - 1)
             {
                 // Every index past the list lands in this same top band, so callers must bound
                 // their loop themselves.
-                return new speedBand(float.Parse(speedBandSplit[speedBandSplit.Length - 1]),
+                return new speedBand(float.Parse(speedBandSplit[speedBandSplit.Length - 1], System.Globalization.CultureInfo.InvariantCulture),
                                             250.996f);
             }
             else
             {
-                return new speedBand(float.Parse(speedBandSplit[bandIdx - 1]),
-                                     float.Parse(speedBandSplit[bandIdx]));
+                return new speedBand(float.Parse(speedBandSplit[bandIdx - 1], System.Globalization.CultureInfo.InvariantCulture),
+                                     float.Parse(speedBandSplit[bandIdx], System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 
@@ -1197,12 +1209,11 @@ namespace com.peldenia.PC.VDR.Viewer
         {
             iter.GetEnumerator().Reset();
 
-            // Every snapshot must hold a service brake record. Unlike the ABS and emaster counts,
-            // there is no ContainsKey filter here.
-            var records = iter.Select(
-                val => ((IVDRecord<bool>)val.Records[MessageIDs.ServiceBrakeAppliedMessageID]).RecordValue).ToList();
+            // Like the daily counts, snapshots without a service brake record are left out, and a
+            // record break ends the current state.
+            var records = targetedSnapshotIter(iter, MessageIDs.ServiceBrakeAppliedMessageID, true).ToList();
 
-            return countBoolRecordSwitches(records, true);
+            return countBoolRecordSwitches(records, MessageIDs.ServiceBrakeAppliedMessageID, true);
         }
         #endregion
         #region FIRE STAGE
@@ -1248,10 +1259,10 @@ namespace com.peldenia.PC.VDR.Viewer
                                 this Timeline stageTimeline, FireRun.Stage targetStage,
                                 DateTime targetStartTime, DateTime targetEndTime)
         {
-            // The end time is turned into a length, so the TimeSpan overload recomputes the same
-            // end. An end before the start gives a negative length.
+            // The end time is turned into a length that includes the end's own second, as each
+            // marker covers its own second. An end before the start gives a negative length.
             return CalculateStageDuration(stageTimeline, targetStage,
-                        targetStartTime, targetEndTime - targetStartTime);
+                        targetStartTime, targetEndTime - targetStartTime + TimeSpan.FromSeconds(1));
         }
 
         /// <summary>
@@ -1269,49 +1280,43 @@ namespace com.peldenia.PC.VDR.Viewer
         {
             DateTime targetEndTime = targetStartTime + timespan;
 
-            // Calculate total duration
+            // Calculate total duration of the markers that overlap the range
             TimeSpan sumDur =
                 new TimeSpan(
                     Convert.ToInt64(
                         (from m in stageTimeline
                          where m.Stage == targetStage &&
-                             (m.StartTime >= targetStartTime && m.StartTime <= targetEndTime ||
-                             m.EndTime >= targetEndTime && m.StartTime <= targetEndTime) //start time in range, OR end time in range
+                             m.StartTime <= targetEndTime && m.EndTime >= targetStartTime //starts by the end, ends from the start on
                          select m.Length.Ticks).Sum()));
 
             // Timeline marker lengths are by marker, but can be constrained by time periods
             // We only want timespans within specified time ranges
-            //      So if markers exceed in length, adjust appropriately
-            if (sumDur > targetEndTime - targetStartTime)
+            //      So where markers run past either end, adjust appropriately, whatever the total
+            // For each marker that exceeds the targeted durations, determine which sections to remove
+            foreach (Timeline.Marker m in
+                from m in stageTimeline
+                where m.Stage == targetStage &&
+                    m.StartTime <= targetEndTime && m.EndTime >= targetStartTime
+                select m)
             {
-                // For each marker that exceeds the targeted durations, determine which sections to remove
-                foreach (Timeline.Marker m in
-                    from m in stageTimeline
-                    where m.Stage == targetStage &&
-                        ((m.StartTime >= targetStartTime && m.StartTime <= targetEndTime) ||
-                        (m.EndTime >= targetEndTime && m.StartTime <= targetEndTime)
-                        )
-                    select m)
+                if (m.StartTime < targetStartTime)
                 {
-                    if (m.StartTime < targetStartTime)
-                    {
-                        // Marker Length - (Represented Start Time - Marker Start)
-                        //  Example: 120min marker, but only care about 10pm-11pm, and it starts at 9:45pm
-                        //      Marker.length(120) - (repr. start(10pm) - marker start(9:45pm))
-                        //      120 - (10pm - 9:45pm) = 120-15 = 105 minutes (instead of 120min) for the hour
+                    // Marker Length - (Represented Start Time - Marker Start)
+                    //  Example: 120min marker, but only care about 10pm-11pm, and it starts at 9:45pm
+                    //      Marker.length(120) - (repr. start(10pm) - marker start(9:45pm))
+                    //      120 - (10pm - 9:45pm) = 120-15 = 105 minutes (instead of 120min) for the hour
 
-                        sumDur -= targetStartTime - m.StartTime;
-                    }
-                    if (m.EndTime > targetEndTime)
-                    {
-                        // Marker Length - (Marker End - Represented End Time) (example: 4min marker, but only care about 10:00:58-10:01:00)
-                        //      Portion: The 58-60th second of the 4 minute drive
-                        //          Marker.length(4) - (repr. start(58s) - marker end(120s))
-                        //          4-(120-58) = 4-62s = -58s difference because we still care about 58 to 120 seconds for the minute period
-                        //          (58s - starting part is handled by the first if)
+                    sumDur -= targetStartTime - m.StartTime;
+                }
+                if (m.EndTime > targetEndTime)
+                {
+                    // Marker Length - (Marker End - Represented End Time) (example: 4min marker, but only care about 10:00:58-10:01:00)
+                    //      Portion: The 58-60th second of the 4 minute drive
+                    //          Marker.length(4) - (repr. start(58s) - marker end(120s))
+                    //          4-(120-58) = 4-62s = -58s difference because we still care about 58 to 120 seconds for the minute period
+                    //          (58s - starting part is handled by the first if)
 
-                        sumDur -= m.EndTime - targetEndTime;
-                    }
+                    sumDur -= m.EndTime - targetEndTime;
                 }
             }
             return sumDur;

@@ -18,8 +18,7 @@ namespace com.peldenia.PC.VDR.Viewer
 
         int _totalSteps = 1;
         /// <summary>
-        /// On the first run the "Starting work" report uses _totalSteps = 1 and shows 1/1, which is
-        /// 100%. Later runs start from the 32 left by the previous run.
+        /// The steps done in a run, out of _totalSteps.
         /// </summary>
         int _currentStep = 0;
 
@@ -63,6 +62,11 @@ namespace com.peldenia.PC.VDR.Viewer
             DoWorkEventArgs e)
         {
             _currentStep = 0;
+            // Must match the number of nextProgress calls in a full pass: this first one plus 31
+            // in getStats when engine and throttle data exist, so the last report is 32/32 =
+            // 100%. Without those data the bar ends at 30/32 or 31/32. Set before the first
+            // report, so that one reads 1/32.
+            _totalSteps = 32;
             nextProgress("Starting work");
 
             if (_selectedTruck == null) {
@@ -78,10 +82,6 @@ namespace com.peldenia.PC.VDR.Viewer
             // object. This is will be available to the 
             // RunWorkerCompleted eventhandler.
             IEnumerable<VDRecordCache.Snapshot> argSnapshotIter = (IEnumerable<VDRecordCache.Snapshot>)e.Argument;
-            // Must match the number of nextProgress calls in a full pass: 1 before this line plus
-            // 31 in getStats when engine and throttle data exist, so the last report is 32/32 =
-            // 100%. Without those data the bar ends at 30/32 or 31/32.
-            _totalSteps = 32;
             //
             // Generate stats from the list of snapshots
             //

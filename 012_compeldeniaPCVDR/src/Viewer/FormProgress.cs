@@ -56,15 +56,16 @@ namespace com.peldenia.PC.VDR.Viewer
         private void worker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             BackgroundWorker bgWorker = sender as BackgroundWorker;
+            // ProgressBar.Value throws ArgumentOutOfRangeException outside 0 to 100, so the worker
+            // must only report percentages in that range.
+            progressBarWork.Value = e.ProgressPercentage;
+            // Once cancelling, the step text keeps saying so.
             if (bgWorker.CancellationPending)
             {
                 lblWorkStep.Text = "Cancelling...please wait";
             }
-
-            // ProgressBar.Value throws ArgumentOutOfRangeException outside 0 to 100, so the worker
-            // must only report percentages in that range.
-            progressBarWork.Value = e.ProgressPercentage;
-            lblWorkStep.Text = (e.UserState != null ? e.UserState.ToString() : _statusTitle);
+            else
+                lblWorkStep.Text = (e.UserState != null ? e.UserState.ToString() : _statusTitle);
         }
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

@@ -54,6 +54,9 @@ namespace com.peldenia.PC.VDR.Viewer
         /// the truck changes.
         /// </summary>
         private bool _ignoreRefreshCommand;
+        // Set when the units change during a stats run: the cancel callback clears the cache,
+        // which holds values converted in the old units, before it refreshes.
+        private bool _clearCacheOnCancel;
         /// <summary>
         /// Stays false until the raw-data table is filled for the current range. This lets the
         /// table be filled once, either at refresh time or after the stats worker finishes.
@@ -409,6 +412,11 @@ namespace com.peldenia.PC.VDR.Viewer
             if (e.Cancelled)
             {
                 Console.WriteLine("Cancellation callback");
+                if (_clearCacheOnCancel)
+                {
+                    _clearCacheOnCancel = false;
+                    VDRecordCache.ClearCache();
+                }
                 refreshAllScreens();
                 return;
             }
@@ -498,10 +506,14 @@ namespace com.peldenia.PC.VDR.Viewer
             }
 
             // _isDataLoaded is true only if the first truck has at least one snapshot over its
-            // whole time span. Most handlers do nothing while it is false.
+            // whole time span. Most handlers do nothing while it is false, and the display, which
+            // starts from that first snapshot, is then left empty.
             var chk = VDRecordCache.CreateSnapshotEnumerator(VDRecordCache.Trucks[0].SerialNumber, VDRecordCache.Trucks[0].StartTime, VDRecordCache.Trucks[0].EndTime);
             _isDataLoaded = chk.Any();
-            this.initDisplay();
+            if (_isDataLoaded)
+                this.initDisplay();
+            else
+                setStatusLabel(Resources.Strings.NoDataAvailable);
             this.registerEvents();
 
             exportToolStripMenuItem.Enabled = true;
@@ -1030,9 +1042,9 @@ namespace com.peldenia.PC.VDR.Viewer
         }
 
         /// <summary>
-        /// Labels are rebuilt at once. If a stats run is in progress, it is only cancelled, and its
-        /// cancel callback does the refresh. Otherwise the cache is cleared so values are converted
-        /// again in the new units.
+        /// Labels are rebuilt at once. The cache is cleared so values are converted again in the
+        /// new units: at once, or, if a stats run is in progress, by its cancel callback once the
+        /// run has stopped reading it, before that callback's refresh.
         /// </summary>
         private void ReinitializationPath()
         {           
@@ -1046,6 +1058,7 @@ namespace com.peldenia.PC.VDR.Viewer
 
             if (_governmentWorker.Worker.IsBusy)
             {                
+                _clearCacheOnCancel = true;
                 cancelRefresh();
                 return;
             }
