@@ -380,7 +380,7 @@ namespace com.peldenia.PC.VDR
             DateTime End
             {
                 // With no enumerators, as for a subset past the last snapshot, nothing is left.
-            get { return _enumerators.Length == 0 ? DateTime.MinValue : ((TimeSpanList)_enumerators[_enumerators.Count() - 1]).TrueEnd; }
+                get { return _enumerators.Length == 0 ? DateTime.MinValue : ((TimeSpanList)_enumerators[_enumerators.Count() - 1]).TrueEnd; }
             }
 
             Snapshot CurrentInternal
