@@ -51,6 +51,23 @@ namespace com.peldenia.PC.Tests
             {
                 manager.Stop();
             }
+
+            // Two jobs in one drain, where an abort lands after the first one's Work (in Finish):
+            // the second still runs and Working is set.
+            manager = new ApplicationThreadManager();
+            bool secondRan = false;
+            manager.QueueItem(new ApplicationAction { Finish = () => Thread.CurrentThread.Abort() });
+            manager.QueueItem(new ApplicationAction { Work = () => secondRan = true });
+            manager.Start();
+            try
+            {
+                Assert.That(manager.Working.WaitOne(5000), Is.True);
+                Assert.That(secondRan, Is.True);
+            }
+            finally
+            {
+                manager.Stop();
+            }
         }
 
         class Described : FormatableTypeDescriptor
@@ -100,11 +117,11 @@ namespace com.peldenia.PC.Tests
             EnumerableExtension.ToArray(source)[0] = 7;
             Assert.That(source[0], Is.EqualTo(1));
 
-            // Runs of non-zero values, summed; a run of 3 or less gives an empty result set, and the
-            // array ends in an open run.
+            // Runs of non-zero values, summed, each with its closing element; a run of 3 or less gives
+            // an empty result set, and the array ends in an open run, closed by its last element.
             Func<int, int, int> collect = (value, sum) => value == 0 ? 0 : sum + value;
-            Func<int, int, IEnumerable<int>> result = (closing, sum) => sum > 3 ? new[] { sum } : new int[0];
-            Assert.That(new[] { 1, 2, 0, 4, 0, 2, 5 }.SelectManyFromMany(collect, result), Is.EqualTo(new[] { 4, 7 }));
+            Func<int, int, IEnumerable<int>> result = (closing, sum) => sum > 3 ? new[] { sum, closing } : new int[0];
+            Assert.That(new[] { 1, 2, 0, 4, 0, 2, 5 }.SelectManyFromMany(collect, result), Is.EqualTo(new[] { 4, 0, 7, 5 }));
         }
     }
 }

@@ -101,10 +101,12 @@ namespace com.peldenia.PC.Util.Application
                     _workingHandle.Set();
                 }
                 // An abort asked for just as Work ended lands after it, in Finish or the wait; it
-                // is cancelled here so the worker goes on serving the queue.
+                // is cancelled here, and the drain it cut short goes on, so the worker goes on
+                // serving the queue and Working is set when it is empty.
                 catch(ThreadAbortException)
                 {
                     Thread.ResetAbort();
+                    _itemQueuedEvent.Set();
                 }
             }
         }

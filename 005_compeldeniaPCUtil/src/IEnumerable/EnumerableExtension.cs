@@ -191,6 +191,7 @@ namespace com.peldenia.PC.Util.IEnumerable
 			private TIntermediate _intermediate;
 			private TResult _currentValue;
 			private IEnumerator<TResult> _resultSet;
+			private TSource _lastSource;
 
 			public SelectManyFromManyIterator( IEnumerable<TSource> sourceCollection,
 				Func<TSource, TIntermediate, TIntermediate> intermediateSelector,
@@ -225,6 +226,7 @@ namespace com.peldenia.PC.Util.IEnumerable
 				{
 					while ( _sourceEnumerator.MoveNext() )
 					{
+						_lastSource = _sourceEnumerator.Current;
 						TIntermediate nextResult = _intermediateSelector( _sourceEnumerator.Current, _intermediate );
 
 						if ( nextResult != null && nextResult.Equals( default( TIntermediate ) ) == false )
@@ -244,11 +246,11 @@ namespace com.peldenia.PC.Util.IEnumerable
 						}
 					}
 
-					// A run still open when the source ends is served as the last result set, with
-					// no closing element, as the ended source has none.
+					// A run still open when the source ends is served as the last result set, closed
+					// by the last element read, as the ended source has no next one.
 					if ( ( _intermediate != null ) && ( _intermediate.Equals( default( TIntermediate ) ) == false ) )
 					{
-						return ServeCollection( default( TSource ) );
+						return ServeCollection( _lastSource );
 					}
 					else
 					{
