@@ -87,7 +87,9 @@ namespace com.peldenia.PC.Tests
 
             Ui.Field<Button>(Config, "_writeButton").PerformClick();
             Assert.That(Ui.Pump(() => Recorder.FriendlyName == "Engine 7" && Recorder.Received.Contains(CommandValue.SET_DATE_TIME)
-                && DeviceView.VehicleSwitches.Seats.Last().Source == SeatSource.B6_B7 && Config.Cursor == Cursors.Default), Is.True);
+                && DeviceView.VehicleSwitches.Seats.Last().Source == SeatSource.B6_B7 && Config.Cursor == Cursors.Default
+                // The write's Finish queues the read-back; the tool is idle once its queue has drained.
+                && MainForm.ApplicationThreadManager.Working.WaitOne(0)), Is.True);
             Assert.That(Recorder.Received, Does.Contain(CommandValue.SET_SOURCE_CONFIG));
             Assert.That(Recorder.Clock - DateTime.UtcNow, Is.LessThan(TimeSpan.FromSeconds(5)).And.GreaterThan(TimeSpan.FromSeconds(-5)));
             // The device column shows what the recorder now holds.
