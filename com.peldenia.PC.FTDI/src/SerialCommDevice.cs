@@ -41,10 +41,8 @@ namespace com.peldenia.PC.FTDI
         {
             get
             {
-                Image image;
                 // A new bitmap is built on every get.
-                image = Shell32Icon.GetSmallIcon(16, "setupapi.dll").ToBitmap();
-                return image;
+                return Shell32Icon.GetSmallIcon(16, "setupapi.dll").ToBitmap();
             }
         }
 
