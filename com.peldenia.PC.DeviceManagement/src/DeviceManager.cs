@@ -308,16 +308,16 @@ namespace com.peldenia.PC.DeviceManagement
                 uint nBytes = 1000;
                 uint regType;
 
-                StringBuilder basebuilder = new StringBuilder((int)nBytes);
+                StringBuilder nameBuilder = new StringBuilder((int)nBytes);
                 // Friendly name when the device has one. Otherwise the description is used, which
                 // every device has. Both reads share the 1000-char builder.
-                success = SetupDiGetDeviceRegistryProperty(_deviceInfoSet, ref deviceInfoData, SPDRP_FRIENDLYNAME, out regType, basebuilder, nBytes, out requiredSize);
+                success = SetupDiGetDeviceRegistryProperty(_deviceInfoSet, ref deviceInfoData, SPDRP_FRIENDLYNAME, out regType, nameBuilder, nBytes, out requiredSize);
 
                 if (!success)
                 {
-                    success = SetupDiGetDeviceRegistryProperty(_deviceInfoSet, ref deviceInfoData, SPDRP_DEVICEDESC, out regType, basebuilder, nBytes, out requiredSize);
+                    success = SetupDiGetDeviceRegistryProperty(_deviceInfoSet, ref deviceInfoData, SPDRP_DEVICEDESC, out regType, nameBuilder, nBytes, out requiredSize);
                 }
-                _current.Name = basebuilder.ToString();
+                _current.Name = nameBuilder.ToString();
 
                 // Buffer is freed after the path has been copied into a managed string.
                 Marshal.FreeHGlobal(detailDataBuffer);
@@ -392,7 +392,7 @@ namespace com.peldenia.PC.DeviceManagement
                 return d.Node;
 
             }
-            return new IntPtr(0);
+            return IntPtr.Zero;
         }
 
         public static IntPtr GetDeviceNode(System.Guid classGuid, int vid, int pid)
@@ -402,7 +402,7 @@ namespace com.peldenia.PC.DeviceManagement
             {
                 if (PathContainsVidPid(d.Path, vid, pid)) return d.Node;
             }
-            return new IntPtr(0);
+            return IntPtr.Zero;
         }
 
 
@@ -413,13 +413,13 @@ namespace com.peldenia.PC.DeviceManagement
         /// </summary>
         public static bool PathContainsVidPid(string path, int vid, int pid)
         {
-            string path2 = path.ToUpper();
-            int pos1 = path2.IndexOf("VID_");
-            int pos2 = path2.IndexOf("PID_");
-            if (pos1 == -1 || pos2 == -1)
+            string upperPath = path.ToUpper();
+            int vidIndex = upperPath.IndexOf("VID_");
+            int pidIndex = upperPath.IndexOf("PID_");
+            if (vidIndex == -1 || pidIndex == -1)
                 return false;
-            int aVid = int.Parse(path2.Substring(pos1 + 4, 4), System.Globalization.NumberStyles.HexNumber);
-            int aPid = int.Parse(path2.Substring(pos2 + 4, 4), System.Globalization.NumberStyles.HexNumber);
+            int aVid = int.Parse(upperPath.Substring(vidIndex + 4, 4), System.Globalization.NumberStyles.HexNumber);
+            int aPid = int.Parse(upperPath.Substring(pidIndex + 4, 4), System.Globalization.NumberStyles.HexNumber);
             return (aVid == vid && aPid == pid);
         }
         
@@ -431,14 +431,14 @@ namespace com.peldenia.PC.DeviceManagement
         /// </summary>
         public static string GetDeviceRegInfo(IntPtr node, string valueName)
         {
-            IntPtr subkey0;
-            uint subkey0_open = CM_Open_DevNode_Key(node, KEY_QUERY_VALUE, 0, RegDisposition_OpenExisting, out subkey0, CM_REGISTRY_HARDWARE);
+            IntPtr hardwareKey;
+            CM_Open_DevNode_Key(node, KEY_QUERY_VALUE, 0, RegDisposition_OpenExisting, out hardwareKey, CM_REGISTRY_HARDWARE);
             StringBuilder sb = new StringBuilder(16);
             uint capacity = (uint)(sb.Capacity * sizeof(char));
 
-            int query_value_result = RegQueryValueEx
+            RegQueryValueEx
             (
-                subkey0,
+                hardwareKey,
                 valueName,
                 IntPtr.Zero,
                 IntPtr.Zero,
@@ -459,9 +459,8 @@ namespace com.peldenia.PC.DeviceManagement
         {
             DEV_BROADCAST_DEVICEINTERFACE devBroadcastDeviceInterface = new DEV_BROADCAST_DEVICEINTERFACE();
             IntPtr devBroadcastDeviceInterfaceBuffer = new IntPtr();
-            Int32 size = 0;
             //Get the required buffer (DEV_BROADCAST_DEVICEINTERFACE structure) size.
-            size = Marshal.SizeOf(devBroadcastDeviceInterface);
+            Int32 size = Marshal.SizeOf(devBroadcastDeviceInterface);
 
             devBroadcastDeviceInterface.dbcc_size = size;
             devBroadcastDeviceInterface.dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE;
@@ -485,7 +484,7 @@ namespace com.peldenia.PC.DeviceManagement
             UnregisterDeviceNotification(_deviceNotificationHandle);
         }
 
-        private static event EventHandler<DeviceAvailabilityEventArgs> _internalAvaliability;
+        private static event EventHandler<DeviceAvailabilityEventArgs> _internalAvailability;
         /// <summary>
         /// The OS registration is tied to subscribers: it is made when the first handler is added
         /// and removed when the last handler leaves.
@@ -494,14 +493,14 @@ namespace com.peldenia.PC.DeviceManagement
         {
             add
             {
-                if(_internalAvaliability == null)
+                if(_internalAvailability == null)
                     RegisterForDeviceNotifications();
-                _internalAvaliability += value;
+                _internalAvailability += value;
             }
             remove
             {
-                _internalAvaliability -= value;
-                if(_internalAvaliability == null)
+                _internalAvailability -= value;
+                if(_internalAvailability == null)
                     StopReceivingDeviceNotifications();                
             }
         }
@@ -515,15 +514,15 @@ namespace com.peldenia.PC.DeviceManagement
             if (m.Msg == WM_DEVICECHANGE)
             {
                 if (m.WParam.ToInt32() == DBT_DEVICEARRIVAL
-                    && _internalAvaliability != null)
+                    && _internalAvailability != null)
                 {
-                    _internalAvaliability(m, new DeviceAvailabilityEventArgs( FormsMessageToPath(m), Availablility.AVAILABLE));
+                    _internalAvailability(m, new DeviceAvailabilityEventArgs( FormsMessageToPath(m), Availablility.AVAILABLE));
                 }
                 else
                 if (m.WParam.ToInt32() == DBT_DEVICEREMOVECOMPLETE
-                    && _internalAvaliability != null)
+                    && _internalAvailability != null)
                 {
-                    _internalAvaliability(m, new DeviceAvailabilityEventArgs(FormsMessageToPath(m), Availablility.UNAVAILABLE));
+                    _internalAvailability(m, new DeviceAvailabilityEventArgs(FormsMessageToPath(m), Availablility.UNAVAILABLE));
                 }
             }
         }
@@ -542,7 +541,7 @@ namespace com.peldenia.PC.DeviceManagement
             {
                 // 32 is taken as the fixed part before the name. The rest of the size is UTF-16
                 // chars, so a size of 132 gives 50 chars.
-                stringSize = Convert.ToInt32((devBroadcastHeader.dbch_size - 32) / 2);
+                stringSize = (devBroadcastHeader.dbch_size - 32) / 2;
                 // Array size is set before PtrToStructure, which fills this preallocated array.
                 devBroadcastDeviceInterface.dbcc_name = new char[stringSize + 1];
                 Marshal.PtrToStructure(m.LParam, devBroadcastDeviceInterface);

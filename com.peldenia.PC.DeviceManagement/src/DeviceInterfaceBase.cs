@@ -45,9 +45,9 @@ namespace com.peldenia.PC.DeviceManagement
         #endregion
 
         protected DeviceInterfaceBase() { }
-        protected DeviceInterfaceBase(DeviceInfo info, bool initialAvailablility)
+        protected DeviceInterfaceBase(DeviceInfo info, bool initialAvailability)
         {
-            InitDeviceInterfaceBase(this, info, initialAvailablility);
+            InitDeviceInterfaceBase(this, info, initialAvailability);
         }
         
         ~DeviceInterfaceBase()
@@ -103,13 +103,13 @@ namespace com.peldenia.PC.DeviceManagement
             throw new NotSupportedException();
         }
 
-        static void InitDeviceInterfaceBase(DeviceInterfaceBase<T> device, DeviceInfo deviceInfo, Boolean innitialAvailability)
+        static void InitDeviceInterfaceBase(DeviceInterfaceBase<T> device, DeviceInfo deviceInfo, Boolean initialAvailability)
         {
             // The instance's own type must be T. Otherwise it would be stored under another type's
             // registry.
             if (!typeof(T).Equals(device.GetType())) throw new InvalidOperationException("T and Class type must be one and the same.");
             device._deviceInfo = deviceInfo;
-            device._isAvailable = innitialAvailability;
+            device._isAvailable = initialAvailability;
             device._availabilityHandler = new EventHandler<DeviceAvailabilityEventArgs>(device.DeviceManagement_DeviceAvailability);
             // Each instance subscribes to the global event, which turns on OS notifications for
             // the first one.
@@ -124,28 +124,28 @@ namespace com.peldenia.PC.DeviceManagement
  	    protected static Dictionary<string, T> GetDeviceInterfaces(Guid classGuid, int vid, int pid)
         {
             
-            Dictionary<string, T>  _deviceInterfaceDictionary = new Dictionary<string,T>();
-            DeviceManager.DeviceEnumerator anEnum = new DeviceManager.DeviceEnumerator(classGuid, true);
-            foreach (DeviceInfo i in anEnum)
+            Dictionary<string, T>  deviceInterfaces = new Dictionary<string,T>();
+            DeviceManager.DeviceEnumerator enumerator = new DeviceManager.DeviceEnumerator(classGuid, true);
+            foreach (DeviceInfo i in enumerator)
             {
                 if(DeviceManager.PathContainsVidPid(i.Path, vid, pid))
                 {
                     T deviceInterface = new T();
                     InitDeviceInterfaceBase(deviceInterface, i, true);
-                    _deviceInterfaceDictionary.Add(i.Path.ToUpper(), deviceInterface);
+                    deviceInterfaces.Add(i.Path.ToUpper(), deviceInterface);
                 }
             }
-            anEnum = new DeviceManager.DeviceEnumerator(classGuid, false);
-            foreach (DeviceInfo i in anEnum)
+            enumerator = new DeviceManager.DeviceEnumerator(classGuid, false);
+            foreach (DeviceInfo i in enumerator)
             {
-                if (DeviceManager.PathContainsVidPid(i.Path, vid, pid) && !_deviceInterfaceDictionary.ContainsKey(i.Path.ToUpper()))
+                if (DeviceManager.PathContainsVidPid(i.Path, vid, pid) && !deviceInterfaces.ContainsKey(i.Path.ToUpper()))
                 {
                     T deviceInterface = new T();
                     InitDeviceInterfaceBase(deviceInterface, i, false);
-                    _deviceInterfaceDictionary.Add(i.Path.ToUpper(), deviceInterface);
+                    deviceInterfaces.Add(i.Path.ToUpper(), deviceInterface);
                 }
             }
-            return _deviceInterfaceDictionary;
+            return deviceInterfaces;
         }
 
         void DeviceManagement_DeviceAvailability(object sender, DeviceAvailabilityEventArgs e)
