@@ -26,7 +26,7 @@ namespace com.peldenia.PC.SiLabs
         /// Acts as a lock on the handle shared by Open, Close and the read loop. It starts
         /// signalled so the first Open or Close can pass.
         /// </summary>
-        private AutoResetEvent _readEvent = new AutoResetEvent(true);
+        private AutoResetEvent _handleLock = new AutoResetEvent(true);
 
         internal USBExpressTranceiver(string devicePath)
         {
@@ -54,7 +54,7 @@ namespace com.peldenia.PC.SiLabs
             // Reset here so that a later Open waits for the next read thread to signal that it is
             // running.
             _readThreadReadyEvent.Reset();
-            _readEvent.WaitOne();
+            _handleLock.WaitOne();
             if (_handle != IntPtr.Zero)
             {
                 _haltReadThread = true;
@@ -63,7 +63,7 @@ namespace com.peldenia.PC.SiLabs
                 // Zeroing the handle makes IsOpen false and lets Open reopen afterwards.
                 _handle = IntPtr.Zero;
             }
-            _readEvent.Set();
+            _handleLock.Set();
         }
 
         private DataReadHandler d_DataRead;
@@ -107,7 +107,7 @@ namespace com.peldenia.PC.SiLabs
         public void Open()
         {
             Close();
-            _readEvent.WaitOne();
+            _handleLock.WaitOne();
             _haltReadThread = false;
             int index = USBExpressAPI.GetActiveDeviceIndex(_devicePath);
             if (index != -1)
@@ -117,7 +117,7 @@ namespace com.peldenia.PC.SiLabs
                 status = USBExpressAPI.SI_SetLineControl(_handle, SI_LINE_CONTROL_VALUES.SI_DATA_BITS_8);
                 // Release the handle lock before starting the thread, because the read loop takes
                 // the lock on every pass.
-                _readEvent.Set();
+                _handleLock.Set();
 
                 // A read thread that is still running is reused. It picks up the new handle on its
                 // next pass, because the halt flag was cleared above.
@@ -131,7 +131,7 @@ namespace com.peldenia.PC.SiLabs
                 }
             }
             else
-                _readEvent.Set();
+                _handleLock.Set();
         }
 
         private volatile ManualResetEvent _readThreadReadyEvent = new ManualResetEvent(false);
@@ -149,12 +149,12 @@ namespace com.peldenia.PC.SiLabs
 
             while (true)
             {
-                _readEvent.WaitOne();
+                _handleLock.WaitOne();
                 if (_haltReadThread)
                 {
                     // The lock is released before leaving, so a waiting Open or Close is not
                     // blocked.
-                    _readEvent.Set(); return;
+                    _handleLock.Set(); return;
                 }
 
                 NativeOverlapped overlapped = new NativeOverlapped();
@@ -175,7 +175,7 @@ namespace com.peldenia.PC.SiLabs
                 {
                     // The lock is released before the long wait, so Close or WriteData can proceed
                     // while the read is pending.
-                    _readEvent.Set();
+                    _handleLock.Set();
                     WAIT_RESULT result = USBExpressAPI.WaitForSingleObject(_handle, (int)timeout);
 
                     if (result == WAIT_RESULT.WAIT_TIMEOUT)
@@ -219,7 +219,7 @@ namespace com.peldenia.PC.SiLabs
                 }
                 else if (status == SI_STATUS.SI_SUCCESS)
                 {
-                    _readEvent.Set();
+                    _handleLock.Set();
                     timeout = ReadIntervalTimeout;
 
                     if (d_DataRead != null)
@@ -234,7 +234,7 @@ namespace com.peldenia.PC.SiLabs
                 else if (status == SI_STATUS.SI_SYSTEM_ERROR_CODE ||
                     status == SI_STATUS.SI_INVALID_HANDLE)
                 {
-                    _readEvent.Set();
+                    _handleLock.Set();
                     // A system error or an invalid handle stops the loop after this pass. The
                     // handle itself stays open until Close.
                     _haltReadThread = true;
@@ -242,7 +242,7 @@ namespace com.peldenia.PC.SiLabs
                 else
                     // Any other failed read releases the handle lock too, and the next pass reads
                     // again.
-                    _readEvent.Set();
+                    _handleLock.Set();
             }
         }
 
@@ -274,8 +274,8 @@ namespace com.peldenia.PC.SiLabs
 
         public USBExpressDevice() { }
 
-        private USBExpressDevice(DeviceManagement.DeviceInfo info, bool initialAvailablility)
-            : base(info, initialAvailablility){}
+        private USBExpressDevice(DeviceManagement.DeviceInfo info, bool initialAvailability)
+            : base(info, initialAvailability){}
 
         static USBExpressDevice()
         {
