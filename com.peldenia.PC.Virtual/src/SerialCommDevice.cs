@@ -87,7 +87,7 @@ namespace com.peldenia.PC.Virtual
     {
       // No message builder is passed; replies are awaited for up to two seconds.
       return new WaitingMessageDispatcher(
-          (IMessageBuilder)null,
+          null,
           new SerialCommTransceiver(PortName, 9600, System.IO.Ports.Parity.None, 8, System.IO.Ports.StopBits.One, System.IO.Ports.Handshake.None),
           TimeSpan.FromSeconds(2.0));
     }
