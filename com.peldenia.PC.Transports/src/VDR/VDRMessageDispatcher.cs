@@ -31,9 +31,9 @@ namespace com.peldenia.PC.Transports.VDR {
             // The replacement is a plain MessageDispatcher sharing the builder and transceiver;
             // disposing the old one only stops it, leaving the shared transceiver to be reopened
             // by Start.
-            MessageDispatcher tmp = new MessageDispatcher(_innerDispatcher.MessageBuilder, _innerDispatcher.Tranceiver, _innerDispatcher.DefaultTimeout);
+            MessageDispatcher replacement = new MessageDispatcher(_innerDispatcher.MessageBuilder, _innerDispatcher.Tranceiver, _innerDispatcher.DefaultTimeout);
             _innerDispatcher.Dispose();
-            _innerDispatcher = tmp;            
+            _innerDispatcher = replacement;            
             Start();
         }
 
