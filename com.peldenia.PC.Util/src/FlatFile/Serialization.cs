@@ -7,7 +7,7 @@ namespace com.peldenia.PC.Util.FlatFile {
     /// Writes objects to and reads them from flat text streams with caller-supplied per-item
     /// delegates.
     /// </summary>
-    public static class Serilaization {
+    public static class Serialization {
         public static void WriteObjectsToStream<T>(this StreamWriter writer,
                                                    IEnumerable<T> enumerable,
                                                    Func<T, String> serializationDelegate) {
