@@ -15,36 +15,36 @@ namespace com.peldenia.PC.VDR
 		/// </summary>
 		public static SeatStateRecord.SeatState Mode(this IEnumerable<SeatStateRecord.SeatState> source)
 		{
-			int never = 0;
-			int buckle = 0;
-			int occ = 0;
-			int occbuckle = 0;
+			int unoccupiedUnbuckled = 0;
+			int unoccupiedBuckled = 0;
+			int occupiedUnbuckled = 0;
+			int occupiedBuckled = 0;
 			foreach (SeatStateRecord.SeatState item in source)
 			{
 				switch (item)
 				{
 					case SeatStateRecord.SeatState.UNOCCUPIED_UNBUCKLED:
-						never++;
+						unoccupiedUnbuckled++;
 						break;
 					case SeatStateRecord.SeatState.UNOCCUPIED_BUCKLED:
-						buckle++;
+						unoccupiedBuckled++;
 						break;
 					case SeatStateRecord.SeatState.OCCUPIED_UNBUCKLED:
-						occ++;
+						occupiedUnbuckled++;
 						break;
 					case SeatStateRecord.SeatState.OCCUPIED_BUCKLED:
-						occbuckle++;
+						occupiedBuckled++;
 						break;
 				}
 			}
 			// Example: counts 3, 0, 5, 5 give max 5, and OCCUPIED_BUCKLED wins over
 			// OCCUPIED_UNBUCKLED.
-			int maxValue = System.Math.Max(System.Math.Max(never, buckle), System.Math.Max(occ, occbuckle));
-			if (maxValue == occbuckle)
+			int maxValue = System.Math.Max(System.Math.Max(unoccupiedUnbuckled, unoccupiedBuckled), System.Math.Max(occupiedUnbuckled, occupiedBuckled));
+			if (maxValue == occupiedBuckled)
 				return SeatStateRecord.SeatState.OCCUPIED_BUCKLED;
-			else if (maxValue == occ)
+			else if (maxValue == occupiedUnbuckled)
 				return SeatStateRecord.SeatState.OCCUPIED_UNBUCKLED;
-			else if (maxValue == buckle)
+			else if (maxValue == unoccupiedBuckled)
 				return SeatStateRecord.SeatState.UNOCCUPIED_BUCKLED;
 			return SeatStateRecord.SeatState.UNOCCUPIED_UNBUCKLED;
 		}

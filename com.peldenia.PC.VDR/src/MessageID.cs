@@ -57,11 +57,7 @@ namespace com.peldenia.PC.VDR
 
         public static string GetDescription(MsgID value, string truckSerialNum)
         {
-            string lr;
-
-            lr = GetDescription(value, true);
-
-            return lr;
+            return GetDescription(value, true);
         }
 
 		//Colors of MsgID
@@ -107,11 +103,11 @@ namespace com.peldenia.PC.VDR
 		public static Color GetColor(string msgIDname)
 		{
 
-			string[] temp = System.Enum.GetNames(typeof(colorMap));
-			List<String> list1 = new List<String>(temp.Length);
-			list1.AddRange(temp);
+			string[] names = System.Enum.GetNames(typeof(colorMap));
+			List<String> nameList = new List<String>(names.Length);
+			nameList.AddRange(names);
 
-			if (list1.Contains(msgIDname))
+			if (nameList.Contains(msgIDname))
 			{
 				// The uint is cast to int, so colours with alpha above 0x7F become negative ints,
 				// which FromArgb expects.

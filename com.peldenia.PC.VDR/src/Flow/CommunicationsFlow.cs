@@ -111,7 +111,7 @@ namespace com.peldenia.PC.VDR.Flow
             _dispatcher.MessageSent += Dispatcher_MessageSent;
         }
 
-        private void UnHookdispatcher(IMessageDispatcher dispatcher)
+        private void UnhookDispatcher(IMessageDispatcher dispatcher)
         {
             _dispatcher.AsynchronousMessageReceived -= Dispatcher_AsynchronousMessageReceived;
             _dispatcher.MessageSent -= Dispatcher_MessageSent;
@@ -290,10 +290,10 @@ namespace com.peldenia.PC.VDR.Flow
                 throw new ApplicationException("Parameterless Authenticate method called with nostored encrypted password hash");
             }
 
-            var signatureotr = this.GetDigitalSignature();
+            var signature = this.GetDigitalSignature();
             // The stored hash is decrypted with the serial number and the device's signature, so
             // it only decrypts for the recorder it was saved from.
-            byte[] passHash = DecryptPasswordHash(encPassHash, sn, signatureotr.ToArray());
+            byte[] passHash = DecryptPasswordHash(encPassHash, sn, signature.ToArray());
 
             return Authenticate(passHash);
         }
@@ -313,8 +313,8 @@ namespace com.peldenia.PC.VDR.Flow
             // serial number.
             if (result && store)
             {
-                var signatureotr = this.GetDigitalSignature();
-                StoreEncryptedPasswordHash(password, sn, signatureotr.ToArray());
+                var signature = this.GetDigitalSignature();
+                StoreEncryptedPasswordHash(password, sn, signature.ToArray());
             }
             else
                 RemoveEncryptedPasswordHash(sn);
@@ -531,7 +531,7 @@ namespace com.peldenia.PC.VDR.Flow
             var response = _dispatcher.InitiateDialog(request);
             if (response is GetSourceSupportResponse)
             {
-                var grsr = (GetSourceSupportResponse)response;
+                var sourceSupport = (GetSourceSupportResponse)response;
                 // The result has 21 slots: 0–2 and 17 are always null, 3–16 are seats and 18–20
                 // are switches. Each entry lists the sources the recorder cannot use.
                 IList<object>[] results = new IList<object>[21];
@@ -540,12 +540,12 @@ namespace com.peldenia.PC.VDR.Flow
                 for (int seat = 3; seat < 17; seat++)
                 {
                     List<object> resultList = new List<object>();
-                    var supp = grsr.ElementAt(seat);
-                    if (!supp.IsCanSource)
+                    var support = sourceSupport.ElementAt(seat);
+                    if (!support.IsCanSource)
                         resultList.Add(SeatSource.CAN);
-                    if (!supp.IsVMUXSource)
+                    if (!support.IsVMUXSource)
                         resultList.Add(SeatSource.VMUX);
-                    if (supp.PinCount == 0)
+                    if (support.PinCount == 0)
                         resultList.AddRange(new Object[] { SeatSource.B1_B12, SeatSource.B2_B11, SeatSource.B3_B10, SeatSource.B4_B9, SeatSource.B5_B8, SeatSource.B6_B7 });
                     results[seat] = resultList;
                 }
@@ -553,12 +553,12 @@ namespace com.peldenia.PC.VDR.Flow
                 for (int seat = 18; seat < 21; seat++)
                 {
                     List<object> resultList = new List<object>();
-                    var supp = grsr.ElementAt(seat);
-                    if (!supp.IsCanSource)
+                    var support = sourceSupport.ElementAt(seat);
+                    if (!support.IsCanSource)
                         resultList.Add(SwitchSource.CAN);
-                    if (!supp.IsVMUXSource)
+                    if (!support.IsVMUXSource)
                         resultList.Add(SwitchSource.VMUX);
-                    if (supp.PinCount == 0)
+                    if (support.PinCount == 0)
                         resultList.Add(SwitchSource.PIN);
                     results[seat] = resultList;
                 }
@@ -893,7 +893,7 @@ namespace com.peldenia.PC.VDR.Flow
                 if (_dispatcher != null)
                 {
                     _dispatcher.Stop();
-                    UnHookdispatcher(_dispatcher);
+                    UnhookDispatcher(_dispatcher);
                     _dispatcher.Dispose();
                     _dispatcher = null;
                 }
@@ -925,7 +925,7 @@ namespace com.peldenia.PC.VDR.Flow
 
             if (_dispatcher != null)
             {
-                UnHookdispatcher(_dispatcher);
+                UnhookDispatcher(_dispatcher);
             }
 
             if (_dispatcher != null)

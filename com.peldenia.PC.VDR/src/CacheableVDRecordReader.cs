@@ -80,28 +80,28 @@ namespace com.peldenia.PC.VDR
                 return null;
 
             // Create an object.
-            CacheableVDRecordReader vdrr = new CacheableVDRecordReader();
-            vdrr._serialNumber = operands[0].Substring(operands[0].LastIndexOf(Path.DirectorySeparatorChar) + 1);
+            CacheableVDRecordReader reader = new CacheableVDRecordReader();
+            reader._serialNumber = operands[0].Substring(operands[0].LastIndexOf(Path.DirectorySeparatorChar) + 1);
             // The extension is located case-insensitively here, although the check above requires
             // its exact case.
             operands[2] = operands[2].Substring(0, operands[2].ToLower().IndexOf(VDRecordCache.EXTENSION));
             try
             {
-                vdrr._start = DateTime.ParseExact(operands[1], VDRecordCache.DATE_FORMAT, CultureInfo.GetCultureInfo("en-US"));
-                vdrr._end = DateTime.ParseExact(operands[2], VDRecordCache.DATE_FORMAT, CultureInfo.GetCultureInfo("en-US"));
+                reader._start = DateTime.ParseExact(operands[1], VDRecordCache.DATE_FORMAT, CultureInfo.GetCultureInfo("en-US"));
+                reader._end = DateTime.ParseExact(operands[2], VDRecordCache.DATE_FORMAT, CultureInfo.GetCultureInfo("en-US"));
             }
             catch
             {
                 return null;
             }
-            vdrr._stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+            reader._stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
 
             // Read the footers.
-            vdrr.ReadFooters();
+            reader.ReadFooters();
 
-            vdrr.BuildPersistentCache();
+            reader.BuildPersistentCache();
 
-            return vdrr;
+            return reader;
         }
 
         private void BuildPersistentCache()
