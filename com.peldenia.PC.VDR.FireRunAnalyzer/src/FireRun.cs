@@ -183,7 +183,7 @@ namespace com.peldenia.PC.VDR.FireRunAnalyzer {
 		/// <summary>
 		/// Keyed by start time, so two markers with the same start make Dictionary.Add throw.
 		/// </summary>
-		public Dictionary<DateTime, Stage> Sparisfy(Timeline timeline) {
+		public Dictionary<DateTime, Stage> Sparsify(Timeline timeline) {
 			Dictionary<DateTime, Stage> map = new Dictionary<DateTime, Stage>();
 			foreach ( Timeline.Marker mark in timeline ) {
 				map.Add(mark.StartTime, (mark.IsRecordBreak ? Stage.BREAK : mark.Stage));
