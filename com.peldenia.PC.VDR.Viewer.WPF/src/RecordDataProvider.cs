@@ -853,7 +853,7 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
 
                         int recBreaksPassed = 0;
                         int timeScaleIndexesPassed = 0; // Each time scaling description index produces a BarInfo if the value changes
-                        int totalquotiens = objectLines.Values.First().Count - 1;
+                        int totalBreaks = objectLines.Values.First().Count - 1;
                         var lastList = keyValuePair.Value[keyValuePair.Value.Count - 1];
                         foreach(var list in keyValuePair.Value)  // There is a list for each user selected sample time span after each RB
                         {
@@ -867,15 +867,15 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
                                 {
                                     // then the bar to the left has the same value and we should extend that one's X2 value
                                     MultibarGraph.BarInfo tempInfo = barSetInfo.Last();
-                                    tempInfo.X2 += GetUnitWidth(totalquotiens);
+                                    tempInfo.X2 += GetUnitWidth(totalBreaks);
                                 }
                                 else
                                 {
                                     // we need a new BarInfo
                                     MultibarGraph.BarInfo tempInfo = new MultibarGraph.BarInfo(this);
 
-                                    tempInfo.X1 = GetX(timeScaleIndexesPassed, recBreaksPassed, totalquotiens);
-                                    tempInfo.X2 = GetX(timeScaleIndexesPassed + 1, recBreaksPassed, totalquotiens);
+                                    tempInfo.X1 = GetX(timeScaleIndexesPassed, recBreaksPassed, totalBreaks);
+                                    tempInfo.X2 = GetX(timeScaleIndexesPassed + 1, recBreaksPassed, totalBreaks);
 
                                     tempInfo.Value = val;
 
@@ -889,7 +889,7 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
                             if(list == lastList)
                                 break;
 
-                            AddRecordBreak(GetX(timeScaleIndexesPassed, recBreaksPassed, totalquotiens));
+                            AddRecordBreak(GetX(timeScaleIndexesPassed, recBreaksPassed, totalBreaks));
 
                             recBreaksPassed += 1;
                         }
@@ -977,7 +977,7 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
 
                 int recBreaksPassed = 0;
                 int timeScaleIndexesPassed = 0; // Each time scaling description index produces a BarInfo if the value changes
-                int totalquotiens = objectLines.Count - 1;
+                int totalBreaks = objectLines.Count - 1;
                 var lastList = objectLines[objectLines.Count - 1];
                 foreach(var list in objectLines)  // There is a list for each user selected sample time span after each RB
                 {
@@ -988,15 +988,15 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
                         {
                             // then the bar to the left has the same value and we should extend that one's X2 value
                             MultibarGraph.BarInfo tempInfo = barSetInfo.Last();
-                            tempInfo.X2 += GetUnitWidth(totalquotiens);
+                            tempInfo.X2 += GetUnitWidth(totalBreaks);
                         }
                         else
                         {
                             // we need a new BarInfo
                             MultibarGraph.BarInfo tempInfo = new MultibarGraph.BarInfo(this);
 
-                            tempInfo.X1 = GetX(timeScaleIndexesPassed, recBreaksPassed, totalquotiens);
-                            tempInfo.X2 = GetX(timeScaleIndexesPassed + 1, recBreaksPassed, totalquotiens);
+                            tempInfo.X1 = GetX(timeScaleIndexesPassed, recBreaksPassed, totalBreaks);
+                            tempInfo.X2 = GetX(timeScaleIndexesPassed + 1, recBreaksPassed, totalBreaks);
 
                             tempInfo.Value = val;
 

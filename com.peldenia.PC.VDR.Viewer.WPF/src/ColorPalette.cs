@@ -66,9 +66,9 @@ namespace com.peldenia.PC.VDR.Viewer.WPF {
             // 110,120,130 gives -100 on each channel, so the spread is 0.
             int min = Math.Min(Math.Min(dif_R, dif_G), dif_B);
             int max = Math.Max(Math.Max(dif_R, dif_G), dif_B);
-            int coldif = max - min;
+            int colorDifference = max - min;
 
-            if(coldif < MIN_COLLECTIVE_DIFFERENCE)
+            if(colorDifference < MIN_COLLECTIVE_DIFFERENCE)
                 return true;
             return false;
         }
