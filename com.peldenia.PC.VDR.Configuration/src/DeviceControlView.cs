@@ -196,13 +196,13 @@ namespace com.peldenia.PC.VDR.Configuration
                 ApplicationRequest<String, bool> authenticate = new ApplicationRequest<String, bool>();
                 // Prepare sets AUTHENTICATING before the background work runs, and Finish hands
                 // the result back to the UI thread through Invoke.
-                authenticate.Prepare = (string pass2) =>
+                authenticate.Prepare = (string password) =>
                     {
                         _status.SetAuthenticating();
                     };
-                authenticate.Work = (string pass2) =>
+                authenticate.Work = (string password) =>
                     {
-                        return MainForm.CommunicationsFlow.Authenticate(pass2, false);
+                        return MainForm.CommunicationsFlow.Authenticate(password, false);
                     };
                 authenticate.Finish = (result) =>
                     {
@@ -273,7 +273,7 @@ namespace com.peldenia.PC.VDR.Configuration
             }
         }
 
-        private void DeviceView_DeviceAvailability(IDeviceInterface arg1, DeviceAvailabilityEventArgs e)
+        private void DeviceView_DeviceAvailability(IDeviceInterface device, DeviceAvailabilityEventArgs e)
         {
             if (e.Availablility == Availablility.AVAILABLE)
             {
