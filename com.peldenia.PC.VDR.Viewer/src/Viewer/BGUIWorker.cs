@@ -347,8 +347,8 @@ namespace com.peldenia.PC.VDR.Viewer
             // Excessive driving
             nextProgress("ABS");
             // Like RPM and throttle, this depends on the first snapshot alone.
-            bool hasAcclerometerData = snapshotIter.First().Records.ContainsKey(MsgID.ACCELERATION);
-            if (hasAcclerometerData) {
+            bool hasAccelerometerData = snapshotIter.First().Records.ContainsKey(MsgID.ACCELERATION);
+            if (hasAccelerometerData) {
                 adStats.excessiveDriving.hardAccel = Aggregate.CountHardAcceleration(snapshotIter);
                 adStats.excessiveDriving.extremeAccel = Aggregate.CountExtremeAcceleration(snapshotIter);
                 adStats.excessiveDriving.hardDecel = Aggregate.CountHardDeceleration(snapshotIter);

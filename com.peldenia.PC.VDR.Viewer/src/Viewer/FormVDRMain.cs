@@ -88,7 +88,7 @@ namespace com.peldenia.PC.VDR.Viewer
         /// Computes the stats for the selected range. Its completion handler also restarts a
         /// refresh that was cancelled.
         /// </summary>
-        private BGUIWorker _governmentWorker = new BGUIWorker();
+        private BGUIWorker _backgroundUIWorker = new BGUIWorker();
         private BGExportWorker _exportWorker = new BGExportWorker();
 
         /// <summary>
@@ -116,10 +116,10 @@ namespace com.peldenia.PC.VDR.Viewer
             this._reportWorker.Worker.RunWorkerCompleted +=
                 new RunWorkerCompletedEventHandler(this.backgroundReportWorker_RunWorkerCompleted);
 
-            this._governmentWorker.InitializeBackgroundWorker();
-            this._governmentWorker.Worker.RunWorkerCompleted +=
+            this._backgroundUIWorker.InitializeBackgroundWorker();
+            this._backgroundUIWorker.Worker.RunWorkerCompleted +=
                 new RunWorkerCompletedEventHandler(this.backgroundUIWorker_RunWorkerCompleted);
-            this._governmentWorker.Worker.ProgressChanged += new ProgressChangedEventHandler(backgroundUIWorker_ProgressChanged);
+            this._backgroundUIWorker.Worker.ProgressChanged += new ProgressChangedEventHandler(backgroundUIWorker_ProgressChanged);
 
             // Export and report stay disabled until loadData finds at least one truck.
             exportToolStripMenuItem.Enabled = false;
@@ -270,9 +270,9 @@ namespace com.peldenia.PC.VDR.Viewer
                     // Sets the column order for the CSV. Header and rows get the same function, so
                     // they line up. Speed, RPM and throttle come first (4, 5, 8), seats follow at
                     // 100-113, and any other message sorts last at Int32.MaxValue.
-                    Func<KeyValuePair<MsgID, IVDRecord>, object> orderBy = (trash) =>
+                    Func<KeyValuePair<MsgID, IVDRecord>, object> orderBy = (entry) =>
                     {
-                        switch (trash.Key)
+                        switch (entry.Key)
                         {
                             case MsgID.VSPEED:
                                 return 4;
@@ -542,7 +542,7 @@ namespace com.peldenia.PC.VDR.Viewer
             _breakSpans = VDRecordCache.GetRecordBreakSpans(rdr, _selectedStartTime, _selectedEndTime);
             this.populateNavDropDowns();
 
-            this._governmentWorker.Truck = this._selectedTruck;
+            this._backgroundUIWorker.Truck = this._selectedTruck;
 
             rdr.GetEnumerator().Reset();
 
@@ -1056,7 +1056,7 @@ namespace com.peldenia.PC.VDR.Viewer
                 return;
             }
 
-            if (_governmentWorker.Worker.IsBusy)
+            if (_backgroundUIWorker.Worker.IsBusy)
             {                
                 _clearCacheOnCancel = true;
                 cancelRefresh();
@@ -1310,26 +1310,26 @@ namespace com.peldenia.PC.VDR.Viewer
         /// </summary>
         private System.DateTime addSelectedSpan(DateTime targetTime, SPAN_INTERVAL selectedSpan)
         {
-            DateTime tmp = new DateTime(targetTime.Ticks);
+            DateTime result = new DateTime(targetTime.Ticks);
             switch (selectedSpan)
             {
                 case SPAN_INTERVAL.MONTH:
-                    tmp = targetTime.AddMonths((int)this.nudSpan.Value);
+                    result = targetTime.AddMonths((int)this.nudSpan.Value);
                     break;
                 case SPAN_INTERVAL.WEEK:
-                    tmp = targetTime.AddDays((int)this.nudSpan.Value * 7);
+                    result = targetTime.AddDays((int)this.nudSpan.Value * 7);
                     break;
                 case SPAN_INTERVAL.DAY:
-                    tmp = targetTime.AddDays((int)this.nudSpan.Value);
+                    result = targetTime.AddDays((int)this.nudSpan.Value);
                     break;
                 case SPAN_INTERVAL.HOUR:
-                    tmp = targetTime.AddHours((int)this.nudSpan.Value);
+                    result = targetTime.AddHours((int)this.nudSpan.Value);
                     break;
                 case SPAN_INTERVAL.MINUTE:
-                    tmp = targetTime.AddMinutes((int)this.nudSpan.Value);
+                    result = targetTime.AddMinutes((int)this.nudSpan.Value);
                     break;
             }
-            return new DateTime(tmp.Ticks);
+            return new DateTime(result.Ticks);
         }
 
         /// <summary>
@@ -1337,26 +1337,26 @@ namespace com.peldenia.PC.VDR.Viewer
         /// </summary>
         private System.DateTime subSelectedSpan(DateTime targetTime, SPAN_INTERVAL selectedSpan)
         {
-            DateTime tmp = new DateTime(targetTime.Ticks);
+            DateTime result = new DateTime(targetTime.Ticks);
             switch (selectedSpan)
             {
                 case SPAN_INTERVAL.MONTH:
-                    tmp = targetTime.AddMonths((int)this.nudSpan.Value * -1);
+                    result = targetTime.AddMonths((int)this.nudSpan.Value * -1);
                     break;
                 case SPAN_INTERVAL.WEEK:
-                    tmp = targetTime.AddDays((int)this.nudSpan.Value * -7);
+                    result = targetTime.AddDays((int)this.nudSpan.Value * -7);
                     break;
                 case SPAN_INTERVAL.DAY:
-                    tmp = targetTime.AddDays((int)this.nudSpan.Value * -1);
+                    result = targetTime.AddDays((int)this.nudSpan.Value * -1);
                     break;
                 case SPAN_INTERVAL.HOUR:
-                    tmp = targetTime.AddHours((int)this.nudSpan.Value * -1);
+                    result = targetTime.AddHours((int)this.nudSpan.Value * -1);
                     break;
                 case SPAN_INTERVAL.MINUTE:
-                    tmp = targetTime.AddMinutes((int)this.nudSpan.Value * -1);
+                    result = targetTime.AddMinutes((int)this.nudSpan.Value * -1);
                     break;
             }
-            return tmp;
+            return result;
         }
 
         /// <summary>
@@ -1385,8 +1385,7 @@ namespace com.peldenia.PC.VDR.Viewer
             }
 
             var breakSpans = this._breakSpans.Where((span) => span.PostBreakRecordTime > this._selectedStartTime && span.PostBreakRecordTime <= this._selectedEndTime); ;
-            var siter = breakSpans;
-            foreach (var breakPoint in siter)
+            foreach (var breakPoint in breakSpans)
             {
                 var tt = breakPoint.PostBreakRecordTime.ToLocalTime();
                 if (((KeyValuePair<DateTime, string>)this.cbTrip.Items[this.cbTrip.Items.Count - 1]).Key != breakPoint.PostBreakRecordTime)
@@ -1473,10 +1472,10 @@ namespace com.peldenia.PC.VDR.Viewer
 
             var iter = VDRecordCache.CreateSnapshotEnumerator(this._selectedTruck.SerialNumber, _selectedStartTime, _selectedEndTime);
 
-            if (!_governmentWorker.Worker.IsBusy)
+            if (!_backgroundUIWorker.Worker.IsBusy)
             {
                 Console.WriteLine("Giving the government worker something to do");
-                _governmentWorker.Worker.RunWorkerAsync(iter);
+                _backgroundUIWorker.Worker.RunWorkerAsync(iter);
             }
 
             if (this.tabGroupMainScreens.SelectedTab == this.tabGroupMainScreens.TabPages["tabRawData"])
@@ -1534,11 +1533,11 @@ namespace com.peldenia.PC.VDR.Viewer
 
         private void cancelRefresh()
         {
-            if (this._governmentWorker.Worker.IsBusy)
+            if (this._backgroundUIWorker.Worker.IsBusy)
             {
                 Console.WriteLine("Firing government worker, this may take a while");
                 setStatusLabel(Resources.Strings.Canceling);
-                this._governmentWorker.Worker.CancelAsync();
+                this._backgroundUIWorker.Worker.CancelAsync();
             }
         }
 
@@ -1602,9 +1601,9 @@ namespace com.peldenia.PC.VDR.Viewer
             // that request.
             cancelRefresh();
 
-            if (this._governmentWorker.Worker.IsBusy)
+            if (this._backgroundUIWorker.Worker.IsBusy)
             {
-                this._governmentWorker.Worker.CancelAsync();
+                this._backgroundUIWorker.Worker.CancelAsync();
             }
 
             this.Cursor = Cursors.WaitCursor;
@@ -1632,7 +1631,7 @@ namespace com.peldenia.PC.VDR.Viewer
         private void cbTrip_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.setUserSelectedTimeRange();
-            if (_governmentWorker.Worker.IsBusy)
+            if (_backgroundUIWorker.Worker.IsBusy)
             {
                 cancelRefresh();
                 return;
@@ -1688,33 +1687,33 @@ namespace com.peldenia.PC.VDR.Viewer
         // snap the provided DateTime to the start of its span
         private System.DateTime reduceBySpan(DateTime targetTime, SPAN_INTERVAL selectedSpan)
         {
-            DateTime tmp = new DateTime(targetTime.Ticks);
+            DateTime result = new DateTime(targetTime.Ticks);
             switch (selectedSpan)
             {
                 case SPAN_INTERVAL.MONTH:
-                    tmp = tmp.Date;
-                    while (tmp.Day != 1)
+                    result = result.Date;
+                    while (result.Day != 1)
                     {
-                        tmp = tmp.AddDays(-1);
+                        result = result.AddDays(-1);
                     }
                     break;
                 case SPAN_INTERVAL.WEEK:
-                    tmp = tmp.Date;
-                    while (tmp.DayOfWeek != DayOfWeek.Monday)
+                    result = result.Date;
+                    while (result.DayOfWeek != DayOfWeek.Monday)
                     {
-                        tmp = tmp.AddDays(-1);
+                        result = result.AddDays(-1);
                     }
                     break;
                 case SPAN_INTERVAL.DAY:
-                    tmp = tmp.Date;
+                    result = result.Date;
                     break;
                 case SPAN_INTERVAL.HOUR:
-                    tmp = tmp.AddMinutes(targetTime.Minute * -1);
+                    result = result.AddMinutes(targetTime.Minute * -1);
                     break;
             }
-            tmp = tmp.AddSeconds(tmp.Second * -1);
-            Console.WriteLine("Reduced to span " + _selectedSpan.ToString() + " " + targetTime.ToString() + " => " + tmp.ToString());
-            return tmp;
+            result = result.AddSeconds(result.Second * -1);
+            Console.WriteLine("Reduced to span " + _selectedSpan.ToString() + " " + targetTime.ToString() + " => " + result.ToString());
+            return result;
         }
 
         /// <summary>
