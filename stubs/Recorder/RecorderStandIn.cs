@@ -1,7 +1,7 @@
 // Stand-in for the VDR recorder. No recorder can be had here and Mono's serial port carries no
 // traffic, so this answers the PC's VDR frames at the transceiver boundary from its own state.
-// It is built from what the suite sends and expects (004's VDR messages and framing, 006's
-// CommunicationsFlow), not from any published device.
+// It is built from what the suite sends and expects (the Transports library's VDR messages and
+// framing, the recorder library's CommunicationsFlow), not from any published device.
 using System;
 using System.Collections.Generic;
 using System.Linq;
