@@ -125,23 +125,23 @@ namespace com.peldenia.PC.Util.Application
         {
             add
             {
-                Action<Exception> org;
-                Action<Exception> news;
+                Action<Exception> orgHandler;
+                Action<Exception> newHandler;
                 do
                 {
-                    org = _exceptionThrown;
-                    news = (Action<Exception>)Action<Exception>.Combine(org, value);
-                }while(System.Threading.Interlocked.CompareExchange(ref _exceptionThrown, news, org) != org);
+                    orgHandler = _exceptionThrown;
+                    newHandler = (Action<Exception>)Action<Exception>.Combine(orgHandler, value);
+                }while(System.Threading.Interlocked.CompareExchange(ref _exceptionThrown, newHandler, orgHandler) != orgHandler);
             }
             remove
             {
-                Action<Exception> org;
-                Action<Exception> news;
+                Action<Exception> orgHandler;
+                Action<Exception> newHandler;
                 do
                 {
-                    org = _exceptionThrown;
-                    news = (Action<Exception>)Action<Exception>.Remove(org, value);
-                }while(System.Threading.Interlocked.CompareExchange(ref _exceptionThrown, news, org) != org);
+                    orgHandler = _exceptionThrown;
+                    newHandler = (Action<Exception>)Action<Exception>.Remove(orgHandler, value);
+                }while(System.Threading.Interlocked.CompareExchange(ref _exceptionThrown, newHandler, orgHandler) != orgHandler);
             }
         }
 

@@ -9,7 +9,7 @@ namespace com.peldenia.PC.Util.ComponentModel {
     /// name.
     /// </summary>
     public class EnumValueConverter : EnumConverter {
-        protected Type _val;
+        protected Type _enumType;
 
         public static string GetEnumDescription(Enum value) {
             // A value that is not a single named member has no field and shows as its own text.
@@ -50,7 +50,7 @@ namespace com.peldenia.PC.Util.ComponentModel {
 
         public EnumValueConverter(Type type)
             : base(type.GetType()) {
-            _val = type;
+            _enumType = type;
         }
 
         public override object ConvertTo(ITypeDescriptorContext context,
@@ -68,7 +68,7 @@ namespace com.peldenia.PC.Util.ComponentModel {
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture,
                                            object value) {
             if (value is string) {
-                return GetEnumValue(_val, (string)value);
+                return GetEnumValue(_enumType, (string)value);
             } else if ((value is Enum)) {
                 // An Enum input yields its description string, which FormatableEnumConverter
                 // depends on.
@@ -78,7 +78,7 @@ namespace com.peldenia.PC.Util.ComponentModel {
         }
 
         public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context) {
-            return new TypeConverter.StandardValuesCollection(Enum.GetValues(_val));
+            return new TypeConverter.StandardValuesCollection(Enum.GetValues(_enumType));
         }
     }
 }
