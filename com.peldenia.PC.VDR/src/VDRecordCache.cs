@@ -263,8 +263,7 @@ namespace com.peldenia.PC.VDR
                     // The order is taken from the first snapshot seen with this delegate. Message
                     // IDs that first appear in later snapshots get no column. The Select is lazy
                     // and reads that snapshot's dictionary each time it is enumerated.
-                    IOrderedEnumerable<KeyValuePair<MsgID, IVDRecord>> temp = snapshot.Records.OrderBy(_lastDelegate);
-                    _lastOrder = temp.Select(kvp => kvp.Key);
+                    _lastOrder = snapshot.Records.OrderBy(_lastDelegate).Select(kvp => kvp.Key);
                 }
             }
 
@@ -489,8 +488,8 @@ namespace com.peldenia.PC.VDR
 
         public static IEnumerable<Snapshot> CreateSubsetStartingAt(this IEnumerable<Snapshot> source, int index)
         {
-            SnapshotEnumerator temp = (SnapshotEnumerator)source;
-            return CreateSubsetStartingAt(temp, temp.Start, index);
+            SnapshotEnumerator snapshotEnumerator = (SnapshotEnumerator)source;
+            return CreateSubsetStartingAt(snapshotEnumerator, snapshotEnumerator.Start, index);
         }
 
         /// <summary>
@@ -500,22 +499,22 @@ namespace com.peldenia.PC.VDR
         /// </summary>
         public static IEnumerable<Snapshot> CreateSubsetStartingAt(this IEnumerable<Snapshot> source, DateTime start, int index)
         {
-            SnapshotEnumerator temp = (SnapshotEnumerator)source;
-            List<IEnumerator<Snapshot>> tempL = new List<IEnumerator<Snapshot>>();
+            SnapshotEnumerator snapshotEnumerator = (SnapshotEnumerator)source;
+            List<IEnumerator<Snapshot>> subset = new List<IEnumerator<Snapshot>>();
             // The last snapshot of the readers counted so far; a break before any is counted.
             Snapshot before = new Snapshot();
 
             int count = 0;
             // start is never earlier than the source's own start.
-            start = new DateTime(Math.Max(start.Ticks, temp.Start.Ticks));
-            foreach (IEnumerator<Snapshot> _enum in temp.Enumerators)
+            start = new DateTime(Math.Max(start.Ticks, snapshotEnumerator.Start.Ticks));
+            foreach (IEnumerator<Snapshot> enumerator in snapshotEnumerator.Enumerators)
             {
-                TimeSpanList t = (TimeSpanList)_enum;
+                TimeSpanList t = (TimeSpanList)enumerator;
                 // int.MaxValue marks that the index has been found. Every later reader is then
                 // included over its full range.
                 if (count == int.MaxValue)
                 {
-                    tempL.Add(t.Reader.ListDataOverTime(t.Start, t.End).GetEnumerator());
+                    subset.Add(t.Reader.ListDataOverTime(t.Start, t.End).GetEnumerator());
                 }
                 else
                 {
@@ -528,7 +527,7 @@ namespace com.peldenia.PC.VDR
                     // an index on it starts the subset there.
                     if (!SnapshotEnumerator.IsBreak(before) && count++ == index)
                     {
-                        tempL.Add(t.GetEnumerator());
+                        subset.Add(t.GetEnumerator());
                         count = int.MaxValue;
                     }
                     else if (t.Count + count <= index)
@@ -539,13 +538,13 @@ namespace com.peldenia.PC.VDR
                     else
                     {
                         start = t[index - count].DateTime;
-                        tempL.Add(t.Reader.ListDataOverTime(start, t.End).GetEnumerator());
+                        subset.Add(t.Reader.ListDataOverTime(start, t.End).GetEnumerator());
                         count = int.MaxValue;
                         before = new Snapshot();
                     }
                 }
             }
-            return new SnapshotEnumerator(start, tempL.ToArray()) { Before = before };
+            return new SnapshotEnumerator(start, subset.ToArray()) { Before = before };
         }
 
         static string GetSerialNumber(SnapshotEnumerator source)
