@@ -136,20 +136,20 @@ namespace com.peldenia.PC.VDR.Viewer
             Console.WriteLine("---Seat violations by day---");
 
             // Note: Must use .ToLocalTime().Date to group by local, not UTC
-            foreach (var g2 in from snapCacheVal in iter
+            foreach (var dayKey in from snapCacheVal in iter
                                group snapCacheVal.DateTime by snapCacheVal.DateTime.ToLocalTime().Date
                                    into d
                                    select new { day = d.Key })
             {
                 iter.GetEnumerator().Reset();
 
-                var wherePred = iter.Where(val => val.DateTime.ToLocalTime().Date == g2.day);
+                var daySnapshots = iter.Where(val => val.DateTime.ToLocalTime().Date == dayKey.day);
 
                 // Each day filters the whole sequence again. The cost grows with the number of
                 // days times the length of the log.
-                int count = wherePred.Any() ? SeatViolations.Analyze(wherePred).Values.Where(val => val > 0).Sum() : 0;
+                int count = daySnapshots.Any() ? SeatViolations.Analyze(daySnapshots).Values.Where(val => val > 0).Sum() : 0;
 
-                retVal.Add(g2.day, count);
+                retVal.Add(dayKey.day, count);
             }
 
             return retVal;
@@ -219,21 +219,21 @@ namespace com.peldenia.PC.VDR.Viewer
                       where val.DateTime >= startTime && val.DateTime <= endTime
                       select val;
 
-            foreach (var g2 in from val in src
+            foreach (var hourKey in from val in src
                                group val.DateTime by val.DateTime.Hour
                                    into d
                                    select new { hour = d.Key })
             {
-                Console.WriteLine("   Hour " + g2.hour);
+                Console.WriteLine("   Hour " + hourKey.hour);
 
                 iter.GetEnumerator().Reset();
 
-                var wherePred = iter.Where(val => val.DateTime >= startTime && val.DateTime <= endTime
-                                                && val.DateTime.Hour == g2.hour);
+                var hourSnapshots = iter.Where(val => val.DateTime >= startTime && val.DateTime <= endTime
+                                                && val.DateTime.Hour == hourKey.hour);
 
-                int count = wherePred.Any() ? SeatViolations.Analyze(wherePred).Values.Where(val => val > 0).Sum() : 0;
+                int count = hourSnapshots.Any() ? SeatViolations.Analyze(hourSnapshots).Values.Where(val => val > 0).Sum() : 0;
 
-                retVal.Add(g2.hour, count);
+                retVal.Add(hourKey.hour, count);
             }
 
             return retVal;
