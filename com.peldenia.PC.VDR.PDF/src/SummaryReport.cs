@@ -373,7 +373,7 @@ namespace com.peldenia.PC.VDR.PDF
             cell.Colspan = 6;
             PdfPCell cell2 = new PdfPCell(new Phrase("Total Count", _reportFont.h4));
             // 0x01 is center alignment.
-            cell2.HorizontalAlignment = 0x01;// see Element
+            cell2.HorizontalAlignment = Element.ALIGN_CENTER;
             cell2.BorderWidthBottom = 0;
             cell2.Colspan = 3;
             table.AddCell(cell);
@@ -389,7 +389,7 @@ namespace com.peldenia.PC.VDR.PDF
             cell.BorderWidth = 0;
             cell.Colspan = 6;
             PdfPCell cell2 = new PdfPCell(new Phrase(Strings.TotalCount, _reportFont.h4));
-            cell2.HorizontalAlignment = 0x01;// see Element
+            cell2.HorizontalAlignment = Element.ALIGN_CENTER;
             cell2.BorderWidthBottom = 0;
             cell2.Colspan = 3;
             table.AddCell(cell);
@@ -405,7 +405,7 @@ namespace com.peldenia.PC.VDR.PDF
             cell.BorderWidth = 0;
             cell.Colspan = 6;
             PdfPCell cell2 = new PdfPCell(new Phrase(Strings.StatusAt30, _reportFont.h4));
-            cell2.HorizontalAlignment = 0x01;// see Element
+            cell2.HorizontalAlignment = Element.ALIGN_CENTER;
             cell2.BorderWidthBottom = 0;
             cell2.Colspan = 3;
             table.AddCell(cell);
@@ -457,8 +457,8 @@ namespace com.peldenia.PC.VDR.PDF
                 cell = new PdfPCell(content);
                 // 6 is bottom alignment and 1 is centered, so headings line up along the bottom of
                 // the header row.
-                cell.VerticalAlignment = 6;
-                cell.HorizontalAlignment = 0x01;
+                cell.VerticalAlignment = Element.ALIGN_BOTTOM;
+                cell.HorizontalAlignment = Element.ALIGN_CENTER;
                 // Both the title row and the heading row repeat at the top of every page that the
                 // table spills onto.
                 table.HeaderRows = 2;
@@ -480,7 +480,7 @@ namespace com.peldenia.PC.VDR.PDF
             {
                 // column 0 = date
                 PdfPCell timeCell = new PdfPCell(new Phrase(date.ToShortDateString(), _reportFont.small));
-                timeCell.HorizontalAlignment = 1;
+                timeCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 table.AddCell(timeCell);
 
                 SummaryLine sumLine = dailyData[date];
@@ -495,7 +495,7 @@ namespace com.peldenia.PC.VDR.PDF
                         PdfPCell cell = new PdfPCell(cellData);
                         // Values are right-aligned (2), while date and time cells are centered
                         // (1).
-                        cell.HorizontalAlignment = 2;
+                        cell.HorizontalAlignment = Element.ALIGN_RIGHT;
 
                         table.AddCell(cell);
                 }
@@ -548,12 +548,12 @@ namespace com.peldenia.PC.VDR.PDF
                         // The placeholder row still adds one cell per column, so the 9-cell row
                         // stays complete and later rows do not shift.
                         PdfPCell cell = new PdfPCell(new Phrase("- No Data -", _reportFont.small));
-                        cell.HorizontalAlignment = 1;
+                        cell.HorizontalAlignment = Element.ALIGN_CENTER;
                         table.AddCell(cell);
                         for (int x = 0; x < _columns.Keys.Count; x++)
                         {
                             PdfPCell cell2 = new PdfPCell(new Phrase("", _reportFont.small));
-                            cell2.HorizontalAlignment = 1;
+                            cell2.HorizontalAlignment = Element.ALIGN_CENTER;
                             table.AddCell(cell2);
                         }
 
@@ -573,7 +573,7 @@ namespace com.peldenia.PC.VDR.PDF
 
                     // The printed time comes from the stamp stored for this slot.
                     PdfPCell timeCell = new PdfPCell(new Phrase(rowTime.ToString("HH:mm"), _reportFont.small));
-                    timeCell.HorizontalAlignment = 1;
+                    timeCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table.AddCell(timeCell);
 
                     // loop by id
@@ -597,7 +597,7 @@ namespace com.peldenia.PC.VDR.PDF
 
                         Phrase cellData = new Phrase(dataString, _reportFont.small);
                         PdfPCell cell = new PdfPCell(cellData);
-                        cell.HorizontalAlignment = 2;
+                        cell.HorizontalAlignment = Element.ALIGN_RIGHT;
                         table.AddCell(cell);
 
                     }
