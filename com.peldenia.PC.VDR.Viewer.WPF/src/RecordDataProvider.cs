@@ -748,16 +748,16 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
                         }
                         else
                         {
-                            var whereVar = values.Where(kvp => kvp.Value.ContainsKey(subKey));
-                            var doubleVar = whereVar.Select(kvp => Convert.ToDouble(kvp.Value[subKey]));
-                            var doubleVal = doubleVar.Aggregate(
+                            var valuesWithKey = values.Where(kvp => kvp.Value.ContainsKey(subKey));
+                            var doubleValues = valuesWithKey.Select(kvp => Convert.ToDouble(kvp.Value[subKey]));
+                            var minMax = doubleValues.Aggregate(
                                 new double[] { Double.MaxValue, Double.MinValue },
                                     (last, current) => new double[] {
                                             Math.Min(last[0], current),
                                             Math.Max(last[1], current)
                                     });
-                            max.Add(subKey, doubleVal[1]);
-                            min.Add(subKey, doubleVal[0]);
+                            max.Add(subKey, minMax[1]);
+                            min.Add(subKey, minMax[0]);
 
                             List<List<double>> currKeyList = new List<List<double>>();
                             currKeyList.Add(new List<double>());
@@ -924,16 +924,16 @@ namespace com.peldenia.PC.VDR.Viewer.WPF
             }
             else
             {
-                var doubleVar = values.Where(kvp => kvp.Value.ContainsKey(key))
+                var doubleValues = values.Where(kvp => kvp.Value.ContainsKey(key))
                                 .Select(kvp => Convert.ToDouble(kvp.Value[key]));
-                var doubleVal = doubleVar.Aggregate(
+                var minMax = doubleValues.Aggregate(
                                 new double[] { Double.MaxValue, Double.MinValue },
                                     (last, current) => new double[] {
                                             Math.Min(last[0], current),
                                             Math.Max(last[1], current)
                                     });
-                max = doubleVal[1];
-                min = doubleVal[0];
+                max = minMax[1];
+                min = minMax[0];
 
                 doubleLines = new List<List<double>>();
                 doubleLines.Add(new List<double>());
